@@ -28,6 +28,7 @@ using AC_MiddleTierPublic.RemoteControl.Commands.RefPlaneSetup.PortDefine;
 using AC_MiddleTierPublic.SystemSetup.MapDataStore;
 using AC_MiddleTierPublic.SystemSetup;
 using AC_MiddleTierPublic.Events;
+using MTEnum = AC_MiddleTierPublic.MTEnum;
 
 namespace DorvaRio
 {

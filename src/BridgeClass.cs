@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using System.Globalization;
@@ -2009,5 +2010,205 @@ namespace DorvaRio
             }
             return ret;
         }
+
+        #region Sessions, validation and devices
+
+        private Dictionary<uint, ISessionObj> sessionList = new Dictionary<uint, ISessionObj>();
+        private uint lastSessionId = 0;
+        private bool isSimulation = false;
+
+        private Dictionary<uint, DeviceInfo> deviceInfoList = new Dictionary<uint, DeviceInfo>();
+        private uint numPCIDevices = 0;
+        private uint numVesuviusDevices = 0;
+        private uint numKrakatoaDevices = 0;
+
+        private Dictionary<uint, ISessionObj> SessionList
+        {
+            get { return sessionList; }
+        }
+
+        /// <summary>
+        /// Opens a session on one device, or a simulated one, and returns its id in sessionId.
+        /// Ids start at 1 and are never given twice.
+        /// </summary>
+        /// <param name="deviceId">Unique id of the device, as GetDevUniqueId gives it.</param>
+        /// <param name="productId">0x74D5 for Vesuvius, 0x75EF for Krakatoa.</param>
+        public uint GetSessionId(uint deviceId, uint productId, string key, uint serialNum, uint slot, bool isSimulation, ref uint sessionId)
+        {
+            uint status = 0;
+
+            try
+            {
+                this.isSimulation = isSimulation;
+                uint newSessionId = lastSessionId + 1;
+                ISessionObj session = new SessionObject(deviceId, productId, newSessionId, key, serialNum, slot, isSimulation);
+                lastSessionId = newSessionId;
+                sessionList.Add(newSessionId, session);
+                sessionId = newSessionId;
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Closes the session: the device is released and the id is no longer valid.
+        /// </summary>
+        public uint CloseSession(uint sessionId)
+        {
+            uint status = 0;
+
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    ISessionObj session = sessionList[sessionId];
+                    sessionList.Remove(sessionId);
+                    ((IDisposable)session).Dispose();
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        private uint ValidateSession(uint sessionId)
+        {
+            return sessionList.ContainsKey(sessionId) ? (uint)BridgeResultCodeList.RC_OK : (uint)BridgeResultCodeList.RC_INVALID_SESSION;
+        }
+
+        public uint ValidateSession(uint sessionId, out NIVNAProduct product)
+        {
+            uint status = ValidateSession(sessionId);
+
+            product = (status == 0) ? sessionList[sessionId].ProductName : NIVNAProduct.Unassigned;
+            return status;
+        }
+
+        public uint ValidateSession(uint sessionId, short portNumber, out NIVNAProduct product)
+        {
+            uint status = ValidateSession(sessionId, out product);
+
+            if (status == 0)
+            {
+                status = ValidatePortNumberInput(product, portNumber);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// A serial number is written only while no power calibration is measuring.
+        /// </summary>
+        private uint ValidateSessionAndMeasureState(uint sessionId)
+        {
+            uint status = ValidateSession(sessionId);
+
+            if (status == 0 && sessionList[sessionId].PowerCalInProgress)
+            {
+                status = (uint)BridgeResultCodeList.RC_MEASUREMENT_IN_PROGRESS;
+            }
+            return status;
+        }
+
+        private uint ValidateSessionTraceForTimeDomain(uint sessionId, uint traceNum, out MTEnum.TraceEnum traceId)
+        {
+            traceId = MTEnum.TraceEnum.Trace1;
+            uint status = ValidateSession(sessionId);
+
+            if (status == 0 && !ConversionFunctions.GetAppropriateTraceNumEnum(traceNum, ref traceId))
+            {
+                status = (uint)BridgeResultCodeList.RC_INVALID_TRACE;
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Both products have ports 1 and 2.
+        /// </summary>
+        private uint ValidatePortNumberInput(NIVNAProduct product, short portNumber)
+        {
+            MTEnum.PortNumberEnum port = MTEnum.PortNumberEnum.NVNA_Unassigned;
+
+            if (product == NIVNAProduct.Unassigned || !ConversionFunctions.GetAppropriatePortNumberEnum((uint)portNumber, ref port))
+            {
+                return (uint)BridgeResultCodeList.RC_INVALID_PORT;
+            }
+            return (uint)BridgeResultCodeList.RC_OK;
+        }
+
+        /// <summary>
+        /// Checks the session, then that the string (a path or a port name) is not empty.
+        /// </summary>
+        private uint isValidString(string value, uint sessionId)
+        {
+            uint status = ValidateSession(sessionId);
+
+            if (status == 0 && String.IsNullOrEmpty(value))
+            {
+                status = (uint)eRetCode.INST_SET_PORT_FAILED;
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Turns an exception into the status returned to the host. A middle-tier exception gives
+        /// RC_VNA_EXCEPTION_BASE plus its ExceptionEnum; anything else gives RC_GENERAL_ERROR.
+        /// </summary>
+        private uint HandleException(Exception e)
+        {
+            if (e is VNAArgumentException)
+            {
+                return (uint)BridgeResultCodeList.RC_VNA_EXCEPTION_BASE + (uint)((VNAArgumentException)e).ExceptionType;
+            }
+            if (e is VNASystemException)
+            {
+                return (uint)BridgeResultCodeList.RC_VNA_EXCEPTION_BASE + (uint)((VNASystemException)e).ExceptionType;
+            }
+            return (uint)BridgeResultCodeList.RC_GENERAL_ERROR;
+        }
+
+        /// <summary>
+        /// Lists the devices of both driver wrappers, Vesuvius first, into deviceInfoList and
+        /// returns their number in count.
+        /// </summary>
+        public uint EnumerateDevices(ref uint count)
+        {
+            uint status = 0;
+
+            try
+            {
+                deviceInfoList.Clear();
+                numVesuviusDevices = 0;
+                numKrakatoaDevices = 0;
+                VesuviusDriverWrapper.WD_Vesuvius_EnumerateDevices(ref numVesuviusDevices);
+                for (uint i = 0; i < numVesuviusDevices; i++)
+                {
+                    VesuviusDriverWrapper.WD_Vesuvius_Device_Info info = new VesuviusDriverWrapper.WD_Vesuvius_Device_Info();
+                    VesuviusDriverWrapper.WD_Vesuvius_GetDeviceInfo(i, ref info);
+                    deviceInfoList.Add((uint)deviceInfoList.Count, new DeviceInfo(info));
+                }
+                KrakatoaDriverWrapper.WD_Driver_EnumerateDevices(ref numKrakatoaDevices);
+                for (uint i = 0; i < numKrakatoaDevices; i++)
+                {
+                    WD_Driver_Device_Info info = new WD_Driver_Device_Info();
+                    KrakatoaDriverWrapper.WD_Driver_GetDeviceInfo(i, ref info);
+                    deviceInfoList.Add((uint)deviceInfoList.Count, new DeviceInfo(info));
+                }
+                numPCIDevices = (uint)deviceInfoList.Count;
+                count = numPCIDevices;
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        #endregion
     }
 }

@@ -4,6 +4,7 @@ using ObneTec.MTEnum;
 using lorbeRo_CommonInterfaces;
 using lorbeRo_MiddleTier;
 using NMathFunctions;
+using CalPort = AC_MiddleTierPublic.MTEnum.CalPort;
 
 namespace DorvaRio
 {

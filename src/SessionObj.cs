@@ -285,7 +285,8 @@ namespace DorvaRio
     {
         Vesuvius,
         Krakatoa,
-        Unassigned
+        Unassigned,
+        NoProduct = Unassigned
     }
 
     /// <summary>
@@ -299,6 +300,7 @@ namespace DorvaRio
         /// </summary>
         PowerSweep,
         FrequencySweep,
-        Unassigned
+        Unassigned,
+        LinearPowerCalibration = PowerSweep
     }
 }

@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
 using System.Threading;
-using System.Linq;
 using AC_MiddleTier;
 using AC_MiddleTierPublic;
-using DriverConstants = DriverWrapper_Krakatoa.DriverConstants;
+using MTEnum = AC_MiddleTierPublic.MTEnum;
+using VNAException = AC_MiddleTierPublic.VNAException;
 
 namespace DorvaRio
 {
