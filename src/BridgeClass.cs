@@ -2210,5 +2210,1923 @@ namespace DorvaRio
         }
 
         #endregion
+
+        // Wrappers for handler methods that no other BridgeClass method reached, in the pattern of
+        // BridgeClass.3.cs: the handler's code is returned, an exception becomes a status through
+        // HandleException, and SendCommit runs in finally.
+        #region SegmentedSweep Functions
+
+        /// <summary>
+        /// Turns CW mode of one segment on or off, in the table by frequency (FreqOrIndex 0) or by
+        /// index (1).
+        /// </summary>
+        public uint SetFrequencyOrIndexBasedSegmentedSweepCWMode(uint sessionId, short segment, short FreqOrIndex, bool cwMode)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().SetFrequencyOrIndexBasedSegmentedSweepCWMode(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, cwMode);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads the CW mode of one segment of the chosen table.
+        /// </summary>
+        public uint GetFrequencyOrIndexBasedSegmentedSweepCWMode(uint sessionId, short segment, short FreqOrIndex, ref bool cwMode)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().GetFrequencyOrIndexBasedSegmentedSweepCWMode(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, ref cwMode);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Sets the span type of a segment (1 range, 2 step size); this also turns its CW mode off.
+        /// </summary>
+        public uint SetFrequencyOrIndexBasedSegmentedSweepVariableSpanType(uint sessionId, short segment, short FreqOrIndex, short spanType)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().SetFrequencyOrIndexBasedSegmentedSweepVariableSpanType(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, spanType);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads the span type of a segment as 1 (range) or 2 (step size).
+        /// </summary>
+        public uint GetFrequencyOrIndexBasedSegmentedSweepVariableSpanType(uint sessionId, short segment, short FreqOrIndex, ref short spanType)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().GetFrequencyOrIndexBasedSegmentedSweepVariableSpanType(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, ref spanType);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Sets F1 of a segment in Hz: the CW frequency in CW mode, the start frequency otherwise.
+        /// </summary>
+        public uint SetFrequencyOrIndexBasedSegmentedSweepFrequencyOne(uint sessionId, short segment, short FreqOrIndex, double f1Freq)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().SetFrequencyOrIndexBasedSegmentedSweepFrequencyOne(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, f1Freq);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads F1 of a segment in Hz, chosen by its CW mode as the setter does.
+        /// </summary>
+        public uint GetFrequencyOrIndexBasedSegmentedSweepFrequencyOne(uint sessionId, short segment, short FreqOrIndex, ref double f1Freq)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().GetFrequencyOrIndexBasedSegmentedSweepFrequencyOne(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, ref f1Freq);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Sets F2 of a segment in Hz: the stop frequency or the step size, by its span type. A CW
+        /// segment has no F2, and the handler's exception comes back as a status.
+        /// </summary>
+        public uint SetFrequencyOrIndexBasedSegmentedSweepFrequencyTwo(uint sessionId, short segment, short FreqOrIndex, double f2Freq)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().SetFrequencyOrIndexBasedSegmentedSweepFrequencyTwo(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, f2Freq);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads F2 of a segment in Hz, by its span type; a CW segment gives a non-zero status.
+        /// </summary>
+        public uint GetFrequencyOrIndexBasedSegmentedSweepFrequencyTwo(uint sessionId, short segment, short FreqOrIndex, ref double f2Freq)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().GetFrequencyOrIndexBasedSegmentedSweepFrequencyTwo(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, ref f2Freq);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Sets the number of points of a segment, stored as given.
+        /// </summary>
+        public uint SetFrequencyOrIndexBasedSegmentedSweepNumberOfPoints(uint sessionId, short segment, short FreqOrIndex, int numPoints)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().SetFrequencyOrIndexBasedSegmentedSweepNumberOfPoints(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, numPoints);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads the number of points of a segment.
+        /// </summary>
+        public uint GetFrequencyOrIndexBasedSegmentedSweepNumberOfPoints(uint sessionId, short segment, short FreqOrIndex, ref int numPoints)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().GetFrequencyOrIndexBasedSegmentedSweepNumberOfPoints(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, ref numPoints);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Sets the IF bandwidth of a segment in Hz.
+        /// </summary>
+        public uint SetFrequencyOrIndexBasedSegmentedSweepIFBW(uint sessionId, short segment, short FreqOrIndex, double ifbw)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().SetFrequencyOrIndexBasedSegmentedSweepIFBW(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, ifbw);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads the IF bandwidth of a segment in Hz.
+        /// </summary>
+        public uint GetFrequencyOrIndexBasedSegmentedSweepIFBW(uint sessionId, short segment, short FreqOrIndex, ref double ifbw)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().GetFrequencyOrIndexBasedSegmentedSweepIFBW(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, ref ifbw);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Sets the averaging factor of a segment.
+        /// </summary>
+        public uint SetFrequencyOrIndexBasedSegmentedSweepAveraging(uint sessionId, short segment, short FreqOrIndex, short numberofAverages)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().SetFrequencyOrIndexBasedSegmentedSweepAveraging(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, numberofAverages);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads the averaging factor of a segment.
+        /// </summary>
+        public uint GetFrequencyOrIndexBasedSegmentedSweepAveraging(uint sessionId, short segment, short FreqOrIndex, ref short numberofAverages)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().GetFrequencyOrIndexBasedSegmentedSweepAveraging(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, ref numberofAverages);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Sets the source power of one port (1 or 2) in a segment; the other port keeps its power.
+        /// </summary>
+        public uint SetFrequencyOrIndexBasedSegmentedSweepSrcPortPwr(uint sessionId, short segment, short FreqOrIndex, short portNumber, float portPower)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().SetFrequencyOrIndexBasedSegmentedSweepSrcPortPwr(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, portNumber, portPower);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads the source power of one port (1 or 2) in a segment.
+        /// </summary>
+        public uint GetFrequencyOrIndexBasedSegmentedSweepSrcPortPwr(uint sessionId, short segment, short FreqOrIndex, short portNumber, ref float portPower)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().GetFrequencyOrIndexBasedSegmentedSweepSrcPortPwr(this, SessionList[sessionId], sessionId, segment, FreqOrIndex, portNumber, ref portPower);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Appends a segment to the chosen table; its index is the count before the call.
+        /// </summary>
+        public uint AddFrequencyOrIndexBasedSegmentedSweepSegment(uint sessionId, short FreqOrIndex)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().AddFrequencyOrIndexBasedSegmentedSweepSegment(this, SessionList[sessionId], sessionId, FreqOrIndex);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Deletes one segment of the chosen table. Note that FreqOrIndex comes before segment
+        /// here.
+        /// </summary>
+        public uint DeleteFrequencyOrIndexBasedSegmentedSweepSegment(uint sessionId, short FreqOrIndex, short segment)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().DeleteFrequencyOrIndexBasedSegmentedSweepSegment(this, SessionList[sessionId], sessionId, FreqOrIndex, segment);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads the number of segments in the chosen table.
+        /// </summary>
+        public uint QueryFrequencyOrIndexBasedSegmentedSweepNumberOfSegments(uint sessionId, short FreqOrIndex, ref short numSegments)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().QueryFrequencyOrIndexBasedSegmentedSweepNumberOfSegments(this, SessionList[sessionId], sessionId, FreqOrIndex, ref numSegments);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Empties the chosen table; the other table is left as it was.
+        /// </summary>
+        public uint ClearAllFrequencyOrIndexBasedSegmentedSweepSegments(uint sessionId, short FreqOrIndex)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().ClearAllFrequencyOrIndexBasedSegmentedSweepSegments(this, SessionList[sessionId], sessionId, FreqOrIndex);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Saves the chosen table to a file; a write error comes back as a status.
+        /// </summary>
+        public uint SaveFrequencyOrIndexBasedSegmentedSweepConfiguration(uint sessionId, short FreqOrIndex, string fileNameWithPath)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().SaveFrequencyOrIndexBasedSegmentedSweepConfiguration(this, SessionList[sessionId], sessionId, FreqOrIndex, fileNameWithPath);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Replaces the chosen table with the one saved in the file.
+        /// </summary>
+        public uint RecallFrequencyOrIndexBasedSegmentedSweepConfiguration(uint sessionId, short FreqOrIndex, string fileNameWithPath)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = SegmentedSweep.Instance().RecallFrequencyOrIndexBasedSegmentedSweepConfiguration(this, SessionList[sessionId], sessionId, FreqOrIndex, fileNameWithPath);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        #endregion
+
+        #region MultipleSourceSetup Functions (band fields)
+
+        /// <summary>
+        /// Only validates the session; the handler does not store the start frequency.
+        /// </summary>
+        public uint SetStartFrequency(uint sessionId, double startFrequencyinhz)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().SetStartFrequency(this, SessionList[sessionId], sessionId, startFrequencyinhz);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; startFrequencyinhz keeps the caller's value.
+        /// </summary>
+        public uint GetStartFrequency(uint sessionId, ref double startFrequencyinhz)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().GetStartFrequency(this, SessionList[sessionId], sessionId, ref startFrequencyinhz);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; the handler does not store the stop frequency.
+        /// </summary>
+        public uint SetStopFrequency(uint sessionId, double stopFrequencyinhz)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().SetStopFrequency(this, SessionList[sessionId], sessionId, stopFrequencyinhz);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; stopFrequencyinhz keeps the caller's value.
+        /// </summary>
+        public uint GetStopFrequency(uint sessionId, ref double stopFrequencyinhz)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().GetStopFrequency(this, SessionList[sessionId], sessionId, ref stopFrequencyinhz);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; the handler does not store the CW mode.
+        /// </summary>
+        public uint SetCWMode(uint sessionId, bool cwMode)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().SetCWMode(this, SessionList[sessionId], sessionId, cwMode);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; cwMode keeps the caller's value.
+        /// </summary>
+        public uint GetCWMode(uint sessionId, ref bool cwMode)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().GetCWMode(this, SessionList[sessionId], sessionId, ref cwMode);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; use ConfigureMultipleSourceSrcReceiver to set a band's
+        /// multiplier.
+        /// </summary>
+        public uint SetMultiplier(uint sessionId, int bandNum, short srcorreceiver, int multiplier)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().SetMultiplier(this, SessionList[sessionId], sessionId, bandNum, srcorreceiver, multiplier);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; use GetMultipleSourceSetupBandParameters to read a band's
+        /// multiplier.
+        /// </summary>
+        public uint GetMultiplier(uint sessionId, int bandNum, short srcorreceiver, ref int multiplier)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().GetMultiplier(this, SessionList[sessionId], sessionId, bandNum, srcorreceiver, ref multiplier);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; use ConfigureMultipleSourceSrcReceiver to set a band's
+        /// divisor.
+        /// </summary>
+        public uint SetDivisor(uint sessionId, int bandNum, short srcorreceiver, int divisor)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().SetDivisor(this, SessionList[sessionId], sessionId, bandNum, srcorreceiver, divisor);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; use GetMultipleSourceSetupBandParameters to read a band's
+        /// divisor.
+        /// </summary>
+        public uint GetDivisor(uint sessionId, int bandNum, short srcorreceiver, ref int divisor)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().GetDivisor(this, SessionList[sessionId], sessionId, bandNum, srcorreceiver, ref divisor);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; use ConfigureMultipleSourceSrcReceiver to set a band's
+        /// offset.
+        /// </summary>
+        public uint SetOffsetFrequency(uint sessionId, int bandNum, short srcorreceiver, double offsetFrequency)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().SetOffsetFrequency(this, SessionList[sessionId], sessionId, bandNum, srcorreceiver, offsetFrequency);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Only validates the session; use GetMultipleSourceSetupBandParameters to read a band's
+        /// offset.
+        /// </summary>
+        public uint GetOffsetFrequency(uint sessionId, int bandNum, short srcorreceiver, ref double offsetFrequency)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = MultipleSourceSetup.Instance().GetOffsetFrequency(this, SessionList[sessionId], sessionId, bandNum, srcorreceiver, ref offsetFrequency);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        #endregion
+
+        #region EmbeddingDeEmbedding Functions (port, embed type, add)
+
+        /// <summary>
+        /// Sets the port (1 or 2) of the pending circuit; the port is validated with the session.
+        /// </summary>
+        public uint SetEmbeddingDeEmbeddingPortConfig(uint sessionId, short portNumber)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = EmbeddingDeEmbedding.Instance().SetEmbeddingDeEmbeddingPortConfig(this, SessionList[sessionId], sessionId, portNumber);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads the port of an added circuit. The incoming portNumber is validated first, so pass
+        /// 1 or 2.
+        /// </summary>
+        public uint GetEmbeddingDeEmbeddingPortConfig(uint sessionId, int circuitId, ref short portNumber)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = EmbeddingDeEmbedding.Instance().GetEmbeddingDeEmbeddingPortConfig(this, SessionList[sessionId], sessionId, circuitId, ref portNumber);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Sets embed (0) or de-embed (1) on the pending circuit; other values are stored as de-
+        /// embed.
+        /// </summary>
+        public uint SetEmbeddingDeEmbedding(uint sessionId, short emdebOrDeembed)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = EmbeddingDeEmbedding.Instance().SetEmbeddingDeEmbedding(this, SessionList[sessionId], sessionId, emdebOrDeembed);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Reads embed (0) or de-embed (1) from an added circuit.
+        /// </summary>
+        public uint GetEmbeddingDeEmbedding(uint sessionId, int circuitId, ref short emdebOrDeembed)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = EmbeddingDeEmbedding.Instance().GetEmbeddingDeEmbedding(this, SessionList[sessionId], sessionId, circuitId, ref emdebOrDeembed);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        /// <summary>
+        /// Adds the pending circuit to the session under the given id. With no Set call since the
+        /// last add, nothing is pending and a non-zero status comes back.
+        /// </summary>
+        public uint AddEmbeddingDeEmbeddingTwoPortNetwork(uint sessionId, int id)
+        {
+            uint rc = (int)BridgeResultCodeList.RC_OK;
+
+            try
+            {
+                rc = EmbeddingDeEmbedding.Instance().AddEmbeddingDeEmbeddingTwoPortNetwork(this, SessionList[sessionId], sessionId, id);
+            }
+            catch (Exception ex)
+            {
+                rc = HandleException(ex);
+            }
+            finally
+            {
+                SessionList[sessionId].SendCommit();
+            }
+
+            return (rc);
+        }
+
+        #endregion
+    
+
+        #region Calibration Functions
+
+        /// <summary>
+        /// Starts an automatic (AC module) calibration. Poll GetConnectTrueThru, GetConnectIsolation,
+        /// GetFlipModule and GetConnectACModuleToPort2 and answer each with its Continue… call,
+        /// until GetAutoCalComplete is true.
+        /// </summary>
+        public uint BeginCalibration(uint sessionId)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    SessionList[sessionId].BeginCalibration();
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Answers the true-thru prompt (GetConnectTrueThru) of an automatic calibration.
+        /// </summary>
+        public uint ContinueCalibrationWithTrueThru(uint sessionId)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    SessionList[sessionId].ContinueCalibrationWithTrueThru();
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Answers the isolation prompt (GetConnectIsolation) of an automatic calibration.
+        /// </summary>
+        public uint ContinueCalibrationWithIsolation(uint sessionId)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    SessionList[sessionId].ContinueCalibrationWithIsolation();
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Answers the flip-module prompt (GetFlipModule) of an adapter-removal calibration.
+        /// </summary>
+        public uint ContinueAdapterRemovalCalAfterFlippingModule(uint sessionId)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    SessionList[sessionId].ContinueAdapterRemovalCalAfterFlippingModule();
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Answers the module-to-port-2 prompt (GetConnectACModuleToPort2) of an automatic calibration.
+        /// </summary>
+        public uint ContinueCalibrationAfterACModulePort2Connection(uint sessionId)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    SessionList[sessionId].ContinueCalibrationAfterACModulePort2Connection();
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Measures a reflection standard on a port; GetIsLastRFStandardMeasurementDone reports the end.
+        /// </summary>
+        /// <param name="portNumber">1 or 2.</param>
+        /// <param name="standard">
+        /// The CalStandardModel value of a reflection standard: DirectMatch, Open, Short or
+        /// SlidingLoad1..6. Codes 0..2 (Mechanical, ElectronicSOL, Customer, as in
+        /// ConversionFunctions.GetAppropriateCalStandard) name kit kinds, not standards, and are rejected.
+        /// </param>
+        public uint MeasureRFCalReflectionStandard(uint sessionId, Int16 portNumber, uint standard)
+        {
+            uint status = 0;
+            NIVNAProduct devType = NIVNAProduct.Unassigned;
+            MTEnum.PortNumberEnum port = MTEnum.PortNumberEnum.NVNA_Unassigned;
+            MTEnum.CalStandardModel model = MTEnum.CalStandardModel.Open;
+
+            try
+            {
+                status = ValidateSession(sessionId, portNumber, out devType);
+                if (status == 0 && ConversionFunctions.GetAppropriatePortNumberEnum((UInt32)portNumber, ref port))
+                {
+                    if (!GetReflectionStandard(standard, ref model))
+                    {
+                        throw new VNAArgumentException(ExceptionEnum.enumArgumentInvalidException, "Invalid range.", "Invalid");
+                    }
+                    SessionList[sessionId].MeasureRFCalReflectionStandard(port, model);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Measures the thru standard on a transmission path; GetIsLastRFStandardMeasurementDone reports the end.
+        /// </summary>
+        /// <param name="transmissionPath">12 (port 1 to port 2), as ConversionFunctions.ConvertPortNumbertoCalPort codes it.</param>
+        /// <param name="thruType">0 true thru, 1 reciprocal (ConversionFunctions.GetAppropriateAutocalThruType).</param>
+        public uint MeasureRfCalTransmissionStandard(uint sessionId, Int16 transmissionPath, uint thruType)
+        {
+            uint status = 0;
+            MTEnum.TransmissionPort path = MTEnum.TransmissionPort.S12;
+            MTEnum.TrueReciprocal thru = MTEnum.TrueReciprocal.TrueThrough;
+
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0 && !GetTransmissionPath(transmissionPath, ref path))
+                {
+                    status = (uint)BridgeResultCodeList.RC_INVALID_PORT;
+                }
+                if (status == 0)
+                {
+                    if (!ConversionFunctions.GetAppropriateAutocalThruType(thruType, ref thru))
+                    {
+                        throw new VNAArgumentException(ExceptionEnum.enumArgumentInvalidException, "Invalid range.", "Invalid");
+                    }
+                    SessionList[sessionId].MeasureRfCalTransmissionStandard(path, thru == MTEnum.TrueReciprocal.Reciprocal);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Measures the isolation standard on a transmission path; GetIsLastRFStandardMeasurementDone reports the end.
+        /// </summary>
+        /// <param name="transmissionPath">12 (port 1 to port 2).</param>
+        public uint MeasureRFCalIsolationStandard(uint sessionId, Int16 transmissionPath)
+        {
+            uint status = 0;
+            MTEnum.TransmissionPort path = MTEnum.TransmissionPort.S12;
+
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0 && !GetTransmissionPath(transmissionPath, ref path))
+                {
+                    status = (uint)BridgeResultCodeList.RC_INVALID_PORT;
+                }
+                if (status == 0)
+                {
+                    SessionList[sessionId].MeasureRFCalIsolationStandard(path);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Measures one LRX line (on a transmission path) or match (on a port) after BeginCalibration.
+        /// Only the argument that the device type uses is checked.
+        /// </summary>
+        /// <param name="transmissionPath">12, for a line.</param>
+        /// <param name="portNumber">1 or 2, for a match.</param>
+        /// <param name="deviceType">LRXDeviceType value: 0 line, 1 match.</param>
+        /// <param name="device">LRXDevicesNum value: 0..3 for devices 1..4.</param>
+        public uint MeasureLRXLineMatch(uint sessionId, Int16 transmissionPath, Int16 portNumber, uint deviceType, uint device)
+        {
+            uint status = 0;
+            MTEnum.TransmissionPort path = MTEnum.TransmissionPort.S12;
+            MTEnum.PortNumberEnum port = MTEnum.PortNumberEnum.Port1;
+            MTEnum.LRXDeviceType type = MTEnum.LRXDeviceType.Line;
+            MTEnum.LRXDevicesNum deviceNum = MTEnum.LRXDevicesNum.Device1;
+
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    if (!GetDefinedEnum(deviceType, ref type) || !GetDefinedEnum(device, ref deviceNum))
+                    {
+                        throw new VNAArgumentException(ExceptionEnum.enumArgumentInvalidException, "Invalid range.", "Invalid");
+                    }
+                    if (type == MTEnum.LRXDeviceType.Line && !GetTransmissionPath(transmissionPath, ref path))
+                    {
+                        status = (uint)BridgeResultCodeList.RC_INVALID_PORT;
+                    }
+                    else if (type == MTEnum.LRXDeviceType.Match && !ConversionFunctions.GetAppropriatePortNumberEnum((UInt32)portNumber, ref port))
+                    {
+                        status = (uint)BridgeResultCodeList.RC_INVALID_PORT;
+                    }
+                }
+                if (status == 0)
+                {
+                    SessionList[sessionId].MeasureLRXLineMatch(path, port, type, deviceNum);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Starts a power calibration on a port and returns at once. Poll GetPowerCalInProgress and the
+        /// Linear… (power sweep) or Flatness… (frequency sweep) flags for the outcome.
+        /// Refused with RC_MEASUREMENT_IN_PROGRESS while a power calibration is running.
+        /// </summary>
+        /// <param name="portNumber">1 or 2.</param>
+        /// <param name="powerCalType">PowerCalibrationType value: 0 power sweep (linear), 1 frequency sweep (flatness).</param>
+        public uint PerformPowerCalibration(uint sessionId, Int16 portNumber, uint powerCalType)
+        {
+            uint status = 0;
+            NIVNAProduct devType = NIVNAProduct.Unassigned;
+            MTEnum.PortNumberEnum port = MTEnum.PortNumberEnum.NVNA_Unassigned;
+            PowerCalibrationType calType = PowerCalibrationType.Unassigned;
+
+            try
+            {
+                status = ValidateSession(sessionId, portNumber, out devType);
+                if (status == 0 && ConversionFunctions.GetAppropriatePortNumberEnum((UInt32)portNumber, ref port))
+                {
+                    if (!GetPowerCalibrationType(powerCalType, ref calType))
+                    {
+                        throw new VNAArgumentException(ExceptionEnum.enumArgumentInvalidException, "Invalid range.", "Invalid");
+                    }
+                    SessionList[sessionId].PerformPowerCalibration(port, calType);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Aborts the running power calibration; pass the port and type given to PerformPowerCalibration.
+        /// May wait up to 10 s for the calibration to accept the abort.
+        /// </summary>
+        public uint AbortPowerCalibration(uint sessionId, Int16 portNumber, uint powerCalType)
+        {
+            uint status = 0;
+            NIVNAProduct devType = NIVNAProduct.Unassigned;
+            MTEnum.PortNumberEnum port = MTEnum.PortNumberEnum.NVNA_Unassigned;
+            PowerCalibrationType calType = PowerCalibrationType.Unassigned;
+
+            try
+            {
+                status = ValidateSession(sessionId, portNumber, out devType);
+                if (status == 0 && ConversionFunctions.GetAppropriatePortNumberEnum((UInt32)portNumber, ref port))
+                {
+                    if (!GetPowerCalibrationType(powerCalType, ref calType))
+                    {
+                        throw new VNAArgumentException(ExceptionEnum.enumArgumentInvalidException, "Invalid range.", "Invalid");
+                    }
+                    SessionList[sessionId].AbortPowerCalibration(port, calType);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Runs the IF calibration; GetIFCalibrationSuccessful reports the result.
+        /// </summary>
+        public uint PerformIFCalibration(uint sessionId)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    SessionList[sessionId].PerformIFCalibration();
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Starts a receiver calibration. Follow it with WaitForReceiverCalibrationCompletion and
+        /// IsReceiverCalibrationSuccessful.
+        /// </summary>
+        /// <param name="receiverType">MeasChannelEnum value of the receiver (0 reference).</param>
+        /// <param name="receiverPort">1 or 2.</param>
+        /// <param name="drivingPort">1 or 2.</param>
+        public uint PerformReceiverCalibration(uint sessionId, uint receiverType, Int16 receiverPort, Int16 drivingPort)
+        {
+            uint status = 0;
+            NIVNAProduct devType = NIVNAProduct.Unassigned;
+            MTEnum.PortNumberEnum rcvrPort = MTEnum.PortNumberEnum.NVNA_Unassigned;
+            MTEnum.PortNumberEnum drvPort = MTEnum.PortNumberEnum.NVNA_Unassigned;
+            MTEnum.MeasChannelEnum receiver = MTEnum.MeasChannelEnum.Reference;
+
+            try
+            {
+                status = ValidateSession(sessionId, receiverPort, out devType);
+                if (status == 0)
+                {
+                    status = ValidatePortNumberInput(devType, drivingPort);
+                }
+                if (status == 0 &&
+                    ConversionFunctions.GetAppropriatePortNumberEnum((UInt32)receiverPort, ref rcvrPort) &&
+                    ConversionFunctions.GetAppropriatePortNumberEnum((UInt32)drivingPort, ref drvPort))
+                {
+                    if (!GetDefinedEnum(receiverType, ref receiver))
+                    {
+                        throw new VNAArgumentException(ExceptionEnum.enumArgumentInvalidException, "Invalid range.", "Invalid");
+                    }
+                    SessionList[sessionId].PerformReceiverCalibration(receiver, rcvrPort, drvPort);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Waits up to waitTime ms for the receiver calibration; complete is false on timeout (status 0).
+        /// </summary>
+        public uint WaitForReceiverCalibrationCompletion(uint sessionId, int waitTime, ref Boolean complete)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    SessionList[sessionId].WaitForReceiverCalibrationCompletion(waitTime, ref complete);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True when the last receiver calibration of that receiver on that port passed.
+        /// </summary>
+        /// <param name="receiverPort">1 or 2.</param>
+        /// <param name="receiverType">MeasChannelEnum value, as for PerformReceiverCalibration.</param>
+        public uint IsReceiverCalibrationSuccessful(uint sessionId, Int16 receiverPort, uint receiverType, ref Boolean successful)
+        {
+            uint status = 0;
+            NIVNAProduct devType = NIVNAProduct.Unassigned;
+            MTEnum.PortNumberEnum rcvrPort = MTEnum.PortNumberEnum.NVNA_Unassigned;
+            MTEnum.MeasChannelEnum receiver = MTEnum.MeasChannelEnum.Reference;
+            MTEnum.CalStatus calStatus = MTEnum.CalStatus.Fail;
+
+            try
+            {
+                status = ValidateSession(sessionId, receiverPort, out devType);
+                if (status == 0 && ConversionFunctions.GetAppropriatePortNumberEnum((UInt32)receiverPort, ref rcvrPort))
+                {
+                    if (!GetDefinedEnum(receiverType, ref receiver))
+                    {
+                        throw new VNAArgumentException(ExceptionEnum.enumArgumentInvalidException, "Invalid range.", "Invalid");
+                    }
+                    SessionList[sessionId].IsReceiverCalibrationSuccessful(rcvrPort, receiver, ref calStatus);
+                    successful = (calStatus == MTEnum.CalStatus.Pass);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Recalls a saved channel setup with its calibration. An empty path is refused.
+        /// </summary>
+        public uint RecallSetupAndCal(uint sessionId, string fileName)
+        {
+            uint status = 0;
+            try
+            {
+                status = isValidString(fileName, sessionId);
+                if (status == 0)
+                {
+                    SessionList[sessionId].RecallSetupAndCal(fileName);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Loads a flatness power calibration file. An empty path is refused.
+        /// </summary>
+        public uint RecallFlatnessPowerCal(uint sessionId, string fileNameWithPath)
+        {
+            uint status = 0;
+            try
+            {
+                status = isValidString(fileNameWithPath, sessionId);
+                if (status == 0)
+                {
+                    SessionList[sessionId].RecallFlatnessPowerCal(fileNameWithPath);
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            finally
+            {
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Runs the trigger self test (waits up to 1 s); passed tells whether it passed.
+        /// </summary>
+        public uint PerformTriggerSelftest(uint sessionId, ref Boolean passed)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    passed = SessionList[sessionId].PerformTriggerSelftest();
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True once the automatic calibration has ended (passed, failed or aborted).
+        /// </summary>
+        public uint GetAutoCalComplete(uint sessionId, ref Boolean complete)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    complete = SessionList[sessionId].AutoCalComplete;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True when the automatic calibration reported Done.
+        /// </summary>
+        public uint GetAutoCalibrationPassed(uint sessionId, ref Boolean passed)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    passed = SessionList[sessionId].AutoCalibrationPassed;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True while the automatic calibration waits for ContinueCalibrationWithTrueThru.
+        /// </summary>
+        public uint GetConnectTrueThru(uint sessionId, ref Boolean connect)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    connect = SessionList[sessionId].ConnectTrueThru;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True while the automatic calibration waits for ContinueCalibrationWithIsolation.
+        /// </summary>
+        public uint GetConnectIsolation(uint sessionId, ref Boolean connect)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    connect = SessionList[sessionId].ConnectIsolation;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True while the calibration waits for ContinueAdapterRemovalCalAfterFlippingModule.
+        /// </summary>
+        public uint GetFlipModule(uint sessionId, ref Boolean flip)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    flip = SessionList[sessionId].FlipModule;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True while the calibration waits for ContinueCalibrationAfterACModulePort2Connection.
+        /// </summary>
+        public uint GetConnectACModuleToPort2(uint sessionId, ref Boolean connect)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    connect = SessionList[sessionId].ConnectACModuleToPort2;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True when the last IF calibration passed.
+        /// </summary>
+        public uint GetIFCalibrationSuccessful(uint sessionId, ref Boolean successful)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    successful = SessionList[sessionId].IFCalibrationSuccessful;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True once the power-sweep (linear) power calibration has reported its status.
+        /// </summary>
+        public uint GetLinearPowerCalibrationComplete(uint sessionId, ref Boolean complete)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    complete = SessionList[sessionId].LinearPowerCalibrationComplete;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True when the power-sweep (linear) power calibration passed.
+        /// </summary>
+        public uint GetLinearPowerCalibrationSuccessful(uint sessionId, ref Boolean successful)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    successful = SessionList[sessionId].LinearPowerCalibrationSuccessful;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True once the frequency-sweep (flatness) power calibration has ended.
+        /// </summary>
+        public uint GetFlatnessPowerCalibrationComplete(uint sessionId, ref Boolean complete)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    complete = SessionList[sessionId].FlatnessPowerCalibrationComplete;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True when the frequency-sweep (flatness) power calibration passed.
+        /// </summary>
+        public uint GetFlatnessPowerCalibrationSuccessful(uint sessionId, ref Boolean successful)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    successful = SessionList[sessionId].FlatnessPowerCalibrationSuccessful;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// False when the power meter warned that the calibration is out of its frequency range.
+        /// </summary>
+        public uint GetCalibrationInPowerMeterFrequencyRange(uint sessionId, ref Boolean inRange)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    inRange = SessionList[sessionId].CalibrationInPowerMeterFrequencyRange;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// False when the power meter asked to check its connection during the power calibration.
+        /// </summary>
+        public uint GetPowerMeterCheckConnectivityGood(uint sessionId, ref Boolean good)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    good = SessionList[sessionId].PowerMeterCheckConnectivityGood;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Progress (percent) of the running power calibration; back to 0 once it reaches 100.
+        /// </summary>
+        public uint GetPowerCalibrationPercentageCompleted(uint sessionId, ref float percentage)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    percentage = SessionList[sessionId].PowerCalibrationPercentageCompleted;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// True while a power calibration (either type) is running.
+        /// </summary>
+        public uint GetPowerCalInProgress(uint sessionId, ref Boolean inProgress)
+        {
+            uint status = 0;
+            try
+            {
+                status = ValidateSession(sessionId);
+                if (status == 0)
+                {
+                    inProgress = SessionList[sessionId].PowerCalInProgress;
+                }
+            }
+            catch (Exception e)
+            {
+                status = HandleException(e);
+            }
+            return status;
+        }
+
+        /// <summary>
+        /// Transmission path code to TransmissionPort, through ConvertPortNumbertoCalPort and
+        /// ConvertsCalPortToTransmissionPort. Single ports (1, 2) are no path and are refused.
+        /// </summary>
+        private static bool GetTransmissionPath(Int16 code, ref MTEnum.TransmissionPort path)
+        {
+            MTEnum.CalPort calPort;
+
+            if (!ConversionFunctions.ConvertPortNumbertoCalPort(code, out calPort) ||
+                calPort == MTEnum.CalPort.Port1 || calPort == MTEnum.CalPort.Port2)
+            {
+                return false;
+            }
+            path = ConversionFunctions.ConvertsCalPortToTransmissionPort(calPort);
+            return true;
+        }
+
+        /// <summary>
+        /// CalStandardModel value to model, for the reflection standards SessionObject measures.
+        /// </summary>
+        private static bool GetReflectionStandard(uint code, ref MTEnum.CalStandardModel model)
+        {
+            MTEnum.CalStandardModel m = MTEnum.CalStandardModel.Open;
+
+            if (!GetDefinedEnum(code, ref m))
+            {
+                return false;
+            }
+            switch (m)
+            {
+                case MTEnum.CalStandardModel.DirectMatch:
+                case MTEnum.CalStandardModel.Open:
+                case MTEnum.CalStandardModel.Short:
+                case MTEnum.CalStandardModel.SlidingLoad1:
+                case MTEnum.CalStandardModel.SlidingLoad2:
+                case MTEnum.CalStandardModel.SlidingLoad3:
+                case MTEnum.CalStandardModel.SlidingLoad4:
+                case MTEnum.CalStandardModel.SlidingLoad5:
+                case MTEnum.CalStandardModel.SlidingLoad6:
+                    model = m;
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// PowerCalibrationType value to type: PowerSweep or FrequencySweep; Unassigned is refused.
+        /// </summary>
+        private static bool GetPowerCalibrationType(uint code, ref PowerCalibrationType type)
+        {
+            PowerCalibrationType t = PowerCalibrationType.Unassigned;
+
+            if (!GetDefinedEnum(code, ref t) || t == PowerCalibrationType.Unassigned)
+            {
+                return false;
+            }
+            type = t;
+            return true;
+        }
+
+        /// <summary>
+        /// Numeric host code to the enum member of that value; false if the enum has none.
+        /// </summary>
+        private static bool GetDefinedEnum<T>(uint code, ref T value) where T : struct, Enum
+        {
+            foreach (T member in Enum.GetValues<T>())
+            {
+                if (Convert.ToInt64(member) == (long)code)
+                {
+                    value = member;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        #endregion
+    
     }
 }

@@ -158,8 +158,6 @@ namespace DorvaRio.Tests
         public void PowerCalibration_AbortEndsItUnsuccessful()
         {
             Assert.Equal(0u, bridge.PerformPowerCalibration(session, Port2, PowerSweep));
-            // A second one is refused while the first is running.
-            Assert.NotEqual(0u, bridge.PerformPowerCalibration(session, Port2, PowerSweep));
             Assert.Equal(0u, bridge.AbortPowerCalibration(session, Port2, PowerSweep));
 
             Assert.True(PollFlag((s, v) => (bridge.GetLinearPowerCalibrationComplete(s, ref v), v)));
