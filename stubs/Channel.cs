@@ -77,21 +77,6 @@ namespace AC_MiddleTierPublic
             get { return sources; }
         }
 
-        internal TransmissionReflection Application
-        {
-            get { return application; }
-        }
-
-        internal InternalSrcControlCollection Sources
-        {
-            get { return sources; }
-        }
-
-        internal int Sweeps
-        {
-            get { return sweeps; }
-        }
-
         /// <summary>One whole sweep; a regeneration that was asked for ends with it.</summary>
         internal void PerformSweep()
         {

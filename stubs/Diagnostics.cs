@@ -61,10 +61,7 @@ namespace AC_MiddleTierPublic
 
         public void Perform(SelfTestType testType)
         {
-            if (!StandInText.IsDefined(testType))
-            {
-                throw system.Log.RejectArgument("Self test " + testType + " does not exist", "testType");
-            }
+            system.Log.CheckDefined(testType, "Self test " + testType + " does not exist", "testType");
             complete.Reset();
             string reason = null;
             if (!system.IsRunning)
@@ -185,8 +182,8 @@ namespace AC_MiddleTierPublic
     }
 
     /// <summary>
-    /// Vesuvius hardware calibration: its time stamp, and the flatness power calibration loaded from
-    /// a plain-text file: a first line "FlatnessPowerCal", then lines "Port1 frequencyHz correctionDb".
+    /// Vesuvius hardware calibration: its time stamp, and the check of a flatness power calibration
+    /// file: a plain-text file with a first line "FlatnessPowerCal", then lines "Port1 frequencyHz correctionDb".
     /// </summary>
     public partial class VesuviusCal : IVesuviusCal
     {
@@ -194,9 +191,6 @@ namespace AC_MiddleTierPublic
 
         private readonly SystemControl system;
         private TimeStamp stamp;
-
-        /// <summary>Per test port: frequency (Hz) → correction (dB), from the last file loaded.</summary>
-        internal readonly Dictionary<PortNumberEnum, SortedList<double, double>> FlatnessCorrections = new Dictionary<PortNumberEnum, SortedList<double, double>>();
 
         internal VesuviusCal(SystemControl system, TimeStamp factoryStamp)
         {
@@ -233,7 +227,6 @@ namespace AC_MiddleTierPublic
                 system.Log.Error("Flatness power calibration rejected: " + fileName + " is not a flatness calibration file");
                 return false;
             }
-            Dictionary<PortNumberEnum, SortedList<double, double>> loaded = new Dictionary<PortNumberEnum, SortedList<double, double>>();
             for (int i = 1; i < content.Count; i++)
             {
                 string[] parts = content[i].Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
@@ -246,18 +239,6 @@ namespace AC_MiddleTierPublic
                     system.Log.Error("Flatness power calibration rejected: line " + (i + 1) + " of " + fileName + " is not \"Port frequencyHz correctionDb\"");
                     return false;
                 }
-                SortedList<double, double> table;
-                if (!loaded.TryGetValue(port, out table))
-                {
-                    table = new SortedList<double, double>();
-                    loaded[port] = table;
-                }
-                table[frequency] = correction;
-            }
-            FlatnessCorrections.Clear();
-            foreach (KeyValuePair<PortNumberEnum, SortedList<double, double>> entry in loaded)
-            {
-                FlatnessCorrections[entry.Key] = entry.Value;
             }
             system.Log.Info("Flatness power calibration loaded from " + fileName + " (" + (content.Count - 1) + " points)");
             return true;

@@ -3,10 +3,11 @@
 // There is no hardware: each wrapper keeps a static list of simulated devices, which the
 // example or a test fills with the stand-in's own setup call SetSimulatedDevices. Enumerate and
 // GetDeviceInfo read that list; Register/UnRegister keep the set of devices in use. Every call
-// appends a line to the wrapper's ServiceLog, and every rejected call a line starting with
-// "Error:". Readers of ServiceLog should lock on it, as the wrappers do when they append.
+// appends a line to the wrapper's service log, and every rejected call a line starting with
+// "Error:". Both wrappers delegate all of this to a SimulatedDeviceList of their record type.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using DriverConstants;
 
 namespace DriverWrapper_Vesuvius
@@ -56,15 +57,9 @@ namespace DriverWrapper_Vesuvius
             public uint[] PciBarSize;
         }
 
-        /// <summary>Number of PCI base address registers kept per device.</summary>
-        private const int PciBarCount = 6;
-
-        /// <summary>What the wrapper did, one line per call; rejected calls start with "Error:".</summary>
-        internal static readonly List<string> ServiceLog = new List<string>();
-
-        private static readonly object SyncRoot = new object();
-        private static readonly List<WD_Vesuvius_Device_Info> devices = new List<WD_Vesuvius_Device_Info>();
-        private static readonly HashSet<uint> registered = new HashSet<uint>();
+        /// <summary>The simulated Vesuvius devices, the registered ones and the wrapper's service log.</summary>
+        internal static readonly SimulatedDeviceList<WD_Vesuvius_Device_Info> Devices =
+            new SimulatedDeviceList<WD_Vesuvius_Device_Info>("Vesuvius", "WD_Vesuvius_", delegate (WD_Vesuvius_Device_Info info) { return info.UniqueId; });
 
         /// <summary>
         /// The stand-in's own setup call: replaces the list of simulated devices and clears the
@@ -72,46 +67,19 @@ namespace DriverWrapper_Vesuvius
         /// </summary>
         public static void SetSimulatedDevices(params WD_Vesuvius_Device_Info[] simulatedDevices)
         {
-            lock (SyncRoot)
-            {
-                devices.Clear();
-                registered.Clear();
-                if (simulatedDevices != null)
-                {
-                    foreach (WD_Vesuvius_Device_Info info in simulatedDevices)
-                    {
-                        devices.Add(Copy(info));
-                    }
-                }
-                Log("SetSimulatedDevices: " + devices.Count + " simulated Vesuvius device(s) listed, none registered.");
-            }
+            Devices.SetSimulatedDevices(simulatedDevices);
         }
 
         /// <summary>Gives the number of listed devices.</summary>
         public static WD_Vesuvius_RetType WD_Vesuvius_EnumerateDevices(ref uint numDevices)
         {
-            lock (SyncRoot)
-            {
-                numDevices = (uint)devices.Count;
-                Log("WD_Vesuvius_EnumerateDevices: " + numDevices + " device(s).");
-                return WD_Vesuvius_RetType.FINE;
-            }
+            return (WD_Vesuvius_RetType)Devices.EnumerateDevices(ref numDevices);
         }
 
         /// <summary>Copies the listed record at index; DeviceNotFound past the end of the list.</summary>
         public static WD_Vesuvius_RetType WD_Vesuvius_GetDeviceInfo(uint index, ref WD_Vesuvius_Device_Info info)
         {
-            lock (SyncRoot)
-            {
-                if (index >= (uint)devices.Count)
-                {
-                    Log("Error: WD_Vesuvius_GetDeviceInfo: no device at index " + index + " (" + devices.Count + " listed).");
-                    return WD_Vesuvius_RetType.WD_Vesuvius_RetType_DeviceNotFound;
-                }
-                info = Copy(devices[(int)index]);
-                Log("WD_Vesuvius_GetDeviceInfo: index " + index + ", unique id 0x" + info.UniqueId.ToString("X") + ".");
-                return WD_Vesuvius_RetType.FINE;
-            }
+            return (WD_Vesuvius_RetType)Devices.GetDeviceInfo(index, ref info);
         }
 
         /// <summary>
@@ -120,82 +88,19 @@ namespace DriverWrapper_Vesuvius
         /// </summary>
         public static WD_Vesuvius_RetType WD_Vesuvius_RegisterDevice(uint deviceId)
         {
-            lock (SyncRoot)
-            {
-                if (!IsListed(deviceId))
-                {
-                    Log("Error: WD_Vesuvius_RegisterDevice: device 0x" + deviceId.ToString("X") + " is not listed.");
-                    return WD_Vesuvius_RetType.WD_Vesuvius_RetType_DeviceNotFound;
-                }
-                if (!registered.Add(deviceId))
-                {
-                    Log("Error: WD_Vesuvius_RegisterDevice: device 0x" + deviceId.ToString("X") + " is already in use.");
-                    return WD_Vesuvius_RetType.WD_Vesuvius_RetType_DeviceInUse;
-                }
-                Log("WD_Vesuvius_RegisterDevice: device 0x" + deviceId.ToString("X") + " registered.");
-                return WD_Vesuvius_RetType.WD_Vesuvius_RetType_NoError;
-            }
+            return (WD_Vesuvius_RetType)Devices.RegisterDevice(deviceId);
         }
 
         /// <summary>Releases a device, if it was registered.</summary>
         public static WD_Vesuvius_RetType WD_Vesuvius_UnRegisterDevice(uint deviceId)
         {
-            lock (SyncRoot)
-            {
-                // A simulated session was never registered, yet its close unregisters too:
-                // releasing a device that is not in use has nothing to do.
-                Log("WD_Vesuvius_UnRegisterDevice: device 0x" + deviceId.ToString("X") + (registered.Remove(deviceId) ? " unregistered." : " was not registered."));
-                return WD_Vesuvius_RetType.WD_Vesuvius_RetType_NoError;
-            }
+            return (WD_Vesuvius_RetType)Devices.UnRegisterDevice(deviceId);
         }
 
         /// <summary>Ends an enumeration.</summary>
         public static WD_Vesuvius_RetType WD_Vesuvius_FinishEnumerateDevices()
         {
-            lock (SyncRoot)
-            {
-                Log("WD_Vesuvius_FinishEnumerateDevices: enumeration finished.");
-                return WD_Vesuvius_RetType.FINE;
-            }
-        }
-
-        private static bool IsListed(uint deviceId)
-        {
-            foreach (WD_Vesuvius_Device_Info info in devices)
-            {
-                if (info.UniqueId == deviceId)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        /// <summary>A copy that shares no array with the original, with 6 BAR entries at least.</summary>
-        private static WD_Vesuvius_Device_Info Copy(WD_Vesuvius_Device_Info info)
-        {
-            WD_Vesuvius_Device_Info copy = info;
-            copy.PciBarAddr = CopyBars(info.PciBarAddr);
-            copy.PciBarSize = CopyBars(info.PciBarSize);
-            return copy;
-        }
-
-        private static uint[] CopyBars(uint[] bars)
-        {
-            uint[] copy = new uint[bars == null ? PciBarCount : System.Math.Max(PciBarCount, bars.Length)];
-            if (bars != null)
-            {
-                Array.Copy(bars, copy, bars.Length);
-            }
-            return copy;
-        }
-
-        private static void Log(string line)
-        {
-            lock (ServiceLog)
-            {
-                ServiceLog.Add(line);
-            }
+            return (WD_Vesuvius_RetType)Devices.FinishEnumerateDevices();
         }
     }
 }
@@ -244,134 +149,154 @@ namespace DriverConstants
         /// <summary>PCI BAR sizes, 6 entries.</summary>
         public uint[] PciBarSize;
     }
-}
 
-namespace DriverWrapper_Krakatoa
-{
-    public static class KrakatoaDriverWrapper
+    /// <summary>
+    /// Result of a SimulatedDeviceList call, with the values of WD_Vesuvius_RetType and
+    /// WD_Driver_RetType, to which each wrapper casts it.
+    /// </summary>
+    internal enum SimulatedDeviceResult
+    {
+        Fine = 0,
+        DeviceNotFound = 1,
+        DeviceInUse = 2
+    }
+
+    /// <summary>
+    /// What both driver wrappers do, for the device record type of one: the list of simulated
+    /// devices, the set of registered ones and the wrapper's service log. Every call appends a
+    /// line to the log, named after the wrapper's call (callPrefix + name); a rejected call a
+    /// line starting with "Error:".
+    /// </summary>
+    internal sealed class SimulatedDeviceList<TInfo> where TInfo : struct
     {
         /// <summary>Number of PCI base address registers kept per device.</summary>
         private const int PciBarCount = 6;
 
-        /// <summary>What the wrapper did, one line per call; rejected calls start with "Error:".</summary>
-        internal static readonly List<string> ServiceLog = new List<string>();
+        private readonly object syncRoot = new object();
+        private readonly List<string> serviceLog = new List<string>();
+        private readonly List<TInfo> devices = new List<TInfo>();
+        private readonly HashSet<uint> registered = new HashSet<uint>();
+        private readonly string family;
+        private readonly string callPrefix;
+        private readonly Func<TInfo, uint> uniqueId;
 
-        private static readonly object SyncRoot = new object();
-        private static readonly List<WD_Driver_Device_Info> devices = new List<WD_Driver_Device_Info>();
-        private static readonly HashSet<uint> registered = new HashSet<uint>();
-
-        /// <summary>
-        /// The stand-in's own setup call: replaces the list of simulated devices and clears the
-        /// set of registered ones. The records are copied.
-        /// </summary>
-        public static void SetSimulatedDevices(params WD_Driver_Device_Info[] simulatedDevices)
+        internal SimulatedDeviceList(string family, string callPrefix, Func<TInfo, uint> uniqueId)
         {
-            lock (SyncRoot)
+            this.family = family;
+            this.callPrefix = callPrefix;
+            this.uniqueId = uniqueId;
+        }
+
+        internal void SetSimulatedDevices(TInfo[] simulatedDevices)
+        {
+            lock (syncRoot)
             {
                 devices.Clear();
                 registered.Clear();
                 if (simulatedDevices != null)
                 {
-                    foreach (WD_Driver_Device_Info info in simulatedDevices)
+                    foreach (TInfo info in simulatedDevices)
                     {
                         devices.Add(Copy(info));
                     }
                 }
-                Log("SetSimulatedDevices: " + devices.Count + " simulated Krakatoa device(s) listed, none registered.");
+                Log("SetSimulatedDevices: " + devices.Count + " simulated " + family + " device(s) listed, none registered.");
             }
         }
 
-        /// <summary>Gives the number of listed devices.</summary>
-        public static WD_Driver_RetType WD_Driver_EnumerateDevices(ref uint numDevices)
+        internal SimulatedDeviceResult EnumerateDevices(ref uint numDevices)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
                 numDevices = (uint)devices.Count;
-                Log("WD_Driver_EnumerateDevices: " + numDevices + " device(s).");
-                return WD_Driver_RetType.NV_FINE;
+                Log(callPrefix + "EnumerateDevices: " + numDevices + " device(s).");
+                return SimulatedDeviceResult.Fine;
             }
         }
 
-        /// <summary>Copies the listed record at index; DeviceNotFound past the end of the list.</summary>
-        public static WD_Driver_RetType WD_Driver_GetDeviceInfo(uint index, ref WD_Driver_Device_Info info)
+        internal SimulatedDeviceResult GetDeviceInfo(uint index, ref TInfo info)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
                 if (index >= (uint)devices.Count)
                 {
-                    Log("Error: WD_Driver_GetDeviceInfo: no device at index " + index + " (" + devices.Count + " listed).");
-                    return WD_Driver_RetType.WD_Driver_RetType_DeviceNotFound;
+                    Log("Error: " + callPrefix + "GetDeviceInfo: no device at index " + index + " (" + devices.Count + " listed).");
+                    return SimulatedDeviceResult.DeviceNotFound;
                 }
                 info = Copy(devices[(int)index]);
-                Log("WD_Driver_GetDeviceInfo: index " + index + ", unique id 0x" + info.UniqueId.ToString("X") + ".");
-                return WD_Driver_RetType.NV_FINE;
+                Log(callPrefix + "GetDeviceInfo: index " + index + ", unique id 0x" + uniqueId(info).ToString("X") + ".");
+                return SimulatedDeviceResult.Fine;
             }
         }
 
-        /// <summary>
-        /// Marks the listed device whose UniqueId is deviceId as in use. DeviceNotFound if no
-        /// listed device has that id, DeviceInUse if it is registered already.
-        /// </summary>
-        public static WD_Driver_RetType WD_Driver_RegisterDevice(uint deviceId)
+        internal SimulatedDeviceResult RegisterDevice(uint deviceId)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
-                if (!IsListed(deviceId))
+                if (!devices.Exists(delegate (TInfo info) { return uniqueId(info) == deviceId; }))
                 {
-                    Log("Error: WD_Driver_RegisterDevice: device 0x" + deviceId.ToString("X") + " is not listed.");
-                    return WD_Driver_RetType.WD_Driver_RetType_DeviceNotFound;
+                    Log("Error: " + callPrefix + "RegisterDevice: device 0x" + deviceId.ToString("X") + " is not listed.");
+                    return SimulatedDeviceResult.DeviceNotFound;
                 }
                 if (!registered.Add(deviceId))
                 {
-                    Log("Error: WD_Driver_RegisterDevice: device 0x" + deviceId.ToString("X") + " is already in use.");
-                    return WD_Driver_RetType.WD_Driver_RetType_DeviceInUse;
+                    Log("Error: " + callPrefix + "RegisterDevice: device 0x" + deviceId.ToString("X") + " is already in use.");
+                    return SimulatedDeviceResult.DeviceInUse;
                 }
-                Log("WD_Driver_RegisterDevice: device 0x" + deviceId.ToString("X") + " registered.");
-                return WD_Driver_RetType.WD_Driver_RetType_NoError;
+                Log(callPrefix + "RegisterDevice: device 0x" + deviceId.ToString("X") + " registered.");
+                return SimulatedDeviceResult.Fine;
             }
         }
 
-        /// <summary>Releases a device, if it was registered.</summary>
-        public static WD_Driver_RetType WD_Driver_UnRegisterDevice(uint deviceId)
+        internal SimulatedDeviceResult UnRegisterDevice(uint deviceId)
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
                 // A simulated session was never registered, yet its close unregisters too:
                 // releasing a device that is not in use has nothing to do.
-                Log("WD_Driver_UnRegisterDevice: device 0x" + deviceId.ToString("X") + (registered.Remove(deviceId) ? " unregistered." : " was not registered."));
-                return WD_Driver_RetType.WD_Driver_RetType_NoError;
+                Log(callPrefix + "UnRegisterDevice: device 0x" + deviceId.ToString("X") + (registered.Remove(deviceId) ? " unregistered." : " was not registered."));
+                return SimulatedDeviceResult.Fine;
             }
         }
 
-        /// <summary>Ends an enumeration.</summary>
-        public static WD_Driver_RetType WD_Driver_FinishEnumerateDevices()
+        internal SimulatedDeviceResult FinishEnumerateDevices()
         {
-            lock (SyncRoot)
+            lock (syncRoot)
             {
-                Log("WD_Driver_FinishEnumerateDevices: enumeration finished.");
-                return WD_Driver_RetType.NV_FINE;
+                Log(callPrefix + "FinishEnumerateDevices: enumeration finished.");
+                return SimulatedDeviceResult.Fine;
             }
         }
 
-        private static bool IsListed(uint deviceId)
+        /// <summary>A copy of the service log's lines.</summary>
+        internal List<string> LogLines()
         {
-            foreach (WD_Driver_Device_Info info in devices)
+            lock (serviceLog)
             {
-                if (info.UniqueId == deviceId)
+                return new List<string>(serviceLog);
+            }
+        }
+
+        internal void ClearLog()
+        {
+            lock (serviceLog)
+            {
+                serviceLog.Clear();
+            }
+        }
+
+        /// <summary>A copy that shares no array with the original: each uint[] (the PCI BARs) is copied, with 6 entries at least.</summary>
+        private static TInfo Copy(TInfo info)
+        {
+            object copy = info;
+            foreach (FieldInfo field in typeof(TInfo).GetFields())
+            {
+                if (field.FieldType == typeof(uint[]))
                 {
-                    return true;
+                    field.SetValue(copy, CopyBars((uint[])field.GetValue(copy)));
                 }
             }
-            return false;
-        }
-
-        /// <summary>A copy that shares no array with the original, with 6 BAR entries at least.</summary>
-        private static WD_Driver_Device_Info Copy(WD_Driver_Device_Info info)
-        {
-            WD_Driver_Device_Info copy = info;
-            copy.PciBarAddr = CopyBars(info.PciBarAddr);
-            copy.PciBarSize = CopyBars(info.PciBarSize);
-            return copy;
+            return (TInfo)copy;
         }
 
         private static uint[] CopyBars(uint[] bars)
@@ -384,12 +309,64 @@ namespace DriverWrapper_Krakatoa
             return copy;
         }
 
-        private static void Log(string line)
+        private void Log(string line)
         {
-            lock (ServiceLog)
+            lock (serviceLog)
             {
-                ServiceLog.Add(line);
+                serviceLog.Add(line);
             }
+        }
+    }
+}
+
+namespace DriverWrapper_Krakatoa
+{
+    public static class KrakatoaDriverWrapper
+    {
+        /// <summary>The simulated Krakatoa devices, the registered ones and the wrapper's service log.</summary>
+        internal static readonly SimulatedDeviceList<WD_Driver_Device_Info> Devices =
+            new SimulatedDeviceList<WD_Driver_Device_Info>("Krakatoa", "WD_Driver_", delegate (WD_Driver_Device_Info info) { return info.UniqueId; });
+
+        /// <summary>
+        /// The stand-in's own setup call: replaces the list of simulated devices and clears the
+        /// set of registered ones. The records are copied.
+        /// </summary>
+        public static void SetSimulatedDevices(params WD_Driver_Device_Info[] simulatedDevices)
+        {
+            Devices.SetSimulatedDevices(simulatedDevices);
+        }
+
+        /// <summary>Gives the number of listed devices.</summary>
+        public static WD_Driver_RetType WD_Driver_EnumerateDevices(ref uint numDevices)
+        {
+            return (WD_Driver_RetType)Devices.EnumerateDevices(ref numDevices);
+        }
+
+        /// <summary>Copies the listed record at index; DeviceNotFound past the end of the list.</summary>
+        public static WD_Driver_RetType WD_Driver_GetDeviceInfo(uint index, ref WD_Driver_Device_Info info)
+        {
+            return (WD_Driver_RetType)Devices.GetDeviceInfo(index, ref info);
+        }
+
+        /// <summary>
+        /// Marks the listed device whose UniqueId is deviceId as in use. DeviceNotFound if no
+        /// listed device has that id, DeviceInUse if it is registered already.
+        /// </summary>
+        public static WD_Driver_RetType WD_Driver_RegisterDevice(uint deviceId)
+        {
+            return (WD_Driver_RetType)Devices.RegisterDevice(deviceId);
+        }
+
+        /// <summary>Releases a device, if it was registered.</summary>
+        public static WD_Driver_RetType WD_Driver_UnRegisterDevice(uint deviceId)
+        {
+            return (WD_Driver_RetType)Devices.UnRegisterDevice(deviceId);
+        }
+
+        /// <summary>Ends an enumeration.</summary>
+        public static WD_Driver_RetType WD_Driver_FinishEnumerateDevices()
+        {
+            return (WD_Driver_RetType)Devices.FinishEnumerateDevices();
         }
     }
 }

@@ -128,10 +128,7 @@ namespace AC_MiddleTierPublic
             get { return triggerSource; }
             set
             {
-                if (!StandInText.IsDefined(value))
-                {
-                    throw system.Log.RejectArgument("Trigger source " + value + " does not exist", "TriggerSource");
-                }
+                system.Log.CheckDefined(value, "Trigger source " + value + " does not exist", "TriggerSource");
                 triggerSource = value;
                 system.Log.Info("Trigger source " + value);
             }
@@ -278,11 +275,27 @@ namespace AC_MiddleTierPublic
         }
     }
 
+    /// <summary>The power meters one instrument sees (those of <see cref="PowerMeters"/>) and the one chosen for its power calibrations.</summary>
     internal sealed partial class PowerMeterLink : IPowerMeterManager
     {
         private readonly object selectionLock = new object();
         private int currentMeterId = -1;
         private int currentComPort = -1;
+
+        /// <summary>
+        /// Whether a power calibration's meter answers: false once the chosen meter is no longer
+        /// among the simulated meters; true while none is chosen.
+        /// </summary>
+        internal bool Connected
+        {
+            get
+            {
+                int meterId = CurrentMeterId;
+                string text;
+                int port;
+                return meterId == -1 || PowerMeters.TryFindById(meterId, out text, out port);
+            }
+        }
 
         public int NumPowerMeters
         {
@@ -441,10 +454,7 @@ namespace AC_MiddleTierPublic
             get { return reference; }
             set
             {
-                if (!StandInText.IsDefined(value))
-                {
-                    throw log.RejectArgument("Compression reference " + value + " does not exist", "CompressionReference");
-                }
+                log.CheckDefined(value, "Compression reference " + value + " does not exist", "CompressionReference");
                 reference = value;
             }
         }

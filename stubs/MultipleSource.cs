@@ -6,27 +6,20 @@ using AC_MiddleTierPublic.MTEnum;
 namespace AC_MiddleTierPublic
 {
     /// <summary>
-    /// The multiple-source setup. NumBands and the indexer show the bands being edited; AddBand,
-    /// DeleteBand (the last band) and ClearAllBands change only those, and DoneEditing makes them
-    /// the bands in use (<see cref="CommittedBands"/>). Every band carries a full equation table
-    /// (each MSEqnSrc × SrcEnum), filled with the identity equation f × 1 / 1 + 0.
+    /// The multiple-source setup. NumBands and the indexer show the bands; AddBand, DeleteBand (the
+    /// last band) and ClearAllBands change them, and DoneEditing logs that the edit is applied.
+    /// Every band carries a full equation table (each MSEqnSrc × SrcEnum), filled with the identity
+    /// equation f × 1 / 1 + 0.
     /// </summary>
     public partial class MultipleSource : IMultipleSource
     {
         private readonly ServiceLog log;
         private readonly List<MultipleSrcBand> editing = new List<MultipleSrcBand>();
-        private List<MultipleSrcBand> committed = new List<MultipleSrcBand>();
         private bool invertPhase;
 
         internal MultipleSource(ServiceLog log)
         {
             this.log = log;
-        }
-
-        /// <summary>The bands in use since the last DoneEditing.</summary>
-        internal IReadOnlyList<MultipleSrcBand> CommittedBands
-        {
-            get { return committed.AsReadOnly(); }
         }
 
         internal ServiceLog Log
@@ -116,16 +109,7 @@ namespace AC_MiddleTierPublic
 
         public void DoneEditing()
         {
-            List<MultipleSrcBand> applied = new List<MultipleSrcBand>();
-            lock (editing)
-            {
-                foreach (MultipleSrcBand band in editing)
-                {
-                    applied.Add(band.Clone());
-                }
-            }
-            committed = applied;
-            log.Info("Multiple-source setup applied (" + applied.Count + " bands)");
+            log.Info("Multiple-source setup applied (" + NumBands + " bands)");
         }
 
         public bool InvertPhase
@@ -208,19 +192,6 @@ namespace AC_MiddleTierPublic
             this.stopFreq = stopFreq;
             owner.Log.Info("Multiple-source band " + startFreq + " to " + stopFreq + " Hz, " + source + "/" + srcNum + ": "
                 + (target.CwFlag ? "CW " : string.Empty) + target.Multiplier + "/" + target.Divisor + " + " + target.Offset + " Hz");
-        }
-
-        internal MultipleSrcBand Clone()
-        {
-            MultipleSrcBand copy = new MultipleSrcBand(owner, startFreq, stopFreq);
-            foreach (MSEqnSrc source in Enum.GetValues(typeof(MSEqnSrc)))
-            {
-                foreach (SrcEnum srcNum in Enum.GetValues(typeof(SrcEnum)))
-                {
-                    copy.equations.Get(source, srcNum).CopyFrom(equations.Get(source, srcNum));
-                }
-            }
-            return copy;
         }
     }
 

@@ -7,11 +7,11 @@
 // it is invisible to the bridge and cannot clash with anything there.
 //
 // Namespaces that hold real stand-in types are not listed here (AC_MiddleTierPublic,
-// .MTEnum, .VNAException, .Conversion, .PostProcessing.Calibration, ObneTec.MTEnum, the
-// driver namespaces). AC_MiddleTierPublic.PostProcessing.Calibration.CalKitConst must stay a
-// namespace (BridgeClass.cs imports it); the type CalKitConst is AC_MiddleTierPublic.CalKitConst.
-// An anchor in a namespace that also gets real types (for example .Sweep or .Events) is
-// harmless.
+// .MTEnum, .VNAException, .Conversion, .PostProcessing.Calibration, .Sweep, ObneTec.MTEnum,
+// the driver namespaces), nor those that exist through a namespace listed inside them
+// (.RemoteControl.Commands, .RemoteControl.Commands.RefPlaneSetup, .SystemSetup).
+// AC_MiddleTierPublic.PostProcessing.Calibration.CalKitConst must stay a namespace
+// (BridgeClass.cs imports it); the type CalKitConst is AC_MiddleTierPublic.CalKitConst.
 
 namespace AC_MiddleTierPublic.AC
 {
@@ -125,13 +125,6 @@ namespace AC_MiddleTierPublic.PowerLossCorrection
     }
 }
 
-namespace AC_MiddleTierPublic.RemoteControl.Commands
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}
-
 namespace AC_MiddleTierPublic.RemoteControl.Commands.Receiver.LinearMagDisp
 {
     internal static class NamespaceAnchor
@@ -139,28 +132,7 @@ namespace AC_MiddleTierPublic.RemoteControl.Commands.Receiver.LinearMagDisp
     }
 }
 
-namespace AC_MiddleTierPublic.RemoteControl.Commands.RefPlaneSetup
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}
-
 namespace AC_MiddleTierPublic.RemoteControl.Commands.RefPlaneSetup.PortDefine
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}
-
-namespace AC_MiddleTierPublic.Sweep
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}
-
-namespace AC_MiddleTierPublic.SystemSetup
 {
     internal static class NamespaceAnchor
     {

@@ -1,6 +1,5 @@
 // Stand-in for the instrument's middle tier, which can't be had here: port powers and power calibration.
 using System;
-using System.Collections.Generic;
 using System.Threading;
 using AC_MiddleTierPublic.MTEnum;
 
@@ -9,38 +8,28 @@ namespace AC_MiddleTierPublic
     /// <summary>The port powers of the frequency sweep; CurrentPortNum chooses which CurrentPort returns (none until chosen).</summary>
     public partial class PortPowerCollection : IPortPowerCollection
     {
-        private readonly SystemControl system;
-        private readonly Dictionary<PortNumberEnum, PortPower> ports = new Dictionary<PortNumberEnum, PortPower>();
-        private PortNumberEnum current = PortNumberEnum.PortNumberNoValue;
+        private readonly TestPortTable<PortPower> ports;
 
-        internal PortPowerCollection(SystemControl system, LinearFrequencySweep sweep)
+        internal PortPowerCollection(SystemControl system)
         {
-            this.system = system;
-            foreach (PortNumberEnum port in TestPorts.All)
-            {
-                ports[port] = new PortPower(system, port, sweep);
-            }
+            ports = new TestPortTable<PortPower>(system.Log, "Frequency sweep port power",
+                delegate (PortNumberEnum port) { return new PortPower(system, port); });
         }
 
         /// <summary>PortNumberNoValue until a port is chosen.</summary>
         public PortNumberEnum CurrentPortNum
         {
-            get { return current; }
-            set
-            {
-                TestPorts.Check(value, system.Log, "Frequency sweep port power");
-                current = value;
-            }
+            get { return ports.Current; }
+            set { ports.Current = value; }
         }
 
         public IPortPower CurrentPort
         {
-            get { return Get(current); }
+            get { return ports[ports.Current]; }
         }
 
         internal PortPower Get(PortNumberEnum port)
         {
-            TestPorts.Check(port, system.Log, "Frequency sweep port power");
             return ports[port];
         }
     }
@@ -49,44 +38,27 @@ namespace AC_MiddleTierPublic
     {
         private readonly PowerCal flatTestPort;
 
-        internal PortPower(SystemControl system, PortNumberEnum port, LinearFrequencySweep sweep)
+        internal PortPower(SystemControl system, PortNumberEnum port)
         {
-            Port = port;
-            flatTestPort = new PowerCal(system, port, "Flatness power calibration", delegate { return new double[] { sweep.StartHz, sweep.StopHz }; });
+            flatTestPort = new PowerCal(system, port, "Flatness power calibration");
         }
-
-        internal PortNumberEnum Port { get; private set; }
 
         public IPowerCal FlatTestPort
         {
             get { return flatTestPort; }
         }
-
-        internal PowerCal FlatnessCal
-        {
-            get { return flatTestPort; }
-        }
     }
 
-    /// <summary>The power sweep; it runs at CwFrequencyHz, by default the middle of the frequency sweep.</summary>
     public partial class LinearPowerSweep : ILinearPowerSweep
     {
         private readonly PowerSweepPortPowerCollection portPowers;
 
-        internal double CwFrequencyHz;
-
-        internal LinearPowerSweep(SystemControl system, LinearFrequencySweep frequencySweep)
+        internal LinearPowerSweep(SystemControl system)
         {
-            CwFrequencyHz = (frequencySweep.StartHz + frequencySweep.StopHz) / 2.0;
-            portPowers = new PowerSweepPortPowerCollection(system, this);
+            portPowers = new PowerSweepPortPowerCollection(system);
         }
 
         public IPowerSweepPortPowerCollection PowerSweepPortPowerCollection
-        {
-            get { return portPowers; }
-        }
-
-        internal PowerSweepPortPowerCollection PortPowers
         {
             get { return portPowers; }
         }
@@ -94,39 +66,24 @@ namespace AC_MiddleTierPublic
 
     public partial class PowerSweepPortPowerCollection : IPowerSweepPortPowerCollection
     {
-        private readonly SystemControl system;
-        private readonly Dictionary<PortNumberEnum, PowerSweepPortPower> ports = new Dictionary<PortNumberEnum, PowerSweepPortPower>();
-        private PortNumberEnum current = PortNumberEnum.PortNumberNoValue;
+        private readonly TestPortTable<PowerSweepPortPower> ports;
 
-        internal PowerSweepPortPowerCollection(SystemControl system, LinearPowerSweep sweep)
+        internal PowerSweepPortPowerCollection(SystemControl system)
         {
-            this.system = system;
-            foreach (PortNumberEnum port in TestPorts.All)
-            {
-                ports[port] = new PowerSweepPortPower(system, port, sweep);
-            }
+            ports = new TestPortTable<PowerSweepPortPower>(system.Log, "Power sweep port power",
+                delegate (PortNumberEnum port) { return new PowerSweepPortPower(system, port); });
         }
 
         /// <summary>PortNumberNoValue until a port is chosen.</summary>
         public PortNumberEnum CurrentPortNum
         {
-            get { return current; }
-            set
-            {
-                TestPorts.Check(value, system.Log, "Power sweep port power");
-                current = value;
-            }
+            get { return ports.Current; }
+            set { ports.Current = value; }
         }
 
         public IPowerSweepPortPower CurrentPort
         {
-            get { return Get(current); }
-        }
-
-        internal PowerSweepPortPower Get(PortNumberEnum port)
-        {
-            TestPorts.Check(port, system.Log, "Power sweep port power");
-            return ports[port];
+            get { return ports[ports.Current]; }
         }
     }
 
@@ -134,20 +91,12 @@ namespace AC_MiddleTierPublic
     {
         private readonly PowerCal linearPowerCal;
 
-        internal PowerSweepPortPower(SystemControl system, PortNumberEnum port, LinearPowerSweep sweep)
+        internal PowerSweepPortPower(SystemControl system, PortNumberEnum port)
         {
-            Port = port;
-            linearPowerCal = new PowerCal(system, port, "Linear power calibration", delegate { return new double[] { sweep.CwFrequencyHz, sweep.CwFrequencyHz }; });
+            linearPowerCal = new PowerCal(system, port, "Linear power calibration");
         }
-
-        internal PortNumberEnum Port { get; private set; }
 
         public IPowerCal LinearPowerCal
-        {
-            get { return linearPowerCal; }
-        }
-
-        internal PowerCal LinearCal
         {
             get { return linearPowerCal; }
         }
@@ -157,17 +106,14 @@ namespace AC_MiddleTierPublic
     /// A power calibration of one port. Perform runs on the caller's thread, never throws, and takes
     /// StepCount steps of StepDelayMs: progress (PercentageCompleteChangeEvent) above 0, then exactly 100,
     /// then CalStatusEvent. It fails when the power meter is not connected (PowerMeterErrorEvent
-    /// CheckConnectivityMessage) or does not cover the calibration frequencies (WarnCalibrationOutOfRange).
+    /// CheckConnectivityMessage; see <see cref="PowerMeterLink.Connected"/>).
     /// AbortCal during a run ends it: progress 100, CalAbortCompleteEvent and CalStatusEvent with Abort.
     /// </summary>
     public partial class PowerCal : IPowerCal
     {
-        internal delegate double[] FrequencyRange();
-
         private readonly SystemControl system;
         private readonly PortNumberEnum port;
         private readonly string name;
-        private readonly FrequencyRange frequencies;
         private readonly object sync = new object();
         private readonly ManualResetEvent abortRequested = new ManualResetEvent(false);
         private bool running;
@@ -175,26 +121,17 @@ namespace AC_MiddleTierPublic
         internal int StepCount = 10;
         internal int StepDelayMs = 50;
 
-        /// <summary>The status of the last run (Fail before any).</summary>
-        internal CalStatus LastStatus = CalStatus.Fail;
-
-        internal PowerCal(SystemControl system, PortNumberEnum port, string name, FrequencyRange frequencies)
+        internal PowerCal(SystemControl system, PortNumberEnum port, string name)
         {
             this.system = system;
             this.port = port;
             this.name = name;
-            this.frequencies = frequencies;
         }
 
         public event EventHandler<OneParamEventArg<float>> PercentageCompleteChangeEvent;
         public event EventHandler<OneParamEventArg<CalStatus>> CalStatusEvent;
         public event EventHandler<TwoParamEventArgs<PowerMeterError, DisplayInfoType>> PowerMeterErrorEvent;
         public event EventHandler<OneParamEventArg<CalStatus>> CalAbortCompleteEvent;
-
-        internal bool IsRunning
-        {
-            get { lock (sync) { return running; } }
-        }
 
         public void Perform()
         {
@@ -249,19 +186,10 @@ namespace AC_MiddleTierPublic
                 Finish(CalStatus.Fail);
                 return;
             }
-            PowerMeterLink meter = system.PowerMeter;
-            if (!meter.Connected)
+            if (!system.PowerMeter.Connected)
             {
                 system.Log.Error(name + " on " + port + " failed: the power meter does not answer");
                 RaisePowerMeterError(PowerMeterError.CheckConnectivityMessage);
-                Finish(CalStatus.Fail);
-                return;
-            }
-            double[] range = frequencies();
-            if (range[0] < meter.MinFrequencyHz || range[1] > meter.MaxFrequencyHz)
-            {
-                system.Log.Error(name + " on " + port + " failed: the power meter does not cover " + range[0] + " to " + range[1] + " Hz");
-                RaisePowerMeterError(PowerMeterError.WarnCalibrationOutOfRange);
                 Finish(CalStatus.Fail);
                 return;
             }
@@ -283,7 +211,6 @@ namespace AC_MiddleTierPublic
 
         private void Finish(CalStatus status)
         {
-            LastStatus = status;
             RaiseProgress(100.0f);
             if (status == CalStatus.Abort)
             {

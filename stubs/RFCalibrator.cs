@@ -23,9 +23,6 @@ namespace AC_MiddleTierPublic
         /// <summary>The thru standard: a true thru (the default) or a reciprocal thru.</summary>
         internal TrueReciprocal ThruType = TrueReciprocal.TrueThrough;
 
-        /// <summary>The standards measured so far, in order, with where they were measured.</summary>
-        internal readonly List<KeyValuePair<CalMeasurementType, string>> MeasuredStandards = new List<KeyValuePair<CalMeasurementType, string>>();
-
         internal RFCalibrator(SystemControl system)
         {
             this.system = system;
@@ -114,10 +111,6 @@ namespace AC_MiddleTierPublic
                 throw system.Log.RejectState("Measure " + standard + " refused: the system is not running", "Measure");
             }
             RaiseMeasureTable(standard, false);
-            lock (MeasuredStandards)
-            {
-                MeasuredStandards.Add(new KeyValuePair<CalMeasurementType, string>(standard, where));
-            }
             system.Log.Info("Calibration standard " + standard + " measured on " + where);
             RaiseMeasureTable(standard, true);
         }
@@ -419,26 +412,21 @@ namespace AC_MiddleTierPublic
 
     public partial class SolxPortConnectorCollection : ISolxPortConnectorCollection
     {
-        private readonly SystemControl system;
-        private readonly Dictionary<PortNumberEnum, SolxPortConnector> ports = new Dictionary<PortNumberEnum, SolxPortConnector>();
+        private readonly TestPortTable<SolxPortConnector> ports;
 
         internal SolxPortConnectorCollection(SystemControl system)
         {
-            this.system = system;
-            foreach (PortNumberEnum port in TestPorts.All)
-            {
-                ports[port] = new SolxPortConnector(new SOLXConnector(system.Log, port));
-            }
+            ports = new TestPortTable<SolxPortConnector>(system.Log, "Port connector",
+                delegate (PortNumberEnum port) { return new SolxPortConnector(new SOLXConnector(system.Log, port)); });
         }
 
         public ISolxPortConnector this[PortNumberEnum port]
         {
-            get { return Get(port); }
+            get { return ports[port]; }
         }
 
         internal SolxPortConnector Get(PortNumberEnum port)
         {
-            TestPorts.Check(port, system.Log, "Port connector");
             return ports[port];
         }
     }
@@ -485,10 +473,7 @@ namespace AC_MiddleTierPublic.PostProcessing.Calibration
             get { return type; }
             set
             {
-                if (!StandInText.IsDefined(value))
-                {
-                    throw log.RejectArgument(port + ": connector type " + value + " does not exist", "ConnectorType");
-                }
+                log.CheckDefined(value, port + ": connector type " + value + " does not exist", "ConnectorType");
                 type = value;
                 log.Info(port + ": connector type " + value);
             }
@@ -499,10 +484,7 @@ namespace AC_MiddleTierPublic.PostProcessing.Calibration
             get { return sex; }
             set
             {
-                if (!StandInText.IsDefined(value))
-                {
-                    throw log.RejectArgument(port + ": connector sex " + value + " does not exist", "ConnectorSex");
-                }
+                log.CheckDefined(value, port + ": connector sex " + value + " does not exist", "ConnectorSex");
                 sex = value;
                 log.Info(port + ": connector sex " + value);
             }

@@ -1,6 +1,5 @@
 // Stand-in for the instrument's middle tier, which can't be had here: receiver calibration.
 using System;
-using System.Collections.Generic;
 using System.Threading;
 using AC_MiddleTierPublic.MTEnum;
 
@@ -34,10 +33,7 @@ namespace AC_MiddleTierPublic
 
         public void PerformRcvrCal(MeasChannelEnum receiverType, PortNumberEnum receiverPort, PortNumberEnum drivingPort)
         {
-            if (!StandInText.IsDefined(receiverType))
-            {
-                throw system.Log.RejectArgument("Receiver calibration: no receiver type " + receiverType, "receiverType");
-            }
+            system.Log.CheckDefined(receiverType, "Receiver calibration: no receiver type " + receiverType, "receiverType");
             TestPorts.Check(receiverPort, system.Log, "Receiver calibration receiver port");
             TestPorts.Check(drivingPort, system.Log, "Receiver calibration driving port");
 
@@ -59,26 +55,21 @@ namespace AC_MiddleTierPublic
 
     public partial class RcvrCalCoeffPortCollection : IRcvrCalCoeffPortCollection
     {
-        private readonly SystemControl system;
-        private readonly Dictionary<PortNumberEnum, RcvrCalCoeffPort> ports = new Dictionary<PortNumberEnum, RcvrCalCoeffPort>();
+        private readonly TestPortTable<RcvrCalCoeffPort> ports;
 
         internal RcvrCalCoeffPortCollection(SystemControl system)
         {
-            this.system = system;
-            foreach (PortNumberEnum port in TestPorts.All)
-            {
-                ports[port] = new RcvrCalCoeffPort();
-            }
+            ports = new TestPortTable<RcvrCalCoeffPort>(system.Log, "Receiver calibration coefficients",
+                delegate { return new RcvrCalCoeffPort(); });
         }
 
         public IRcvrCalCoeffPort this[PortNumberEnum port]
         {
-            get { return Get(port); }
+            get { return ports[port]; }
         }
 
         internal RcvrCalCoeffPort Get(PortNumberEnum port)
         {
-            TestPorts.Check(port, system.Log, "Receiver calibration coefficients");
             return ports[port];
         }
     }

@@ -20,10 +20,10 @@ namespace AC_MiddleTier
             get { return instance; }
         }
 
-        /// <summary>A new factory each call; the name is kept but any name gives the same kind of factory.</summary>
+        /// <summary>A new factory each call; any name gives the same kind of factory.</summary>
         public IObjectFactory GetFactory(string name)
         {
-            return new ObjectFactory(name ?? string.Empty);
+            return new ObjectFactory();
         }
     }
 
@@ -33,18 +33,11 @@ namespace AC_MiddleTier
     /// </summary>
     public partial class ObjectFactory : IObjectFactory
     {
-        private readonly string name;
         private MTEnum.NIVNAModel model;
         private bool modelChosen;
 
-        internal ObjectFactory(string name)
+        internal ObjectFactory()
         {
-            this.name = name;
-        }
-
-        internal string Name
-        {
-            get { return name; }
         }
 
         public MTEnum.NIVNAModel NIVNAModel

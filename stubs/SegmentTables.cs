@@ -227,10 +227,7 @@ namespace AC_MiddleTierPublic.Sweep
             get { return spanType; }
             set
             {
-                if (!StandInText.IsDefined(value))
-                {
-                    throw log.RejectArgument("Segment span type " + value + " does not exist", "VariableSpanType");
-                }
+                log.CheckDefined(value, "Segment span type " + value + " does not exist", "VariableSpanType");
                 spanType = value;
             }
         }
@@ -262,14 +259,7 @@ namespace AC_MiddleTierPublic.Sweep
         public int NumPoints
         {
             get { return numPoints; }
-            set
-            {
-                if (value < 1)
-                {
-                    throw log.RejectArgument("Segment points " + value + " rejected: at least 1", "NumPoints");
-                }
-                numPoints = value;
-            }
+            set { numPoints = AtLeastOne(value, "points", "NumPoints"); }
         }
 
         public double SegmentIFBW
@@ -288,14 +278,7 @@ namespace AC_MiddleTierPublic.Sweep
         public int AveragingFactor
         {
             get { return averaging; }
-            set
-            {
-                if (value < 1)
-                {
-                    throw log.RejectArgument("Segment averaging factor " + value + " rejected: at least 1", "AveragingFactor");
-                }
-                averaging = value;
-            }
+            set { averaging = AtLeastOne(value, "averaging factor", "AveragingFactor"); }
         }
 
         public ISegmentPowerCollection PowerCollections
@@ -308,6 +291,15 @@ namespace AC_MiddleTierPublic.Sweep
             if (double.IsNaN(value) || double.IsInfinity(value) || value < 0)
             {
                 throw log.RejectArgument("Segment " + what + " " + value + " rejected: it must be 0 Hz or more", what);
+            }
+            return value;
+        }
+
+        private int AtLeastOne(int value, string what, string parameter)
+        {
+            if (value < 1)
+            {
+                throw log.RejectArgument("Segment " + what + " " + value + " rejected: at least 1", parameter);
             }
             return value;
         }
@@ -388,26 +380,20 @@ namespace AC_MiddleTierPublic.Sweep
 
     public partial class SegmentPowerCollection : ISegmentPowerCollection
     {
-        private readonly ServiceLog log;
-        private readonly Dictionary<PortNumberEnum, SegmentPortPower> ports = new Dictionary<PortNumberEnum, SegmentPortPower>();
+        private readonly TestPortTable<SegmentPortPower> ports;
 
         internal SegmentPowerCollection(ServiceLog log)
         {
-            this.log = log;
-            foreach (PortNumberEnum port in TestPorts.All)
-            {
-                ports[port] = new SegmentPortPower(log);
-            }
+            ports = new TestPortTable<SegmentPortPower>(log, "Segment source power", delegate { return new SegmentPortPower(log); });
         }
 
         public ISegmentPortPower this[PortNumberEnum port]
         {
-            get { return Get(port); }
+            get { return ports[port]; }
         }
 
         internal SegmentPortPower Get(PortNumberEnum port)
         {
-            TestPorts.Check(port, log, "Segment source power");
             return ports[port];
         }
     }

@@ -56,6 +56,15 @@ namespace AC_MiddleTierPublic
             return new VNASystemException(ExceptionEnum.CannotOpenDevice, message, action);
         }
 
+        /// <summary>Throws (and logs) the rejection unless the value is a member of its enum.</summary>
+        internal void CheckDefined<T>(T value, string message, string parameter) where T : struct
+        {
+            if (!StandInText.IsDefined(value))
+            {
+                throw RejectArgument(message, parameter);
+            }
+        }
+
         internal ArgumentOutOfRangeException RejectIndex(string parameter, object value, string message)
         {
             Error(message);
@@ -95,40 +104,15 @@ namespace AC_MiddleTierPublic
         /// <summary>The lines of both driver logs, Vesuvius first.</summary>
         internal static List<string> DriverLines()
         {
-            List<string> all = new List<string>();
-            AppendLocked(all, DriverWrapper_Vesuvius.VesuviusDriverWrapper.ServiceLog);
-            AppendLocked(all, DriverWrapper_Krakatoa.KrakatoaDriverWrapper.ServiceLog);
+            List<string> all = DriverWrapper_Vesuvius.VesuviusDriverWrapper.Devices.LogLines();
+            all.AddRange(DriverWrapper_Krakatoa.KrakatoaDriverWrapper.Devices.LogLines());
             return all;
         }
 
         internal static void ClearDriverLogs()
         {
-            ClearLocked(DriverWrapper_Vesuvius.VesuviusDriverWrapper.ServiceLog);
-            ClearLocked(DriverWrapper_Krakatoa.KrakatoaDriverWrapper.ServiceLog);
-        }
-
-        private static void AppendLocked(List<string> target, List<string> log)
-        {
-            if (log == null)
-            {
-                return;
-            }
-            lock (log)
-            {
-                target.AddRange(log);
-            }
-        }
-
-        private static void ClearLocked(List<string> log)
-        {
-            if (log == null)
-            {
-                return;
-            }
-            lock (log)
-            {
-                log.Clear();
-            }
+            DriverWrapper_Vesuvius.VesuviusDriverWrapper.Devices.ClearLog();
+            DriverWrapper_Krakatoa.KrakatoaDriverWrapper.Devices.ClearLog();
         }
     }
 
@@ -314,6 +298,47 @@ namespace AC_MiddleTierPublic
             if (path != TransmissionPort.S12)
             {
                 throw log.RejectArgument(what + ": path " + path + " needs a port this two-port instrument does not have", "path");
+            }
+        }
+    }
+
+    /// <summary>
+    /// One item per test port, made up front, and the port a CurrentPortNum chose (PortNumberNoValue
+    /// until chosen). Any other port is rejected (and logged) as <see cref="TestPorts.Check"/> does.
+    /// </summary>
+    internal sealed class TestPortTable<T>
+    {
+        private readonly ServiceLog log;
+        private readonly string what;
+        private readonly Dictionary<PortNumberEnum, T> items = new Dictionary<PortNumberEnum, T>();
+        private PortNumberEnum current = PortNumberEnum.PortNumberNoValue;
+
+        internal TestPortTable(ServiceLog log, string what, Func<PortNumberEnum, T> create)
+        {
+            this.log = log;
+            this.what = what;
+            foreach (PortNumberEnum port in TestPorts.All)
+            {
+                items[port] = create(port);
+            }
+        }
+
+        internal T this[PortNumberEnum port]
+        {
+            get
+            {
+                TestPorts.Check(port, log, what);
+                return items[port];
+            }
+        }
+
+        internal PortNumberEnum Current
+        {
+            get { return current; }
+            set
+            {
+                TestPorts.Check(value, log, what);
+                current = value;
             }
         }
     }

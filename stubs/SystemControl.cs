@@ -21,7 +21,7 @@ namespace AC_MiddleTierPublic
         /// <summary>Held while an action (a sweep) runs; CheckSystemAndActiveChanLocalActionAndWait waits on it.</summary>
         internal readonly object ActionLock = new object();
 
-        /// <summary>The power meter the power calibrations use; connected and covering all frequencies until told otherwise.</summary>
+        /// <summary>The power meters this instrument sees, and the one the power calibrations use.</summary>
         internal readonly PowerMeterLink PowerMeter = new PowerMeterLink();
 
         // Temperature model: ambient plus a warm-up rise that grows with the number of sweeps taken.
@@ -42,8 +42,6 @@ namespace AC_MiddleTierPublic
         private float lastTemperature = float.NaN;
         private bool lastTriggerReady;
         private TimeStamp firstUse;
-        private uint serialNumber;
-        private uint slot;
         private string writtenSerialNumber = string.Empty;
 
         internal SystemControl(NIVNAModel model, uint deviceId, string key)
@@ -136,11 +134,6 @@ namespace AC_MiddleTierPublic
 
         public void SetSystemControlSerialNumber(uint serialNumber, uint slot)
         {
-            lock (stateLock)
-            {
-                this.serialNumber = serialNumber;
-                this.slot = slot;
-            }
             Log.Info("Serial number " + serialNumber + ", slot " + slot);
         }
 
@@ -173,10 +166,7 @@ namespace AC_MiddleTierPublic
         /// <summary>Waits until the action running on the channel (if any) has finished.</summary>
         public void CheckSystemAndActiveChanLocalActionAndWait(ChannelEnum channel)
         {
-            if (!StandInText.IsDefined(channel))
-            {
-                throw Log.RejectArgument("No channel " + channel, "channel");
-            }
+            Log.CheckDefined(channel, "No channel " + channel, "channel");
             lock (ActionLock)
             {
             }
@@ -498,16 +488,5 @@ namespace AC_MiddleTierPublic
             }
             return passed;
         }
-    }
-
-    /// <summary>The power meter that power calibrations read. The power meter members are added elsewhere.</summary>
-    internal sealed partial class PowerMeterLink
-    {
-        /// <summary>A meter is selected and answers.</summary>
-        internal volatile bool Connected = true;
-
-        /// <summary>The frequency range the meter's sensor covers.</summary>
-        internal double MinFrequencyHz = 0.0;
-        internal double MaxFrequencyHz = double.MaxValue;
     }
 }

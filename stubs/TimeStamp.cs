@@ -53,81 +53,38 @@ namespace AC_MiddleTierPublic
         public uint Year
         {
             get { return year; }
-            set
-            {
-                if (value < 1 || value > 9999)
-                {
-                    throw Reject("Year", value, "1..9999");
-                }
-                year = value;
-            }
+            set { year = Checked("Year", value, 1, 9999, string.Empty); }
         }
 
         public uint Month
         {
             get { return month; }
-            set
-            {
-                if (value < 1 || value > 12)
-                {
-                    throw Reject("Month", value, "1..12");
-                }
-                month = value;
-            }
+            set { month = Checked("Month", value, 1, 12, string.Empty); }
         }
 
         /// <summary>The day of the month, checked against the stamp's year and month as they are now.</summary>
         public uint Date
         {
             get { return date; }
-            set
-            {
-                uint last = DaysInMonth(year, month);
-                if (value < 1 || value > last)
-                {
-                    throw Reject("Date", value, "1.." + last.ToString(CultureInfo.InvariantCulture) + " for " + year + "-" + month);
-                }
-                date = value;
-            }
+            set { date = Checked("Date", value, 1, DaysInMonth(year, month), " for " + year + "-" + month); }
         }
 
         public uint Hour
         {
             get { return hour; }
-            set
-            {
-                if (value > 23)
-                {
-                    throw Reject("Hour", value, "0..23");
-                }
-                hour = value;
-            }
+            set { hour = Checked("Hour", value, 0, 23, string.Empty); }
         }
 
         public uint Minute
         {
             get { return minute; }
-            set
-            {
-                if (value > 59)
-                {
-                    throw Reject("Minute", value, "0..59");
-                }
-                minute = value;
-            }
+            set { minute = Checked("Minute", value, 0, 59, string.Empty); }
         }
 
         public uint Second
         {
             get { return second; }
-            set
-            {
-                if (value > 59)
-                {
-                    throw Reject("Second", value, "0..59");
-                }
-                second = value;
-            }
+            set { second = Checked("Second", value, 0, 59, string.Empty); }
         }
 
         public int Temperature
@@ -197,14 +154,20 @@ namespace AC_MiddleTierPublic
             return 31;
         }
 
-        private ArgumentOutOfRangeException Reject(string field, uint value, string range)
+        /// <summary>The value, when it lies in min..max; otherwise the rejection is logged and thrown.</summary>
+        private uint Checked(string field, uint value, uint min, uint max, string context)
         {
-            string message = "Time stamp " + field + " " + value.ToString(CultureInfo.InvariantCulture) + " rejected, allowed " + range;
-            if (log != null)
+            if (value < min || value > max)
             {
-                log.Error(message);
+                string message = "Time stamp " + field + " " + value.ToString(CultureInfo.InvariantCulture) + " rejected, allowed "
+                    + min.ToString(CultureInfo.InvariantCulture) + ".." + max.ToString(CultureInfo.InvariantCulture) + context;
+                if (log != null)
+                {
+                    log.Error(message);
+                }
+                throw new ArgumentOutOfRangeException(field, value, message);
             }
-            return new ArgumentOutOfRangeException(field, value, message);
+            return value;
         }
     }
 }

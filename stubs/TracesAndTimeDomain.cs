@@ -10,7 +10,7 @@ namespace AC_MiddleTierPublic
     {
         private readonly SystemControl system;
         private readonly Dictionary<TraceEnum, VnaTrace> traces = new Dictionary<TraceEnum, VnaTrace>();
-        private TraceEnum activeTrace = TraceEnum.Trace1;
+        private readonly TraceEnum activeTrace = TraceEnum.Trace1;
 
         internal TraceCollection(SystemControl system)
         {
@@ -38,12 +38,6 @@ namespace AC_MiddleTierPublic
                 return found;
             }
         }
-
-        internal TraceEnum ActiveTraceId
-        {
-            get { return activeTrace; }
-            set { activeTrace = value; }
-        }
     }
 
     public partial class VnaTrace : ITrace
@@ -52,11 +46,8 @@ namespace AC_MiddleTierPublic
 
         internal VnaTrace(SystemControl system, TraceEnum id)
         {
-            Id = id;
             timeDomain = new TimeDomain(system, id);
         }
-
-        internal TraceEnum Id { get; private set; }
 
         public ITimeDomain TimeDomain
         {
@@ -84,34 +75,19 @@ namespace AC_MiddleTierPublic
         public TDModeEnum DomainType
         {
             get { return domainType; }
-            set
-            {
-                Check(value, "time-domain type");
-                domainType = value;
-                system.Log.Info(trace + ": time-domain type " + value);
-            }
+            set { domainType = Checked(value, "time-domain type"); }
         }
 
         public TDDisplayUnitEnum DisplayUnitType
         {
             get { return displayUnit; }
-            set
-            {
-                Check(value, "time-domain display unit");
-                displayUnit = value;
-                system.Log.Info(trace + ": time-domain display unit " + value);
-            }
+            set { displayUnit = Checked(value, "time-domain display unit"); }
         }
 
         public TDTripDefinitionEnum TripDefinition
         {
             get { return tripDefinition; }
-            set
-            {
-                Check(value, "time-domain trip definition");
-                tripDefinition = value;
-                system.Log.Info(trace + ": time-domain trip definition " + value);
-            }
+            set { tripDefinition = Checked(value, "time-domain trip definition"); }
         }
 
         public ITDRangeSetup RangeSetup
@@ -126,12 +102,12 @@ namespace AC_MiddleTierPublic
             system.Log.Info(trace + ": time-domain data recomputed (" + domainType + ", " + rangeSetup.PointCount + " points)");
         }
 
-        private void Check<T>(T value, string what) where T : struct
+        /// <summary>The value to store, once its enum is known to have it; logged as the setting taken.</summary>
+        private T Checked<T>(T value, string what) where T : struct
         {
-            if (!StandInText.IsDefined(value))
-            {
-                throw system.Log.RejectArgument(trace + ": " + what + " " + value + " does not exist", what);
-            }
+            system.Log.CheckDefined(value, trace + ": " + what + " " + value + " does not exist", what);
+            system.Log.Info(trace + ": " + what + " " + value);
+            return value;
         }
     }
 

@@ -37,7 +37,7 @@ namespace AC_MiddleTierPublic
             ede = new EmbeddingDeembedding(system);
             accessPoint = new ChannelAccessPoint(ede);
             frequencySweep = new LinearFrequencySweep(system);
-            powerSweep = new LinearPowerSweep(system, frequencySweep);
+            powerSweep = new LinearPowerSweep(system);
             receiverCal = new RcvrCalModule(system);
             calibrator = new RFCalibrator(system);
             segmentedSweep = new LinearSegmentedSweep(system.Log);
@@ -102,10 +102,7 @@ namespace AC_MiddleTierPublic
             get { return appConfigType; }
             set
             {
-                if (!StandInText.IsDefined(value))
-                {
-                    throw system.Log.RejectArgument("Application configuration " + value + " does not exist", "AppConfigType");
-                }
+                system.Log.CheckDefined(value, "Application configuration " + value + " does not exist", "AppConfigType");
                 appConfigType = value;
                 system.Log.Info("Application configuration " + value);
             }
@@ -157,16 +154,6 @@ namespace AC_MiddleTierPublic
             }
         }
 
-        internal Channel Channel
-        {
-            get { return channel; }
-        }
-
-        internal TraceCollection Traces
-        {
-            get { return traces; }
-        }
-
         internal EmbeddingDeembedding Ede
         {
             get { return ede; }
@@ -177,24 +164,9 @@ namespace AC_MiddleTierPublic
             get { return frequencySweep; }
         }
 
-        internal LinearPowerSweep PowerSweep
-        {
-            get { return powerSweep; }
-        }
-
-        internal RcvrCalModule ReceiverCal
-        {
-            get { return receiverCal; }
-        }
-
         internal RFCalibrator Calibrator
         {
             get { return calibrator; }
-        }
-
-        internal LinearSegmentedSweep SegmentedSweep
-        {
-            get { return segmentedSweep; }
         }
 
         internal ReferencePlane Plane
@@ -227,17 +199,11 @@ namespace AC_MiddleTierPublic
     /// <summary>The reference plane; its dielectric is vacuum (1.0) until a recalled setup changes it.</summary>
     public partial class ReferencePlane : IReferencePlane
     {
-        private double dielectric = 1.0;
+        internal double Dielectric = 1.0;
 
         public double DielectricVal
         {
-            get { return dielectric; }
-        }
-
-        internal double Dielectric
-        {
-            get { return dielectric; }
-            set { dielectric = value; }
+            get { return Dielectric; }
         }
     }
 
@@ -247,7 +213,6 @@ namespace AC_MiddleTierPublic
     /// </summary>
     public partial class LinearFrequencySweep : ILinearFrequencySweep
     {
-        private readonly SystemControl system;
         private readonly Frequency frequency = new Frequency();
         private readonly PortPowerCollection portPowers;
 
@@ -257,8 +222,7 @@ namespace AC_MiddleTierPublic
 
         internal LinearFrequencySweep(SystemControl system)
         {
-            this.system = system;
-            portPowers = new PortPowerCollection(system, this);
+            portPowers = new PortPowerCollection(system);
         }
 
         public IFrequency Frequency
@@ -267,11 +231,6 @@ namespace AC_MiddleTierPublic
         }
 
         public IPortPowerCollection PortPowerCollection
-        {
-            get { return portPowers; }
-        }
-
-        internal PortPowerCollection PortPowers
         {
             get { return portPowers; }
         }
@@ -290,18 +249,12 @@ namespace AC_MiddleTierPublic
 
     public partial class Frequency : IFrequency
     {
-        private volatile List<double> list;
+        /// <summary>The frequencies of the last sweep, in Hz.</summary>
+        internal volatile List<double> List;
 
         public bool FreqListReady
         {
-            get { return list != null; }
-        }
-
-        /// <summary>The frequencies of the last sweep, in Hz.</summary>
-        internal List<double> List
-        {
-            get { return list; }
-            set { list = value; }
+            get { return List != null; }
         }
     }
 }

@@ -31,14 +31,10 @@ namespace AC_MiddleTierPublic.VNAException
             : base(message)
         {
             ExceptionType = exceptionType;
-            Detail = detail;
         }
 
         /// <summary>The reason given when the exception was thrown.</summary>
         public ExceptionEnum ExceptionType { get; private set; }
-
-        /// <summary>The detail string given when the exception was thrown.</summary>
-        public string Detail { get; private set; }
     }
 
     /// <summary>The instrument or its driver could not do what was asked.</summary>
@@ -48,13 +44,9 @@ namespace AC_MiddleTierPublic.VNAException
             : base(message)
         {
             ExceptionType = exceptionType;
-            Detail = detail;
         }
 
         /// <summary>The reason given when the exception was thrown.</summary>
         public ExceptionEnum ExceptionType { get; private set; }
-
-        /// <summary>The detail string given when the exception was thrown.</summary>
-        public string Detail { get; private set; }
     }
 }

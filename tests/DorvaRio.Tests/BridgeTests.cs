@@ -153,25 +153,31 @@ namespace DorvaRio.Tests
         public void Job05_HardwareCalibrationTimeStamp()
         {
             BridgeClass bridge = new BridgeClass();
-            foreach (uint productId in new uint[] { Vesuvius, Krakatoa })
-            {
-                uint sessionId = Open(bridge, productId);
-                uint year = 0, month = 0, day = 0, hour = 99, minute = 99, second = 99;
-                float temperature = -1000;
-                Assert.Equal(0u, bridge.GetHardwareCalYear(sessionId, ref year));
-                Assert.Equal(0u, bridge.GetHardwareCalMonth(sessionId, ref month));
-                Assert.Equal(0u, bridge.GetHardwareCalDay(sessionId, ref day));
-                Assert.Equal(0u, bridge.GetHardwareCalHour(sessionId, ref hour));
-                Assert.Equal(0u, bridge.GetHardwareCalMinute(sessionId, ref minute));
-                Assert.Equal(0u, bridge.GetHardwareCalSecond(sessionId, ref second));
-                Assert.Equal(0u, bridge.GetHardwareCalTemperatureInCelcius(sessionId, ref temperature));
-                DateTime calibrated = new DateTime((int)year, (int)month, (int)day, (int)hour, (int)minute, (int)second);
-                Assert.True(calibrated <= DateTime.Now);
-                Assert.InRange(temperature, -50f, 150f);
-                bridge.CloseSession(sessionId);
-            }
-            uint value = 0;
-            Assert.NotEqual(0u, bridge.GetHardwareCalYear(99, ref value));
+            uint sessionId = Open(bridge);
+            DateTime before = DateTime.Now.AddSeconds(-1);
+            bool passed = false;
+            // An IF calibration stamps the hardware calibration with its time and temperature.
+            Assert.Equal(0u, bridge.PerformIFCalibration(sessionId));
+            Assert.Equal(0u, bridge.GetIFCalibrationSuccessful(sessionId, ref passed));
+            Assert.True(passed);
+            float temperature = float.NaN, lastRead = float.NaN;
+            uint year = 0, month = 0, day = 0, hour = 99, minute = 99, second = 99;
+            Assert.Equal(0u, bridge.GetHardwareCalYear(sessionId, ref year));
+            Assert.Equal(0u, bridge.GetHardwareCalMonth(sessionId, ref month));
+            Assert.Equal(0u, bridge.GetHardwareCalDay(sessionId, ref day));
+            Assert.Equal(0u, bridge.GetHardwareCalHour(sessionId, ref hour));
+            Assert.Equal(0u, bridge.GetHardwareCalMinute(sessionId, ref minute));
+            Assert.Equal(0u, bridge.GetHardwareCalSecond(sessionId, ref second));
+            Assert.Equal(0u, bridge.GetHardwareCalTemperatureInCelcius(sessionId, ref temperature));
+            DateTime calibrated = new DateTime((int)year, (int)month, (int)day, (int)hour, (int)minute, (int)second);
+            Assert.InRange(calibrated, before, DateTime.Now);
+            // Stored in hundredths of a degree; the instrument has warmed since.
+            bridge.GetLastReadTemperature(sessionId, ref lastRead);
+            Assert.InRange(temperature, 0f, lastRead);
+
+            Assert.NotEqual(0u, bridge.GetHardwareCalYear(sessionId + 1, ref year));
+            Assert.NotEqual(0u, bridge.GetHardwareCalTemperatureInCelcius(sessionId + 1, ref temperature));
+            bridge.CloseSession(sessionId);
         }
 
         [Fact]
