@@ -3468,6 +3468,10 @@ namespace DorvaRio
             try
             {
                 status = ValidateSession(sessionId, portNumber, out devType);
+                if (status == 0)
+                {
+                    status = ValidateSessionAndMeasureState(sessionId);
+                }
                 if (status == 0 && ConversionFunctions.GetAppropriatePortNumberEnum((UInt32)portNumber, ref port))
                 {
                     if (!GetPowerCalibrationType(powerCalType, ref calType))

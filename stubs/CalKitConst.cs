@@ -3,7 +3,7 @@
 // CalKitConst is a class, not a namespace: BridgeClass.cs also has
 // `using AC_MiddleTierPublic.PostProcessing.Calibration.CalKitConst;`, which needs a namespace of
 // that name (see Namespaces.cs), and a type of the same name inside
-// AC_MiddleTierPublic.PostProcessing.Calibration would collide with it (gaps.md S10).
+// AC_MiddleTierPublic.PostProcessing.Calibration would collide with it (CS0101, CS0104).
 // Only the members that the bridge sources use; declared in the order of the client codes in
 // ConversionFunctions.cs.
 

@@ -283,8 +283,8 @@ namespace AC_MiddleTierPublic
         private int currentComPort = -1;
 
         /// <summary>
-        /// Whether a power calibration's meter answers: false once the chosen meter is no longer
-        /// among the simulated meters; true while none is chosen.
+        /// Whether a power calibration's meter answers: only while a meter is chosen and still
+        /// among the simulated meters.
         /// </summary>
         internal bool Connected
         {
@@ -293,7 +293,7 @@ namespace AC_MiddleTierPublic
                 int meterId = CurrentMeterId;
                 string text;
                 int port;
-                return meterId == -1 || PowerMeters.TryFindById(meterId, out text, out port);
+                return meterId != -1 && PowerMeters.TryFindById(meterId, out text, out port);
             }
         }
 

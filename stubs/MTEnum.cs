@@ -113,7 +113,7 @@ namespace AC_MiddleTierPublic.MTEnum
 
     /// <summary>
     /// Test port. Port1 and Port2 carry their port numbers. NVNA_Unassigned and
-    /// PortNumberNoValue are the two names the sources use for "no port yet" (gaps.md S12), so
+    /// PortNumberNoValue are the two names the sources use for "no port yet", so
     /// they are one value.
     /// </summary>
     public enum PortNumberEnum
@@ -611,9 +611,9 @@ namespace AC_MiddleTierPublic.MTEnum
     }
 
     /// <summary>
-    /// Calibration port or port pair. Also the type of IEdeCircuit.CalPort (gaps.md 3.3), so
-    /// Port1 and Port2 serve the embedding/de-embedding circuits as well. Invalid is the
-    /// result of a failed conversion.
+    /// Calibration port or port pair. Also the type of IEdeCircuit.CalPort, which takes the
+    /// circuits' port to ConversionFunctions, so Port1 and Port2 serve the
+    /// embedding/de-embedding circuits as well. Invalid is the result of a failed conversion.
     /// </summary>
     public enum CalPort
     {

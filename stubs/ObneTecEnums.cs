@@ -1,7 +1,8 @@
 // Stand-in for the instrument's middle tier (embedding/de-embedding enumerations), which can't be had here.
 //
 // Only the members that EmbeddingDeEmbedding.cs uses. CalPort is deliberately not declared
-// here: the circuits use AC_MiddleTierPublic.MTEnum.CalPort (gaps.md 3.3, S5).
+// here: the circuits use AC_MiddleTierPublic.MTEnum.CalPort, the type
+// ConversionFunctions.ConvertCalPorttoPortNumber takes.
 
 namespace ObneTec.MTEnum
 {
@@ -14,7 +15,7 @@ namespace ObneTec.MTEnum
 
     /// <summary>
     /// Dielectric of an embedding/de-embedding line. Not the same set as
-    /// AC_MiddleTierPublic.MTEnum.DielectricEnum (gaps.md 3.3); nothing crosses between the two.
+    /// AC_MiddleTierPublic.MTEnum.DielectricEnum; nothing crosses between the two.
     /// </summary>
     public enum DielectricEnum
     {

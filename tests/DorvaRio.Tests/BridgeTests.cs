@@ -237,7 +237,7 @@ namespace DorvaRio.Tests
                 Assert.NotEqual(0u, bridge.SetFirstUseMonth(sessionId, 13));
                 uint afterError = 0;
                 Assert.Equal(0u, bridge.GetErrorCountInServiceLog(sessionId, ref afterError));
-                Assert.True(afterError >= errors);
+                Assert.Equal(errors + 1, afterError);
                 Assert.Equal(0u, bridge.ClearServiceLog(sessionId));
                 Assert.Equal(0u, bridge.GetErrorCountInServiceLog(sessionId, ref errors));
                 Assert.Equal(0u, errors);

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
+using AC_MiddleTierPublic;
 using DorvaRio;
 using Xunit;
 
@@ -15,7 +16,7 @@ namespace DorvaRio.Tests
     {
         private const uint Krakatoa = 0x75EF;
 
-        // Host codes (see BridgeClass.Calibration.cs).
+        // Host codes (see the calibration wrappers in BridgeClass.cs).
         private const short Port1 = 1;
         private const short Port2 = 2;
         private const short PathS12 = 12;
@@ -124,7 +125,11 @@ namespace DorvaRio.Tests
         [InlineData(FrequencySweep)]
         public void PowerCalibration_RunsToCompleteAndSuccessful(uint calType)
         {
+            PowerMeters.SetSimulatedPowerMeters((1, "Power meter A", 3));
+            Assert.Equal(0u, bridge.SetPowerMeterIDForPowerCalibration(session, 1));
             Assert.Equal(0u, bridge.PerformPowerCalibration(session, Port1, calType));
+            // A second run while this one goes is refused.
+            Assert.Equal(1005u, bridge.PerformPowerCalibration(session, Port1, calType));
 
             bool complete = false;
             bool inProgress = true;
@@ -157,6 +162,8 @@ namespace DorvaRio.Tests
         [Fact]
         public void PowerCalibration_AbortEndsItUnsuccessful()
         {
+            PowerMeters.SetSimulatedPowerMeters((1, "Power meter A", 3));
+            Assert.Equal(0u, bridge.SetPowerMeterIDForPowerCalibration(session, 1));
             Assert.Equal(0u, bridge.PerformPowerCalibration(session, Port2, PowerSweep));
             Assert.Equal(0u, bridge.AbortPowerCalibration(session, Port2, PowerSweep));
 
@@ -205,6 +212,14 @@ namespace DorvaRio.Tests
             bool inProgress = true;
             Assert.Equal(0u, bridge.GetPowerCalInProgress(session, ref inProgress));
             Assert.False(inProgress);
+            // With no meter chosen, a run ends not successful and the connectivity check fails.
+            Assert.Equal(0u, bridge.PerformPowerCalibration(session, Port1, PowerSweep));
+            Assert.True(PollFlag((s, v) => (bridge.GetLinearPowerCalibrationComplete(s, ref v), v)));
+            bool successful = true, connectivityGood = true;
+            Assert.Equal(0u, bridge.GetLinearPowerCalibrationSuccessful(session, ref successful));
+            Assert.Equal(0u, bridge.GetPowerMeterCheckConnectivityGood(session, ref connectivityGood));
+            Assert.False(successful);
+            Assert.False(connectivityGood);
 
             Assert.NotEqual(0u, bridge.PerformReceiverCalibration(session, 9, Port1, Port2));
             Assert.NotEqual(0u, bridge.PerformReceiverCalibration(session, ReferenceReceiver, Port1, 3));

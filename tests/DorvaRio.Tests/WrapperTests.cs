@@ -7,7 +7,7 @@ namespace DorvaRio.Tests
 {
     /// <summary>
     /// Jobs 15, 18 and 20: the handler methods reached through the wrappers in
-    /// BridgeClass.Wrappers.cs, called as the host calls them.
+    /// BridgeClass.cs, called as the host calls them.
     /// </summary>
     public class WrapperTests
     {
