@@ -477,12 +477,32 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// This overload always returns 1101 and leaves info unchanged.
+        /// Fills info from the Krakatoa driver. In the bridge's index the Krakatoa devices follow
+        /// the Vesuvius ones, so the driver's index is idx less the number of Vesuvius devices.
         /// </summary>
         public uint GetDeviceInfo(uint idx, ref DriverConstants.WD_Driver_Device_Info info)
         {
             uint result = 1101;
 
+            try
+            {
+                if (0 == numPCIDevices)
+                {
+                    uint tmp = 0;
+                    EnumerateDevices(ref tmp);
+                }
+
+                result = ValidateDeviceExist(idx);
+
+                if (0 == result && WD_Driver_RetType.NV_FINE != KrakatoaDriverWrapper.WD_Driver_GetDeviceInfo(idx - numVesuviusDevices, ref info))
+                {
+                    result = 1101;
+                }
+            }
+            catch (Exception e)
+            {
+                result = HandleException(e);
+            }
             return result;
         }
 
@@ -622,9 +642,12 @@ namespace DorvaRio
                         EnumerateDevices(ref tmp);
                     }
 
-                    // After enumeration, this method always returns 0 and never assigns
-                    // vdiFunction.
-                    result = 0;
+                    result = ValidateDeviceExist(idx);
+
+                    if (0 == result)
+                    {
+                        vdiFunction = deviceInfoList[idx].Function;
+                    }
                     return result;
                 }
                 catch (Exception e)
@@ -653,8 +676,12 @@ namespace DorvaRio
                         EnumerateDevices(ref tmp);
                     }
 
-                    // After enumeration, this method always returns 0 and never assigns vdiSlot.
-                    result = 0;
+                    result = ValidateDeviceExist(idx);
+
+                    if (0 == result)
+                    {
+                        vdiSlot = deviceInfoList[idx].Slot;
+                    }
                     return result;
                 }
                 catch (Exception e)
@@ -717,9 +744,12 @@ namespace DorvaRio
                         EnumerateDevices(ref tmp);
                     }
 
-                    // After enumeration, this method always returns 0 and never assigns
-                    // vdiVendorId.
-                    result = 0;
+                    result = ValidateDeviceExist(idx);
+
+                    if (0 == result)
+                    {
+                        vdiVendorId = deviceInfoList[idx].VendorId;
+                    }
                     return result;
                 }
                 catch (Exception e)

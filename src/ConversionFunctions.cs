@@ -4088,11 +4088,7 @@ namespace DorvaRio
         /// <returns>Converted value</returns>
         public static bool GetAppropriatePortNum(uint portNum, ref PortNumberEnum rtn)
         {
-            bool retVal = true;
-            // portNum is not read. The method always returns true with Port1.
-            rtn = PortNumberEnum.Port1;
-
-            return retVal;
+            return GetAppropriatePortNumberEnum(portNum, ref rtn);
         }
 
         /// <summary>

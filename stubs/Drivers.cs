@@ -2,7 +2,8 @@
 //
 // There is no hardware: each wrapper keeps a static list of simulated devices, which the
 // example or a test fills with the stand-in's own setup call SetSimulatedDevices. Enumerate and
-// GetDeviceInfo read that list; Register/UnRegister keep the set of devices in use. Every call
+// GetDeviceInfo read that list; Register/UnRegister keep the set of devices in use; a serial
+// number written on a session of a device in use goes into its record. Every call
 // appends a line to the wrapper's service log, and every rejected call a line starting with
 // "Error:". Both wrappers delegate all of this to a SimulatedDeviceList of their record type.
 using System;
@@ -256,6 +257,26 @@ namespace DriverConstants
                 // releasing a device that is not in use has nothing to do.
                 Log(callPrefix + "UnRegisterDevice: device 0x" + deviceId.ToString("X") + (registered.Remove(deviceId) ? " unregistered." : " was not registered."));
                 return SimulatedDeviceResult.Fine;
+            }
+        }
+
+        /// <summary>
+        /// The middle tier's serial number write on a session of a registered device: sets the MM,
+        /// NN and HH fields (bits 20-24, 14-19, 0-13) of its packed SerialNumber, keeping the other bits.
+        /// </summary>
+        internal void WriteSerialNumber(uint deviceId, uint fields)
+        {
+            lock (syncRoot)
+            {
+                if (registered.Contains(deviceId))
+                {
+                    int index = devices.FindIndex(delegate (TInfo info) { return uniqueId(info) == deviceId; });
+                    object record = devices[index];
+                    FieldInfo serialNumber = typeof(TInfo).GetField("SerialNumber");
+                    serialNumber.SetValue(record, ((uint)serialNumber.GetValue(record) & ~0x1FFFFFFu) | fields);
+                    devices[index] = (TInfo)record;
+                    Log(callPrefix + "WriteSerialNumber: device 0x" + deviceId.ToString("X") + ", serial number 0x" + fields.ToString("X") + ".");
+                }
             }
         }
 

@@ -336,6 +336,7 @@ namespace AC_MiddleTierPublic
         /// <summary>
         /// Takes a serial number string of the form xxxxHHNNMM…: characters 4 to 9 are kept and must be
         /// digits, with NN at most 63 and MM at most 31 (the widths of the packed device serial number).
+        /// On a session of a device in use (registered with its driver), the fields also go into its packed serial number in the driver's list.
         /// </summary>
         public void WriteSerialNumber(string serialNumber)
         {
@@ -362,6 +363,15 @@ namespace AC_MiddleTierPublic
                 writtenSerialNumber = kept;
             }
             Persist();
+            uint fields = ((uint)mm << 20) | ((uint)nn << 14) | uint.Parse(kept.Substring(0, 2), CultureInfo.InvariantCulture);
+            if (Model == NIVNAModel.Vesuvius)
+            {
+                DriverWrapper_Vesuvius.VesuviusDriverWrapper.Devices.WriteSerialNumber(DeviceId, fields);
+            }
+            else
+            {
+                DriverWrapper_Krakatoa.KrakatoaDriverWrapper.Devices.WriteSerialNumber(DeviceId, fields);
+            }
             Log.Info("Serial number written: " + kept);
         }
 

@@ -83,11 +83,14 @@ namespace DorvaRio.Tests
         public void Job02_ListDevices()
         {
             VesuviusDriverWrapper.SetSimulatedDevices(VesuviusDevice(5));
-            KrakatoaDriverWrapper.SetSimulatedDevices(KrakatoaDevice(6, 0, 1), KrakatoaDevice(7, 0, 1));
+            WD_Driver_Device_Info seven = KrakatoaDevice(7, 0, 1);
+            seven.Function = 2;
+            seven.Slot = 9;
+            KrakatoaDriverWrapper.SetSimulatedDevices(KrakatoaDevice(6, 0, 1), seven);
             try
             {
                 BridgeClass bridge = new BridgeClass();
-                uint count = 0, pciVer = 0, uniqueId = 0, vendorId = 0;
+                uint count = 0, pciVer = 0, uniqueId = 0, vendorId = 0, function = 0, slot = 0;
                 Assert.Equal(0u, bridge.EnumerateDevices(ref count));
                 Assert.Equal(3u, count);
                 Assert.Equal(0u, bridge.GetVdiPciVer(0, ref pciVer));
@@ -96,6 +99,11 @@ namespace DorvaRio.Tests
                 Assert.Equal(7u, uniqueId);
                 Assert.Equal(0u, bridge.GetDevVendorId(1, ref vendorId));
                 Assert.Equal(0x1093u, vendorId);
+                Assert.Equal(0u, bridge.GetVdiFunction(2, ref function));
+                Assert.Equal(0u, bridge.GetVdiSlot(2, ref slot));
+                vendorId = 0;
+                Assert.Equal(0u, bridge.GetVdiUniqueVendor(2, ref vendorId));
+                Assert.Equal(new uint[] { 2, 9, 0x1093 }, new uint[] { function, slot, vendorId });
                 uint[] bars = new uint[6];
                 Assert.Equal(0u, bridge.GetPciBarAddress(1, bars, 6));
                 Assert.Equal(new uint[] { 1, 2, 3, 4, 5, 6 }, bars);
@@ -104,10 +112,16 @@ namespace DorvaRio.Tests
                 VesuviusDriverWrapper.WD_Vesuvius_Device_Info vesuviusInfo = new VesuviusDriverWrapper.WD_Vesuvius_Device_Info();
                 WD_Driver_Device_Info krakatoaInfo = new WD_Driver_Device_Info();
                 Assert.Throws<NotApplicableException>(() => bridge.GetDeviceInfo(0, ref vesuviusInfo));
-                Assert.Equal(1101u, bridge.GetDeviceInfo(0, ref krakatoaInfo));
+                // Krakatoa devices follow the Vesuvius one: bridge index 2 is the second Krakatoa.
+                Assert.Equal(0u, bridge.GetDeviceInfo(2, ref krakatoaInfo));
+                Assert.Equal(new uint[] { 7, 9 }, new uint[] { krakatoaInfo.UniqueId, krakatoaInfo.Slot });
 
                 Assert.Equal(1010u, bridge.GetDevVendorId(3, ref vendorId));
                 Assert.Equal(1010u, bridge.GetVdiBus(3, ref vendorId));
+                Assert.Equal(1010u, bridge.GetVdiFunction(3, ref function));
+                Assert.Equal(1010u, bridge.GetVdiSlot(3, ref slot));
+                Assert.Equal(1010u, bridge.GetVdiUniqueVendor(3, ref vendorId));
+                Assert.Equal(1010u, bridge.GetDeviceInfo(3, ref krakatoaInfo));
             }
             finally
             {
@@ -144,8 +158,13 @@ namespace DorvaRio.Tests
 
             uint sessionId = 0;
             Assert.Equal(0u, bridge.GetSessionId(6, Krakatoa, "", 3120045, 2, false, ref sessionId));
-            Assert.Equal(0u, bridge.WriteSerialNum(sessionId, "0000451203000000"));
+            Assert.Equal(0u, bridge.WriteSerialNum(sessionId, "0000993107000000"));
             Assert.NotEqual(0u, bridge.WriteSerialNum(sessionId + 1, "0000451203000000"));
+            // HH 99, NN 31, MM 07 go into the device's packed number; unpacked MMNNHHHH.
+            uint count = 0;
+            Assert.Equal(0u, bridge.EnumerateDevices(ref count));
+            Assert.Equal(0u, bridge.GetDevSerialNumber(0, ref serialNumber));
+            Assert.Equal(7310099u, serialNumber);
             bridge.CloseSession(sessionId);
         }
 
@@ -395,6 +414,9 @@ namespace DorvaRio.Tests
             Assert.True(ConversionFunctions.GetAppropriatePortNumberEnum(2, ref port));
             Assert.Equal(PortNumberEnum.Port2, port);
             Assert.False(ConversionFunctions.GetAppropriatePortNumberEnum(3, ref port));
+            Assert.True(ConversionFunctions.GetAppropriatePortNum(2, ref port));
+            Assert.Equal(PortNumberEnum.Port2, port);
+            Assert.False(ConversionFunctions.GetAppropriatePortNum(3, ref port));
         }
     }
 }
