@@ -3069,8 +3069,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Reads the port of an added circuit. The incoming portNumber is validated first, so pass
-        /// 1 or 2.
+        /// Reads the port of an added circuit.
         /// </summary>
         public uint GetEmbeddingDeEmbeddingPortConfig(uint sessionId, int circuitId, ref short portNumber)
         {

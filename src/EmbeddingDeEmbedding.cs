@@ -86,9 +86,7 @@ namespace DorvaRio
             var embedCicuit = sessionObject.TRApp.EmbeddingDeembedding.GetBlankCircuit();
             try
             {
-                // The caller's incoming portNumber is passed to ValidateSession here, before it is
-                // overwritten with the stored port.
-                err = bridge.ValidateSession(sessionId, portNumber, out product);
+                err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
                     return JalroRix.VectorStarSessionNull;
@@ -765,6 +763,11 @@ namespace DorvaRio
                 {
                     return JalroRix.VectorStarSessionNull;
                 }
+                if (err == JalroRix.Success)
+                {
+                    CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
+                    EmbedDeEmbedCicuit.S2PFile = s2pFileNameWithPath;
+                }
             }
             catch (Exception)
             {
@@ -802,10 +805,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Unlike the other getters, this one needs a pending circuit to exist. It returns
-        /// EmbeddingDeEmbeddingNotInitializedInBridge right after an add, even when circuitId names
-        /// an added circuit. The value itself is still read from the added circuit, not the pending
-        /// one.
+        /// Reads IsSwapPort from an added circuit found by id.
         /// </summary>
         public uint GetEmbeddingDeEmbeddingS2PFileSwapPortAssignment(IBridgeClass bridge, ISessionObj sessionObject,
             uint sessionId, Int32 circuitId, ref bool swapPortAssignment)
@@ -822,20 +822,13 @@ namespace DorvaRio
                 }
                 if (err == JalroRix.Success)
                 {
-                    if (null == EmbedDeEmbedCicuit)
+                    if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.EmbeddingDeEmbeddingNotInitializedInBridge;
+                        err = JalroRix.InvalidCircuitId;
                     }
                     else
                     {
-                        if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
-                        {
-                            err = JalroRix.InvalidCircuitId;
-                        }
-                        else
-                        {
-                            swapPortAssignment = embedCicuit.IsSwapPort;
-                        }
+                        swapPortAssignment = embedCicuit.IsSwapPort;
                     }
                 }
             }

@@ -1,6 +1,8 @@
 // Stand-in for the instrument's middle tier, which can't be had here: embedding/de-embedding circuits.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using AC_MiddleTierPublic.VNAException;
 using ObneTec.PostProcessing;
 using CalPort = AC_MiddleTierPublic.MTEnum.CalPort;
 using EmbedType = ObneTec.MTEnum.EmbedType;
@@ -125,6 +127,7 @@ namespace ObneTec.PostProcessing
         double Length { get; set; }
         double LineLoss { get; set; }
         double RefFrequency { get; set; }
+        string S2PFile { get; set; }
     }
 
     /// <summary>A circuit that keeps what is set. A blank one: port 1, de-embed, a 50 ohm air line, no elements.</summary>
@@ -142,6 +145,28 @@ namespace ObneTec.PostProcessing
         public double Length { get; set; }
         public double LineLoss { get; set; }
         public double RefFrequency { get; set; }
+        private string s2pFile;
+
+        /// <summary>A Touchstone file, read when set: it must hold a data line (a frequency and eight numbers).</summary>
+        public string S2PFile
+        {
+            get { return s2pFile; }
+            set
+            {
+                if (string.IsNullOrWhiteSpace(value) || !File.Exists(value) || !Array.Exists(File.ReadAllLines(value), IsDataLine))
+                {
+                    throw new VNAArgumentException(ExceptionEnum.FilePathNotValid, "S2P file not found or without Touchstone data", value ?? string.Empty);
+                }
+                s2pFile = value;
+            }
+        }
+
+        /// <summary>'!' starts a comment; the '#' option line never parses as nine numbers.</summary>
+        private static bool IsDataLine(string line)
+        {
+            string[] parts = line.Split('!')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            return parts.Length == 9 && Array.TrueForAll(parts, part => AC_MiddleTierPublic.StandInText.TryNumber(part, out _));
+        }
 
         internal static List<KeyValuePair<string, string>> ToFields(IEdeCircuit circuit)
         {
@@ -158,6 +183,7 @@ namespace ObneTec.PostProcessing
             fields.Add(new KeyValuePair<string, string>("Length", AC_MiddleTierPublic.StandInText.Number(circuit.Length)));
             fields.Add(new KeyValuePair<string, string>("LineLoss", AC_MiddleTierPublic.StandInText.Number(circuit.LineLoss)));
             fields.Add(new KeyValuePair<string, string>("RefFrequency", AC_MiddleTierPublic.StandInText.Number(circuit.RefFrequency)));
+            fields.Add(new KeyValuePair<string, string>("S2PFile", circuit.S2PFile));
             return fields;
         }
 
@@ -165,13 +191,13 @@ namespace ObneTec.PostProcessing
         internal static bool TryFromFields(Dictionary<string, string> fields, out EdeCircuit circuit)
         {
             circuit = null;
-            string text;
+            string text, s2p;
             int id;
             CalPort port;
             EmbedType type;
             bool swap;
             double ind1, cap1, resistance, dielectric, impedance, length, loss, reference;
-            if (fields.Count != 12
+            if (fields.Count != 13
                 || !fields.TryGetValue("CircuitId", out text) || !AC_MiddleTierPublic.StandInText.TryInteger(text, out id)
                 || !fields.TryGetValue("CalPort", out text) || !AC_MiddleTierPublic.StandInText.TryEnum(text, out port)
                 || !fields.TryGetValue("EmbedType", out text) || !AC_MiddleTierPublic.StandInText.TryEnum(text, out type)
@@ -183,7 +209,8 @@ namespace ObneTec.PostProcessing
                 || !TryNumberField(fields, "LineImpedance", out impedance)
                 || !TryNumberField(fields, "Length", out length)
                 || !TryNumberField(fields, "LineLoss", out loss)
-                || !TryNumberField(fields, "RefFrequency", out reference))
+                || !TryNumberField(fields, "RefFrequency", out reference)
+                || !fields.TryGetValue("S2PFile", out s2p))
             {
                 return false;
             }
@@ -201,6 +228,7 @@ namespace ObneTec.PostProcessing
                 Length = length,
                 LineLoss = loss,
                 RefFrequency = reference,
+                s2pFile = s2p,
             };
             return true;
         }

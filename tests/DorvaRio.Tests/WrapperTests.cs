@@ -36,6 +36,8 @@ namespace DorvaRio.Tests
         public void Job15_EmbeddingCircuitsAddReadSaveRecall()
         {
             string path = TempFile("ede_circuits");
+            string s2p = Path.ChangeExtension(TempFile("ede"), ".s2p");
+            File.WriteAllLines(s2p, new[] { "! two-port", "# GHZ S RI R 50", "1 0.1 0 0.9 0 0.9 0 0.1 0" });
             BridgeClass bridge = new BridgeClass();
             uint first = Open(bridge);
             uint second = 0;
@@ -46,14 +48,20 @@ namespace DorvaRio.Tests
                 bridge.AddEmbeddingDeEmbeddingTwoPortNetwork(first, -1);
                 Assert.Equal(JalroRix.EmbeddingDeEmbeddingNotInitializedInBridge, bridge.AddEmbeddingDeEmbeddingTwoPortNetwork(first, -1));
 
-                // Circuit 7: port 2, embed, L and C, Teflon line. Port 3 is refused and changes nothing.
+                // Circuit 7: port 2, embed, L and C, Teflon line, S2P file, swapped. Port 3 and a missing file are refused.
                 Assert.Equal(0u, bridge.SetEmbeddingDeEmbeddingPortConfig(first, 2));
                 Assert.NotEqual(0u, bridge.SetEmbeddingDeEmbeddingPortConfig(first, 3));
                 Assert.Equal(0u, bridge.SetEmbeddingDeEmbedding(first, Embed));
                 Assert.Equal(0u, bridge.SetEmbeddingDeEmbeddingLCircuitInductance(first, 1.5e-9));
                 Assert.Equal(0u, bridge.SetEmbeddingDeEmbeddingCCircuitCapacitance(first, 2.2e-12));
                 Assert.Equal(0u, bridge.SetEmbeddingDeEmbeddingTransmissionLineDielectricConstant(first, Teflon, 0));
+                Assert.Equal(0u, bridge.LoadEmbeddingDeEmbeddingS2PFile(first, s2p));
+                Assert.NotEqual(0u, bridge.LoadEmbeddingDeEmbeddingS2PFile(first, s2p + ".missing"));
+                Assert.Equal(0u, bridge.SetEmbeddingDeEmbeddingS2PFileSwapPortAssignment(first, true));
                 Assert.Equal(0u, bridge.AddEmbeddingDeEmbeddingTwoPortNetwork(first, 7));
+                bool swap = false;
+                Assert.Equal(0u, bridge.GetEmbeddingDeEmbeddingS2PFileSwapPortAssignment(first, 7, ref swap));
+                Assert.True(swap);
 
                 // Circuit 8: port 1, an unknown embed code (stored as de-embed), R, other dielectric.
                 Assert.Equal(0u, bridge.SetEmbeddingDeEmbeddingPortConfig(first, 1));
@@ -82,13 +90,13 @@ namespace DorvaRio.Tests
                     bridge.CloseSession(second);
                 }
                 File.Delete(path);
+                File.Delete(s2p);
             }
         }
 
         static void AssertCircuits(BridgeClass bridge, uint sessionId)
         {
-            // The getter validates the incoming port number, so it starts at a valid port.
-            short port = 1, type = -1, dielectric = -1;
+            short port = 0, type = -1, dielectric = -1;
             double value = 0, otherValue = -1;
 
             Assert.Equal(0u, bridge.GetEmbeddingDeEmbeddingPortConfig(sessionId, 7, ref port));
@@ -103,7 +111,7 @@ namespace DorvaRio.Tests
             Assert.Equal(Teflon, dielectric);
             Assert.Equal(-1, otherValue);
 
-            port = 1;
+            port = 0;
             Assert.Equal(0u, bridge.GetEmbeddingDeEmbeddingPortConfig(sessionId, 8, ref port));
             Assert.Equal(1, port);
             Assert.Equal(0u, bridge.GetEmbeddingDeEmbedding(sessionId, 8, ref type));
