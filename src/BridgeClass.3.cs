@@ -998,8 +998,7 @@ namespace DorvaRio
         #region MultipleSourceSetup Functions
 
         /// <summary>
-        /// In this region, several wrappers discard the handler's return value. For those, rc stays
-        /// RC_OK unless the call throws.
+        /// Appends a band with default settings; the middle tier places it after the last band.
         /// </summary>
         public uint AddMultipleSourceSetupDefaultBand(uint sessionId)
         {
@@ -1007,8 +1006,7 @@ namespace DorvaRio
 
             try
             {
-                // Only an exception changes rc here.
-                MultipleSourceSetup.Instance().AddMultipleSourceSetupDefaultBand(this, SessionList[sessionId], sessionId);
+                rc = MultipleSourceSetup.Instance().AddMultipleSourceSetupDefaultBand(this, SessionList[sessionId], sessionId);
             }
             catch (Exception ex)
             {
@@ -1032,8 +1030,7 @@ namespace DorvaRio
 
             try
             {
-                // Only an exception changes rc here.
-                MultipleSourceSetup.Instance().AddMultipleSourceSetupBand(this, SessionList[sessionId], sessionId, bandNumber, srcReceiver, startFrequency, stopFrequency, cwMode, multiplier, divisor, offsetFrequency);
+                rc = MultipleSourceSetup.Instance().AddMultipleSourceSetupBand(this, SessionList[sessionId], sessionId, bandNumber, srcReceiver, startFrequency, stopFrequency, cwMode, multiplier, divisor, offsetFrequency);
             }
             catch (Exception ex)
             {
@@ -1048,7 +1045,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Unlike AddMultipleSourceSetupBand, this one returns the handler's result code.
+        /// Configures one source/receiver of a band that already exists.
         /// </summary>
         public uint ConfigureMultipleSourceSrcReceiver(uint sessionId, short bandNumber, short srcReceiver, double startFrequency, double stopFrequency, bool cwMode, double multiplier, int divisor, double offsetFrequency)
         {
@@ -1079,8 +1076,7 @@ namespace DorvaRio
 
             try
             {
-                // Only an exception changes rc here.
-                MultipleSourceSetup.Instance().DeleteMultipleSourceSetupBand(this, SessionList[sessionId], sessionId);
+                rc = MultipleSourceSetup.Instance().DeleteMultipleSourceSetupBand(this, SessionList[sessionId], sessionId);
             }
             catch (Exception ex)
             {
@@ -1095,7 +1091,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// This removes every band, and only an exception is reported.
+        /// This removes every band.
         /// </summary>
         public uint ClearAllMultipleSourceSetupBands(uint sessionId)
         {
@@ -1103,7 +1099,7 @@ namespace DorvaRio
 
             try
             {
-                MultipleSourceSetup.Instance().ClearAllMultipleSourceSetupBands(this, SessionList[sessionId], sessionId);
+                rc = MultipleSourceSetup.Instance().ClearAllMultipleSourceSetupBands(this, SessionList[sessionId], sessionId);
             }
             catch (Exception ex)
             {
@@ -1142,7 +1138,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// activeInactive is a short state code, and only an exception changes rc.
+        /// activeInactive is a short state code.
         /// </summary>
         public uint SetMultipleSourceInternalSourceOneState(uint sessionId, short activeInactive)
         {
@@ -1150,7 +1146,7 @@ namespace DorvaRio
 
             try
             {
-                MultipleSourceSetup.Instance().SetMultipleSourceInternalSourceOneState(this, SessionList[sessionId], sessionId, activeInactive);
+                rc = MultipleSourceSetup.Instance().SetMultipleSourceInternalSourceOneState(this, SessionList[sessionId], sessionId, activeInactive);
             }
             catch (Exception ex)
             {
@@ -1165,7 +1161,7 @@ namespace DorvaRio
         }
         
         /// <summary>
-        /// The ref value is written by the handler, and only an exception changes rc.
+        /// The ref value is written by the handler.
         /// </summary>
         public uint GetMultipleSourceInternalSourceOneState(uint sessionId, ref short activeInactive)
         {
@@ -1173,7 +1169,7 @@ namespace DorvaRio
 
             try
             {
-                MultipleSourceSetup.Instance().GetMultipleSourceInternalSourceOneState(this, SessionList[sessionId], sessionId, ref activeInactive);
+                rc = MultipleSourceSetup.Instance().GetMultipleSourceInternalSourceOneState(this, SessionList[sessionId], sessionId, ref activeInactive);
             }
             catch (Exception ex)
             {
@@ -1196,7 +1192,7 @@ namespace DorvaRio
 
             try
             {
-                MultipleSourceSetup.Instance().SetMultipleSourceInternalSourceTwoState(this, SessionList[sessionId], sessionId, activeInactive);
+                rc = MultipleSourceSetup.Instance().SetMultipleSourceInternalSourceTwoState(this, SessionList[sessionId], sessionId, activeInactive);
             }
             catch (Exception ex)
             {
@@ -1219,7 +1215,7 @@ namespace DorvaRio
 
             try
             {
-                MultipleSourceSetup.Instance().GetMultipleSourceInternalSourceTwoState(this, SessionList[sessionId], sessionId, ref activeInactive);
+                rc = MultipleSourceSetup.Instance().GetMultipleSourceInternalSourceTwoState(this, SessionList[sessionId], sessionId, ref activeInactive);
             }
             catch (Exception ex)
             {
@@ -1234,7 +1230,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only an exception changes rc here.
+        /// Sets phase inversion for the multiple-source setup; it is not part of any band.
         /// </summary>
         public uint SetMultipleSourcePhaseInversion(uint sessionId, bool phaseInvert)
         {
@@ -1242,7 +1238,7 @@ namespace DorvaRio
 
             try
             {
-                MultipleSourceSetup.Instance().SetMultipleSourcePhaseInversion(this, SessionList[sessionId], sessionId, phaseInvert);
+                rc = MultipleSourceSetup.Instance().SetMultipleSourcePhaseInversion(this, SessionList[sessionId], sessionId, phaseInvert);
             }
             catch (Exception ex)
             {
@@ -1257,8 +1253,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only an exception changes rc here, so phaseInvert may keep the caller's value on a
-        /// silent failure.
+        /// phaseInvert keeps the caller's value when the handler fails.
         /// </summary>
         public uint GetMultipleSourcePhaseInversion(uint sessionId, ref bool phaseInvert)
         {
@@ -1266,7 +1261,7 @@ namespace DorvaRio
 
             try
             {
-                MultipleSourceSetup.Instance().GetMultipleSourcePhaseInversion(this, SessionList[sessionId], sessionId, ref phaseInvert);
+                rc = MultipleSourceSetup.Instance().GetMultipleSourcePhaseInversion(this, SessionList[sessionId], sessionId, ref phaseInvert);
             }
             catch (Exception ex)
             {
@@ -1281,7 +1276,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// msmOn is forwarded unchanged, and only an exception changes rc.
+        /// msmOn is forwarded unchanged.
         /// </summary>
         public uint SetMultipleSourceMeasurement(uint sessionId, bool msmOn)
         {
@@ -1289,7 +1284,7 @@ namespace DorvaRio
 
             try
             {
-                MultipleSourceSetup.Instance().SetMultipleSourceMeasurement(this, SessionList[sessionId], sessionId, msmOn);
+                rc = MultipleSourceSetup.Instance().SetMultipleSourceMeasurement(this, SessionList[sessionId], sessionId, msmOn);
             }
             catch (Exception ex)
             {
@@ -1304,7 +1299,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only an exception changes rc here.
+        /// msmOn is true only while multiple-source measurement is on.
         /// </summary>
         public uint GetMultipleSourceMeasurement(uint sessionId, ref bool msmOn)
         {
@@ -1312,7 +1307,7 @@ namespace DorvaRio
 
             try
             {
-                MultipleSourceSetup.Instance().GetMultipleSourceMeasurement(this, SessionList[sessionId], sessionId, ref msmOn);
+                rc = MultipleSourceSetup.Instance().GetMultipleSourceMeasurement(this, SessionList[sessionId], sessionId, ref msmOn);
             }
             catch (Exception ex)
             {
@@ -1336,8 +1331,7 @@ namespace DorvaRio
 
             try
             {
-                // Only an exception changes rc here.
-                MultipleSourceSetup.Instance().GetMultipleSourceSetupBandParameters(this, SessionList[sessionId], sessionId, bandNumber, srcReceiver, ref startFrequency, ref stopFrequency, ref cwMode, ref multiplier, ref divisor, ref offsetFrequency);
+                rc = MultipleSourceSetup.Instance().GetMultipleSourceSetupBandParameters(this, SessionList[sessionId], sessionId, bandNumber, srcReceiver, ref startFrequency, ref stopFrequency, ref cwMode, ref multiplier, ref divisor, ref offsetFrequency);
             }
             catch (Exception ex)
             {
@@ -1352,7 +1346,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only an exception changes rc here.
+        /// The count includes bands not yet committed.
         /// </summary>
         public uint GetMultipleSourceSetupNumberOfBands(uint sessionId, ref int numBands)
         {
@@ -1360,7 +1354,7 @@ namespace DorvaRio
 
             try
             {
-                MultipleSourceSetup.Instance().GetMultipleSourceSetupNumberOfBands(this, SessionList[sessionId], sessionId, ref numBands);
+                rc = MultipleSourceSetup.Instance().GetMultipleSourceSetupNumberOfBands(this, SessionList[sessionId], sessionId, ref numBands);
             }
             catch (Exception ex)
             {

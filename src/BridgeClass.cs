@@ -2760,7 +2760,7 @@ namespace DorvaRio
         #region MultipleSourceSetup Functions (band fields)
 
         /// <summary>
-        /// Only validates the session; the handler does not store the start frequency.
+        /// Sets the start frequency of the last band; 1022 when there is no band.
         /// </summary>
         public uint SetStartFrequency(uint sessionId, double startFrequencyinhz)
         {
@@ -2783,7 +2783,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; startFrequencyinhz keeps the caller's value.
+        /// Gets the start frequency of the last band; 1022 when there is no band.
         /// </summary>
         public uint GetStartFrequency(uint sessionId, ref double startFrequencyinhz)
         {
@@ -2806,7 +2806,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; the handler does not store the stop frequency.
+        /// Sets the stop frequency of the last band; 1022 when there is no band.
         /// </summary>
         public uint SetStopFrequency(uint sessionId, double stopFrequencyinhz)
         {
@@ -2829,7 +2829,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; stopFrequencyinhz keeps the caller's value.
+        /// Gets the stop frequency of the last band; 1022 when there is no band.
         /// </summary>
         public uint GetStopFrequency(uint sessionId, ref double stopFrequencyinhz)
         {
@@ -2852,7 +2852,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; the handler does not store the CW mode.
+        /// Sets the CW mode of source S11 of the last band; 1022 when there is no band.
         /// </summary>
         public uint SetCWMode(uint sessionId, bool cwMode)
         {
@@ -2875,7 +2875,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; cwMode keeps the caller's value.
+        /// Gets the CW mode of source S11 of the last band; 1022 when there is no band.
         /// </summary>
         public uint GetCWMode(uint sessionId, ref bool cwMode)
         {
@@ -2898,8 +2898,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; use ConfigureMultipleSourceSrcReceiver to set a band's
-        /// multiplier.
+        /// Sets one band's multiplier, as ConfigureMultipleSourceSrcReceiver does.
         /// </summary>
         public uint SetMultiplier(uint sessionId, int bandNum, short srcorreceiver, int multiplier)
         {
@@ -2922,8 +2921,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; use GetMultipleSourceSetupBandParameters to read a band's
-        /// multiplier.
+        /// Gets one band's multiplier, as GetMultipleSourceSetupBandParameters does.
         /// </summary>
         public uint GetMultiplier(uint sessionId, int bandNum, short srcorreceiver, ref int multiplier)
         {
@@ -2946,8 +2944,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; use ConfigureMultipleSourceSrcReceiver to set a band's
-        /// divisor.
+        /// Sets one band's divisor, as ConfigureMultipleSourceSrcReceiver does.
         /// </summary>
         public uint SetDivisor(uint sessionId, int bandNum, short srcorreceiver, int divisor)
         {
@@ -2970,8 +2967,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; use GetMultipleSourceSetupBandParameters to read a band's
-        /// divisor.
+        /// Gets one band's divisor, as GetMultipleSourceSetupBandParameters does.
         /// </summary>
         public uint GetDivisor(uint sessionId, int bandNum, short srcorreceiver, ref int divisor)
         {
@@ -2994,8 +2990,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; use ConfigureMultipleSourceSrcReceiver to set a band's
-        /// offset.
+        /// Sets one band's offset, as ConfigureMultipleSourceSrcReceiver does.
         /// </summary>
         public uint SetOffsetFrequency(uint sessionId, int bandNum, short srcorreceiver, double offsetFrequency)
         {
@@ -3018,8 +3013,7 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// Only validates the session; use GetMultipleSourceSetupBandParameters to read a band's
-        /// offset.
+        /// Gets one band's offset, as GetMultipleSourceSetupBandParameters does.
         /// </summary>
         public uint GetOffsetFrequency(uint sessionId, int bandNum, short srcorreceiver, ref double offsetFrequency)
         {

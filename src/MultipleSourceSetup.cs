@@ -11,6 +11,8 @@ namespace DorvaRio
 	{
 		#region private constructor
 		private static MultipleSourceSetup instance;
+		// The band-field calls without a band or source act on this source of the last band.
+		private const short LastBandSrcReceiver = (short)AC_MiddleTierPublic.MTEnum.MultipleSrcBandPort.S11;
 		#endregion private constructor
 
 		#region public method
@@ -30,7 +32,8 @@ namespace DorvaRio
 		}
 
 		/// <summary>
-		/// Not supported: after validating the session a failure code is returned and no band is added.
+		/// Adds a band to the Multiple Source Setup, then configures srcReceiver of bandNumber as
+		/// ConfigureMultipleSourceSrcReceiver does.
 		/// </summary>
 		/// <param name="startFrequency">Start frequency for band in hertz.</param>
 		/// <param name="stopFrequency">Stop frequency for band in hertz.</param>
@@ -38,7 +41,8 @@ namespace DorvaRio
 		/// <param name="multiplier">Set multiplier to desired channel.</param>
 		/// <param name="divisor">Set divisor to desired channel.</param>
 		/// <param name="offsetFrequency">Set Offset frequency in hertz.</param>
-		/// <returns> A failure code if the session is valid, else the session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint AddMultipleSourceSetupBand(
 			IBridgeClass bridge,
@@ -68,9 +72,10 @@ namespace DorvaRio
 				}
 				if (br == retCode.PASS)
 				{
-					// A valid session still yields 1004, so the call never reports success and the
-					// band arguments are ignored.
-					br = 1004;
+					// The band is added first, so it stays even when configuring bandNumber fails
+					// (1022 for a band or source out of range, 1101 for a refused equation).
+					((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.AddBand();
+					br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, bandNumber, srcReceiver, startFrequency, stopFrequency, cwMode, multiplier, divisor, offsetFrequency);
 				}
 			}
 			catch (Exception)
@@ -734,10 +739,11 @@ namespace DorvaRio
 
 
 		/// <summary>
-		/// Validates the session only; the start frequency of the band is not changed.
+		/// Sets the start frequency of the last band, keeping its source 1 (S11) equation and stop frequency.
 		/// </summary>
 		/// <param name="startFrequencyinhz">desired start frequency.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint SetStartFrequency(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -746,13 +752,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
-				// Only the session is checked, and the frequency argument is ignored.
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					// The last band; with no band the index is -1 and the read returns 1022.
+					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, startFrequencyinhz, bandStop, bandCwMode, bandMultiplier, bandDivisor, bandOffset);
+					}
 				}
 			}
 			catch (Exception)
@@ -764,10 +782,11 @@ namespace DorvaRio
 
 
 		/// <summary>
-		/// Validates the session only; the start frequency is not read.
+		/// Gets the start frequency of the last band.
 		/// </summary>
 		/// <param name="startFrequencyinhz">desired start frequency.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint GetStartFrequency(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -776,12 +795,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					// The last band; with no band the index is -1 and the read returns 1022.
+					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						startFrequencyinhz = bandStart;
+					}
 				}
 			}
 			catch (Exception)
@@ -792,10 +824,11 @@ namespace DorvaRio
 		}
 
 		/// <summary>
-		/// Validates the session only; the stop frequency of the band is not changed.
+		/// Sets the stop frequency of the last band, keeping its source 1 (S11) equation and start frequency.
 		/// </summary>
 		/// <param name="stopFrequencyinhz">desired stop frequency.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint SetStopFrequency(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -804,12 +837,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					// The last band; with no band the index is -1 and the read returns 1022.
+					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, bandStart, stopFrequencyinhz, bandCwMode, bandMultiplier, bandDivisor, bandOffset);
+					}
 				}
 			}
 			catch (Exception)
@@ -821,10 +867,11 @@ namespace DorvaRio
 
 
 		/// <summary>
-		/// Validates the session only; the stop frequency is not read.
+		/// Gets the stop frequency of the last band.
 		/// </summary>
 		/// <param name="stopFrequencyinhz">desired stop frequency.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint GetStopFrequency(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -833,12 +880,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					// The last band; with no band the index is -1 and the read returns 1022.
+					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						stopFrequencyinhz = bandStop;
+					}
 				}
 			}
 			catch (Exception)
@@ -849,10 +909,11 @@ namespace DorvaRio
 		}
 
 		/// <summary>
-		/// Validates the session only; the CW mode of the band is not changed.
+		/// Sets the CW mode of source 1 (S11) of the last band.
 		/// </summary>
 		/// <param name="cwMode">true/false.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint SetCWMode(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -861,12 +922,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					// The last band; with no band the index is -1 and the read returns 1022.
+					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, bandStart, bandStop, cwMode, bandMultiplier, bandDivisor, bandOffset);
+					}
 				}
 			}
 			catch (Exception)
@@ -878,10 +952,11 @@ namespace DorvaRio
 
 
 		/// <summary>
-		/// Validates the session only; the CW mode is not read.
+		/// Gets the CW mode of source 1 (S11) of the last band.
 		/// </summary>
 		/// <param name="cwMode">true/false.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint GetCWMode(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -890,12 +965,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					// The last band; with no band the index is -1 and the read returns 1022.
+					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						cwMode = bandCwMode;
+					}
 				}
 			}
 			catch (Exception)
@@ -906,10 +994,11 @@ namespace DorvaRio
 		}
 
 		/// <summary>
-		/// Validates the session only; the multiplier of the band is not changed.
+		/// Sets the multiplier of srcorreceiver in band bandNum, keeping the rest of its equation and the band's range.
 		/// </summary>
 		/// <param name="multiplier">input.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint SetMultiplier(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -920,12 +1009,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
+			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
+			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, srcorreceiver, bandStart, bandStop, bandCwMode, multiplier, bandDivisor, bandOffset);
+					}
 				}
 			}
 			catch (Exception)
@@ -937,10 +1039,11 @@ namespace DorvaRio
 
 
 		/// <summary>
-		/// Validates the session only; the multiplier is not read.
+		/// Gets the multiplier of srcorreceiver in band bandNum.
 		/// </summary>
 		/// <param name="multiplier">input.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint GetMultiplier(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -951,12 +1054,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
+			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
+			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						multiplier = (int)bandMultiplier;
+					}
 				}
 			}
 			catch (Exception)
@@ -967,10 +1083,11 @@ namespace DorvaRio
 		}
 
 		/// <summary>
-		/// Validates the session only; the divisor of the band is not changed.
+		/// Sets the divisor of srcorreceiver in band bandNum, keeping the rest of its equation and the band's range.
 		/// </summary>
 		/// <param name="divisor">desired divisor.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint SetDivisor(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -981,12 +1098,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
+			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
+			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, srcorreceiver, bandStart, bandStop, bandCwMode, bandMultiplier, divisor, bandOffset);
+					}
 				}
 			}
 			catch (Exception)
@@ -998,10 +1128,11 @@ namespace DorvaRio
 
 
 		/// <summary>
-		/// Validates the session only; the divisor is not read.
+		/// Gets the divisor of srcorreceiver in band bandNum.
 		/// </summary>
 		/// <param name="divisor">desired divisor.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint GetDivisor(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -1012,12 +1143,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
+			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
+			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						divisor = bandDivisor;
+					}
 				}
 			}
 			catch (Exception)
@@ -1028,10 +1172,11 @@ namespace DorvaRio
 		}
 
 		/// <summary>
-		/// Validates the session only; the offset frequency of the band is not changed.
+		/// Sets the offset frequency of srcorreceiver in band bandNum, keeping the rest of its equation and the band's range.
 		/// </summary>
 		/// <param name="offsetFrequency">desired offset frequency.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint SetOffsetFrequency(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -1042,12 +1187,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
+			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
+			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, srcorreceiver, bandStart, bandStop, bandCwMode, bandMultiplier, bandDivisor, offsetFrequency);
+					}
 				}
 			}
 			catch (Exception)
@@ -1059,10 +1217,11 @@ namespace DorvaRio
 
 
 		/// <summary>
-		/// Validates the session only; the offset frequency is not read.
+		/// Gets the offset frequency of srcorreceiver in band bandNum.
 		/// </summary>
 		/// <param name="offsetFrequency">desired offset frequency.</param>
-		/// <returns> The session validation code.
+		/// <returns> retCode.PASS if the operation is successful, else an
+		/// error code is returned.
 		///</returns>
 		public uint GetOffsetFrequency(IBridgeClass bridge,
 		ISessionObj sessionObject,
@@ -1073,12 +1232,25 @@ namespace DorvaRio
 		{
 			uint br = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
+			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
+			bool bandCwMode = false;
+			int bandDivisor = 0;
+			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
+			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
+				}
+				if (br == retCode.PASS)
+				{
+					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (br == retCode.PASS)
+					{
+						offsetFrequency = bandOffset;
+					}
 				}
 			}
 			catch (Exception)

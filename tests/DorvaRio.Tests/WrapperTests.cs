@@ -132,48 +132,37 @@ namespace DorvaRio.Tests
             {
                 Assert.Equal(0u, bridge.ClearAllMultipleSourceSetupBands(sessionId));
                 Assert.Equal(0u, bridge.AddMultipleSourceSetupDefaultBand(sessionId));
-                Assert.Equal(0u, bridge.AddMultipleSourceSetupDefaultBand(sessionId));
+                // Band 1 is added and its receiver S21 configured in one call.
+                Assert.Equal(0u, bridge.AddMultipleSourceSetupBand(sessionId, 1, S21, 1e9, 2e9, true, 2, 3, 1e6));
                 Assert.Equal(0u, bridge.CommitChangestotheMultipleSourceSetup(sessionId));
                 int numBands = 0;
                 Assert.Equal(0u, bridge.GetMultipleSourceSetupNumberOfBands(sessionId, ref numBands));
                 Assert.Equal(2, numBands);
-
-                // Band 1, receiver S21; S11 of the same band is a different equation.
-                Assert.Equal(0u, bridge.ConfigureMultipleSourceSrcReceiver(sessionId, 1, S21, 1e9, 2e9, true, 2.0, 3, 1e6));
-                Assert.Equal(0u, bridge.ConfigureMultipleSourceSrcReceiver(sessionId, 1, S11, 1e9, 2e9, false, 4.0, 5, 0));
                 double start = 0, stop = 0, multiplier = 0, offset = 0;
                 bool cwMode = false;
                 int divisor = 0;
                 Assert.Equal(0u, bridge.GetMultipleSourceSetupBandParameters(sessionId, 1, S21, ref start, ref stop, ref cwMode, ref multiplier, ref divisor, ref offset));
                 Assert.Equal(new object[] { 1e9, 2e9, true, 2.0, 3, 1e6 }, new object[] { start, stop, cwMode, multiplier, divisor, offset });
-                Assert.Equal(0u, bridge.GetMultipleSourceSetupBandParameters(sessionId, 1, S11, ref start, ref stop, ref cwMode, ref multiplier, ref divisor, ref offset));
-                Assert.Equal(new object[] { false, 4.0, 5 }, new object[] { cwMode, multiplier, divisor });
+                // Band numbers are zero-based: band 2 of two is out of range.
+                Assert.Equal(1022u, bridge.GetMultipleSourceSetupBandParameters(sessionId, 2, S21, ref start, ref stop, ref cwMode, ref multiplier, ref divisor, ref offset));
 
-                // Band numbers are zero-based: band 2 of two is out of range and leaves the values.
-                Assert.Equal(1022u, bridge.ConfigureMultipleSourceSrcReceiver(sessionId, 2, S21, 1e9, 2e9, false, 1.0, 1, 0));
-                // Its getter's wrapper (BridgeClass.3.cs) drops the handler's code, so only the values show it.
-                bridge.GetMultipleSourceSetupBandParameters(sessionId, 2, S21, ref start, ref stop, ref cwMode, ref multiplier, ref divisor, ref offset);
-                Assert.Equal(4.0, multiplier);
+                // S11 of band 1 gets its own equation; a divisor of 0 is refused and 5 stays.
+                int factor = 0;
+                Assert.Equal(0u, bridge.SetMultiplier(sessionId, 1, S11, 4));
+                Assert.Equal(0u, bridge.SetDivisor(sessionId, 1, S11, 5));
+                Assert.Equal(0u, bridge.SetOffsetFrequency(sessionId, 1, S11, 5e6));
+                Assert.Equal(1101u, bridge.SetDivisor(sessionId, 1, S11, 0));
+                Assert.Equal(0u, bridge.GetMultiplier(sessionId, 1, S11, ref factor));
+                Assert.Equal(4, factor);
+                Assert.Equal(0u, bridge.GetDivisor(sessionId, 1, S11, ref factor));
+                Assert.Equal(5, factor);
+                Assert.Equal(0u, bridge.GetOffsetFrequency(sessionId, 1, S11, ref offset));
+                Assert.Equal(5e6, offset);
 
-                // The twelve band-field calls only validate the session: status 0, values untouched.
-                double frequency = 42;
-                bool cw = true;
-                int factor = 42;
-                Assert.Equal(0u, bridge.SetStartFrequency(sessionId, 3e9));
-                Assert.Equal(0u, bridge.GetStartFrequency(sessionId, ref frequency));
-                Assert.Equal(0u, bridge.SetStopFrequency(sessionId, 4e9));
-                Assert.Equal(0u, bridge.GetStopFrequency(sessionId, ref frequency));
-                Assert.Equal(0u, bridge.SetCWMode(sessionId, false));
-                Assert.Equal(0u, bridge.GetCWMode(sessionId, ref cw));
-                Assert.Equal(0u, bridge.SetMultiplier(sessionId, 1, S21, 7));
-                Assert.Equal(0u, bridge.GetMultiplier(sessionId, 1, S21, ref factor));
-                Assert.Equal(0u, bridge.SetDivisor(sessionId, 1, S21, 7));
-                Assert.Equal(0u, bridge.GetDivisor(sessionId, 1, S21, ref factor));
-                Assert.Equal(0u, bridge.SetOffsetFrequency(sessionId, 1, S21, 5e6));
-                Assert.Equal(0u, bridge.GetOffsetFrequency(sessionId, 1, S21, ref frequency));
-                Assert.Equal(new object[] { 42.0, true, 42 }, new object[] { frequency, cw, factor });
+                // The start frequency goes to the last band, band 1, whose S21 keeps its equation.
+                Assert.Equal(0u, bridge.SetStartFrequency(sessionId, 1.5e9));
                 Assert.Equal(0u, bridge.GetMultipleSourceSetupBandParameters(sessionId, 1, S21, ref start, ref stop, ref cwMode, ref multiplier, ref divisor, ref offset));
-                Assert.Equal(new object[] { 2.0, 3, 1e6 }, new object[] { multiplier, divisor, offset });
+                Assert.Equal(new object[] { 1.5e9, 2e9, true, 2.0, 3, 1e6 }, new object[] { start, stop, cwMode, multiplier, divisor, offset });
             }
             finally
             {
