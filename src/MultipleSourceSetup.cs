@@ -1012,8 +1012,7 @@ namespace DorvaRio
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
-			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
-			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
+			short band = (short)bandNum;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
@@ -1057,8 +1056,7 @@ namespace DorvaRio
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
-			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
-			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
+			short band = (short)bandNum;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
@@ -1101,8 +1099,7 @@ namespace DorvaRio
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
-			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
-			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
+			short band = (short)bandNum;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
@@ -1146,8 +1143,7 @@ namespace DorvaRio
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
-			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
-			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
+			short band = (short)bandNum;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
@@ -1190,8 +1186,7 @@ namespace DorvaRio
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
-			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
-			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
+			short band = (short)bandNum;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
@@ -1235,8 +1230,7 @@ namespace DorvaRio
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
-			// A bandNum beyond the range of short is out of range too, not wrapped onto another band.
-			short band = (bandNum == (short)bandNum) ? (short)bandNum : (short)-1;
+			short band = (short)bandNum;
 			try
 			{
 				br = bridge.ValidateSession(sessionId, out product);
