@@ -540,7 +540,7 @@ namespace DorvaRio
                     }
                     catch (ArgumentOutOfRangeException)
                     {
-                        throw new VNAArgumentException(ExceptionEnum.WIZARD_CONV_THRU, "ArgumentOutOfRangeException.", "ArgumentOutOfRangeException");
+                        throw new VNAArgumentException(ExceptionEnum.INVALID_PARAMETER, "Invalid Parameter", "Bad parameter");
                     }
 
                     SessionList[sessionId].SystemControl.SetFirstUseTimeStamp(tmp2);
@@ -582,9 +582,12 @@ namespace DorvaRio
             }
             finally
             {
-                // The commit sits in finally, so it runs after every outcome, including a failed
-                // session check or a failed read.
-                SessionList[sessionId].SendCommit();
+                // The commit sits in finally, so it runs after every outcome on a known session,
+                // including a failed read.
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             #endregion
 
@@ -666,9 +669,12 @@ namespace DorvaRio
             }
             finally
             {
-                // The commit runs in finally, so it happens whether the value was accepted,
-                // rejected or never reached because validation failed.
-                SessionList[sessionId].SendCommit();
+                // The commit runs in finally, so on a known session it happens whether the value
+                // was accepted, rejected or never reached because the trace was not valid.
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             #endregion
 
@@ -762,7 +768,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             #endregion
 
@@ -849,12 +858,15 @@ namespace DorvaRio
                 // The recompute sits in finally, so with bCompute true it runs even when the trip
                 // definition was rejected. It then works from whatever definition the trace
                 // already had.
-                if (bCompute)
+                if (bCompute && ValidateSession(sessionId) == 0)
                 {
                     this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.RecomputeTimeDomainData();
                 }
 
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             #endregion
 
@@ -1006,12 +1018,15 @@ namespace DorvaRio
             {
                 // With bCompute true, the recompute runs even if the set failed. The commit
                 // follows the recompute so the recomputed data is what gets committed.
-                if (bCompute)
+                if (bCompute && ValidateSession(sessionId) == 0)
                 {
                     this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.RecomputeTimeDomainData();
                 }
 
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             #endregion
 
@@ -1266,12 +1281,15 @@ namespace DorvaRio
             }
             finally
             {
-                if (bCompute)
+                if (bCompute && ValidateSession(sessionId) == 0)
                 {
                     this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.RecomputeTimeDomainData();
                 }
 
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             #endregion
 
@@ -1354,12 +1372,15 @@ namespace DorvaRio
             }
             finally
             {
-                if (bCompute)
+                if (bCompute && ValidateSession(sessionId) == 0)
                 {
                     this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.RecomputeTimeDomainData();
                 }
 
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             #endregion
 
@@ -1442,12 +1463,15 @@ namespace DorvaRio
             }
             finally
             {
-                if (bCompute)
+                if (bCompute && ValidateSession(sessionId) == 0)
                 {
                     this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.RecomputeTimeDomainData();
                 }
 
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             #endregion
 

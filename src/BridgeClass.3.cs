@@ -9,8 +9,8 @@ namespace DorvaRio
         /// <summary>
         /// Every public method in this file follows one pattern. It resolves the session, forwards
         /// to a singleton handler, turns any exception into a result code through HandleException,
-        /// and always calls SendCommit on the session, even when the call failed or only reads a
-        /// value.
+        /// and calls SendCommit on the session whenever the session exists, even when the call
+        /// failed or only reads a value.
         /// </summary>
         public uint SetEmbeddingDeEmbeddingLCircuitInductance(uint sessionId, double inductance)
         {
@@ -32,10 +32,13 @@ namespace DorvaRio
             }
             finally
             {               
-                // This runs after the try and its catch, so a sessionId missing from SessionList
-                // throws here and the exception reaches the caller. This holds in every method
-                // below, which means sessionId must already be in SessionList.
-                SessionList[sessionId].SendCommit();
+                // This runs after the try and its catch. A sessionId missing from SessionList has
+                // nothing to commit, so the code from the catch is returned. This holds in every
+                // method below.
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -61,7 +64,10 @@ namespace DorvaRio
             }
             finally 
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -85,7 +91,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -109,7 +118,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -133,7 +145,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -157,7 +172,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -181,7 +199,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -204,7 +225,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -228,7 +252,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -251,7 +278,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -275,7 +305,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -298,7 +331,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -321,7 +357,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -344,7 +383,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -368,7 +410,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -392,7 +437,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -416,7 +464,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return(rc);
@@ -439,7 +490,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -462,7 +516,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -486,7 +543,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -510,7 +570,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -534,7 +597,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return(rc);
@@ -558,7 +624,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -581,7 +650,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -609,7 +681,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -632,7 +707,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -655,7 +733,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -679,7 +760,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -702,7 +786,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -725,7 +812,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -749,7 +839,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -772,7 +865,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -800,7 +896,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -824,7 +923,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -847,7 +949,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -871,7 +976,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -894,7 +1002,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }                      
 
             return (rc);
@@ -917,7 +1028,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -940,7 +1054,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -964,7 +1081,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -987,7 +1107,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -1014,7 +1137,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
                         
             return (rc);
@@ -1038,7 +1164,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
            
             return (rc);
@@ -1061,7 +1190,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
            
             return (rc);
@@ -1084,7 +1216,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1107,7 +1242,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1131,7 +1269,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
            
             return (rc);
@@ -1154,7 +1295,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1177,7 +1321,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1200,7 +1347,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1223,7 +1373,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1246,7 +1399,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1269,7 +1425,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
            
             return (rc);
@@ -1292,7 +1451,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1315,7 +1477,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1339,7 +1504,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1362,7 +1530,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             
             return (rc);
@@ -1390,7 +1561,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -1413,7 +1587,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -1436,7 +1613,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -1458,7 +1638,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -1482,7 +1665,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -1505,7 +1691,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -1528,7 +1717,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -1551,7 +1743,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -1574,7 +1769,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -1597,7 +1795,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);

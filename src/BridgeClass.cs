@@ -287,8 +287,11 @@ namespace DorvaRio
             }
             finally
             {
-                // The commit is sent on every path, including after a failed session validation.
-                SessionList[sessionId].SendCommit();
+                // The commit is sent on every path on which the session exists.
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return status;
@@ -435,8 +438,11 @@ namespace DorvaRio
             }
             finally
             {
-                // The commit is sent even when validation or the read fails.
-                SessionList[sessionId].SendCommit();
+                // The commit is sent even when the read fails, as long as the session exists.
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
             return status;
         }
@@ -806,7 +812,7 @@ namespace DorvaRio
             }
             catch (Exception e)
             {
-                HandleException(e);
+                result = HandleException(e);
             }
 
             return result;
@@ -2264,7 +2270,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2287,7 +2296,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2310,7 +2322,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2333,7 +2348,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2356,7 +2374,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2379,7 +2400,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2403,7 +2427,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2426,7 +2453,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2449,7 +2479,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2472,7 +2505,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2495,7 +2531,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2518,7 +2557,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2541,7 +2583,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2564,7 +2609,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2587,7 +2635,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2610,7 +2661,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2633,7 +2687,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2657,7 +2714,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2680,7 +2740,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2703,7 +2766,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2726,7 +2792,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2749,7 +2818,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2776,7 +2848,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2799,7 +2874,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2822,7 +2900,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2845,7 +2926,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2868,7 +2952,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2891,7 +2978,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2914,7 +3004,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2937,7 +3030,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2960,7 +3056,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -2983,7 +3082,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -3006,7 +3108,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -3029,7 +3134,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -3056,7 +3164,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -3079,7 +3190,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -3103,7 +3217,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -3126,7 +3243,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);
@@ -3150,7 +3270,10 @@ namespace DorvaRio
             }
             finally
             {
-                SessionList[sessionId].SendCommit();
+                if (ValidateSession(sessionId) == 0)
+                {
+                    SessionList[sessionId].SendCommit();
+                }
             }
 
             return (rc);

@@ -1932,11 +1932,13 @@ namespace DorvaRio
                 case 3:
                     {
                         rtn = ResponseEnum.DecibelAndDegrees;
+                        retVal = productName == NIVNAProduct.Krakatoa;
                         break;
                     }
                 case 4:
                     {
                         rtn = ResponseEnum.MagnitudeAndRadians;
+                        retVal = productName == NIVNAProduct.Krakatoa;
                         break;
                     }
                 default:
@@ -2026,7 +2028,7 @@ namespace DorvaRio
                     {
                         // DecibelAndDegrees and MagnitudeAndRadians reach this branch. Only
                         // Krakatoa gives them the keywords 3 and 4. Every other product gets 1022,
-                        // whereas the reverse method accepts 3 and 4 for any product.
+                        // and the reverse method refuses 3 and 4 for it as well.
                         if (productName == NIVNAProduct.Krakatoa)
                         {
                             rtn = ConvertResponseTypeToUint32ExtendedK(type);
@@ -4354,9 +4356,9 @@ namespace DorvaRio
         {
             // Rounds to the nearest multiple of 10, for example 1234 gives 1230 and 1236 gives
             // 1240. Math.Round uses banker's rounding by default, so an exact half goes to the
-            // even tens digit: 25 gives 20 and 35 gives 40. The result passes through int before
-            // it comes back as a double.
-            return (int)System.Math.Round(value/10) *10;
+            // even tens digit: 25 gives 20 and 35 gives 40. The result passes through long before
+            // it comes back as a double, so multi-gigahertz values do not overflow.
+            return (long)System.Math.Round(value/10) *10;
         }
 
 

@@ -15,8 +15,8 @@ namespace DorvaRio
         /// <summary>
         /// Opens a session on one device. Outside simulation it registers the device with the
         /// driver that matches the product id, then builds and starts the middle-tier system
-        /// control. If registration fails, the constructor throws and no session object is
-        /// returned.
+        /// control. If registration or startup fails, the constructor throws and no session object
+        /// is returned; a device that was registered is unregistered first.
         /// </summary>
         public SessionObject(uint deviceId, uint productid, uint sessionId, string key, UInt32 serialNum, UInt32 slot,bool isSimulation)
         {
@@ -64,7 +64,27 @@ namespace DorvaRio
                     throw ex;
                 }
             }
-            CreateMT(deviceId, productid, key, serialNum, slot,isSimulation);
+            try
+            {
+                CreateMT(deviceId, productid, key, serialNum, slot,isSimulation);
+            }
+            catch
+            {
+                // No session object is returned, so nothing would dispose this one: the device
+                // registered above is released before the failure goes on to the caller.
+                if (!isSimulation)
+                {
+                    if (m_NIVNAProduct == NIVNAProduct.Vesuvius)
+                    {
+                        DriverWrapper_Vesuvius.VesuviusDriverWrapper.WD_Vesuvius_UnRegisterDevice(deviceId);
+                    }
+                    else if (m_NIVNAProduct == NIVNAProduct.Krakatoa)
+                    {
+                        DriverWrapper_Krakatoa.KrakatoaDriverWrapper.WD_Driver_UnRegisterDevice(deviceId);
+                    }
+                }
+                throw;
+            }
         }
          
         /// <summary>
@@ -686,8 +706,8 @@ namespace DorvaRio
         /// <summary>
         /// Worker thread body for the linear power calibration. On success, completion is reported
         /// through the event handlers. On an exception, the flags are set here and the abort gate
-        /// is released, so waiters are not left blocked. The exception is then rethrown on this
-        /// worker thread.
+        /// is released, so waiters are not left blocked. The exception goes no further, since a
+        /// throw on this worker thread would end the process; the run reads as not successful.
         /// </summary>
         void ThreadLinearPowerCaProc()
         {
@@ -704,7 +724,6 @@ namespace DorvaRio
                   m_bLinearPowerCalibrationComplete = true;
                   m_bLinearPowerCalInProgress = false;
                   m_PowerCalReadyForAbort.Set();
-                    throw;
                 
 
 
@@ -713,8 +732,8 @@ namespace DorvaRio
 
         /// <summary>
         /// Worker thread body for the flatness calibration. Failure handling mirrors the linear
-        /// worker: completion is marked, in-progress is cleared and the abort gate is released
-        /// before rethrowing.
+        /// worker: completion is marked, in-progress is cleared and the abort gate is released,
+        /// and the exception is not rethrown.
         /// </summary>
         void ThreadFlatPowerCalPowerCaProc()
         {
@@ -731,7 +750,6 @@ namespace DorvaRio
                 m_bFlatnessPowerCalibrationComplete = true;
                 m_bFlatnessPowerCalInProgress = false;
                 m_PowerCalReadyForAbort.Set();
-                throw;
                
                 
             }
@@ -848,6 +866,11 @@ namespace DorvaRio
             }
             TRApp.LinearFrequencySweep.PortPowerCollection.CurrentPort.FlatTestPort.CalStatusEvent -=
                                                 new EventHandler<OneParamEventArg<MTEnum.CalStatus>>(FlatTestPort_CalStatusEvent);
+            TRApp.LinearFrequencySweep.PortPowerCollection.CurrentPort.FlatTestPort.PowerMeterErrorEvent -=
+                                           new EventHandler<TwoParamEventArgs<MTEnum.PowerMeterError,
+                                                   MTEnum.DisplayInfoType>>(FlatTestPort_PowerMeterErrorEvent);
+            TRApp.LinearFrequencySweep.PortPowerCollection.CurrentPort.FlatTestPort.CalAbortCompleteEvent -=
+                                         new EventHandler<OneParamEventArg<MTEnum.CalStatus>>(FlatTestPort_CalAbortCompleteEvent);
         }
 
         /// <summary>
@@ -894,6 +917,9 @@ namespace DorvaRio
 
             TRApp.LinearPowerSweep.PowerSweepPortPowerCollection.CurrentPort.LinearPowerCal.CalStatusEvent -=
                                                 new EventHandler<OneParamEventArg<MTEnum.CalStatus>>(LinearPowerCal_CalStatusEvent);
+            TRApp.LinearPowerSweep.PowerSweepPortPowerCollection.CurrentPort.LinearPowerCal.PowerMeterErrorEvent -=
+                                           new EventHandler<TwoParamEventArgs<MTEnum.PowerMeterError,
+                                                   MTEnum.DisplayInfoType>>(LinearPowerCal_PowerMeterErrorEvent);
 
         }
 
@@ -994,6 +1020,7 @@ namespace DorvaRio
                 AutoCalibrationPassed = false;
                 TRApp.RFCalibrator.ACParams.AbortCalibration(true);
                 AutoCalComplete = true;
+                TRApp.RFCalibrator.ACParams.PercentCompleteChangeEvent -= new EventHandler<TwoParamEventArgs<MTEnum.ACEnum, int>>(ACParams_PercentCompleteChangeEvent);
             }
             else if (MTEnum.ACEnum.AdapterInsertRemoval == e.Arg1)
             {
@@ -1069,14 +1096,14 @@ namespace DorvaRio
         {
             try
             {
-                // alreadyListeningToCalMeasurement is never set to true, so every call adds
-                // another handler. Repeated measurements then raise the done-check more than once.
-                // Since the check only sets a flag, the duplicates are harmless.
+                // The table event handler is added once per session; the done flag is cleared
+                // for every measurement.
                 if (!alreadyListeningToCalMeasurement)
                 {
                     TRApp.RFCalibrator.CalMeasureTableEvent += new EventHandler<ThreeParamEventArgs<CalMeasurementEventArgs>>(RFCalibrator_CalMeasureTableEvent);
-                    LastRFCalStandardMeasurementDone = false;
+                    alreadyListeningToCalMeasurement = true;
                 }
+                LastRFCalStandardMeasurementDone = false;
                 // LastCalMeasurementType is set before the measurement starts, so the table event
                 // handler can match the completed measurement to this request. Models not listed
                 // here start no measurement.
@@ -1137,8 +1164,9 @@ namespace DorvaRio
                 if (!alreadyListeningToCalMeasurement)
                 {
                     TRApp.RFCalibrator.CalMeasureTableEvent += new EventHandler<ThreeParamEventArgs<CalMeasurementEventArgs>>(RFCalibrator_CalMeasureTableEvent);
-                    LastRFCalStandardMeasurementDone = false;
+                    alreadyListeningToCalMeasurement = true;
                 }
+                LastRFCalStandardMeasurementDone = false;
 
                 // Line measurements take a transmission port. Match measurements take a single
                 // port number.
@@ -1216,8 +1244,9 @@ namespace DorvaRio
             if (!alreadyListeningToCalMeasurement)
             {
                 TRApp.RFCalibrator.CalMeasureTableEvent += new EventHandler<ThreeParamEventArgs<CalMeasurementEventArgs>>(RFCalibrator_CalMeasureTableEvent);
-                LastRFCalStandardMeasurementDone = false;
+                alreadyListeningToCalMeasurement = true;
             }
+            LastRFCalStandardMeasurementDone = false;
 
             try
             {
@@ -1245,8 +1274,9 @@ namespace DorvaRio
             if (!alreadyListeningToCalMeasurement)
             {
                 TRApp.RFCalibrator.CalMeasureTableEvent += new EventHandler<ThreeParamEventArgs<CalMeasurementEventArgs>>(RFCalibrator_CalMeasureTableEvent);
-                LastRFCalStandardMeasurementDone = false;
+                alreadyListeningToCalMeasurement = true;
             }
+            LastRFCalStandardMeasurementDone = false;
 
 
             try
@@ -1428,6 +1458,9 @@ namespace DorvaRio
                         }
 
                     }
+
+                    hasRegenerateWholeSweepCompleted.Close();
+                    m_PowerCalReadyForAbort.Close();
 
 
                 }

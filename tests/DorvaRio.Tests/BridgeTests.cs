@@ -237,6 +237,7 @@ namespace DorvaRio.Tests
             Assert.Equal(0u, bridge.GetLastReadTemperature(sessionId, ref temperature));
             Assert.InRange(temperature, -50f, 150f);
             Assert.NotEqual(0u, bridge.GetLastReadTemperature(sessionId + 1, ref temperature));
+            Assert.NotEqual(0u, bridge.ReadTemperature(sessionId + 1));
             bridge.CloseSession(sessionId);
         }
 
@@ -279,6 +280,7 @@ namespace DorvaRio.Tests
             Assert.Equal(0u, bridge.GetLastReadTriggerReady(sessionId, ref ready));
             Assert.True(ready);
             Assert.NotEqual(0u, bridge.GetLastReadTriggerReady(sessionId + 1, ref ready));
+            Assert.NotEqual(0u, bridge.ReadTriggerReadyFlag(sessionId + 1));
             bridge.CloseSession(sessionId);
         }
 
@@ -333,6 +335,7 @@ namespace DorvaRio.Tests
             Assert.False(isWide);
             Assert.Equal(1007u, bridge.SetHighSensitivity(krakatoa, true));
             Assert.Equal(1007u, bridge.GetHighSensitivity(krakatoa, ref isWide));
+            Assert.NotEqual(0u, bridge.SetHighSensitivity(krakatoa + 1, true));
             bridge.CloseSession(vesuvius);
             bridge.CloseSession(krakatoa);
         }
@@ -389,6 +392,8 @@ namespace DorvaRio.Tests
             Assert.NotEqual(0u, bridge.GetTimeDomainType(sessionId, 0, ref type));
             Assert.NotEqual(0u, bridge.SetTimeDomainType(sessionId, 1, 9));
             Assert.NotEqual(0u, bridge.SetTimeDomainDisplayUnit(sessionId, 1, 7));
+            Assert.NotEqual(0u, bridge.SetTimeDomainType(sessionId + 1, 1, 2));
+            Assert.NotEqual(0u, bridge.SetTimeDomainTripDefinition(sessionId + 1, 1, 2, true));
             bridge.GetTimeDomainType(sessionId, 1, ref type);
             Assert.Equal(2u, type);
             bridge.CloseSession(sessionId);
@@ -417,6 +422,9 @@ namespace DorvaRio.Tests
             Assert.True(ConversionFunctions.GetAppropriatePortNum(2, ref port));
             Assert.Equal(PortNumberEnum.Port2, port);
             Assert.False(ConversionFunctions.GetAppropriatePortNum(3, ref port));
+
+            // Multi-gigahertz values round to tens without overflowing.
+            Assert.Equal(3e9, ConversionFunctions.GetCorrectPrecision(3e9 + 4));
         }
     }
 }

@@ -51,6 +51,7 @@ namespace DorvaRio.Tests
             Assert.NotEqual(0u, bridge.SetCWFrequencyGainCompressionCompressionReference(session, -1));
             Assert.Equal(0u, bridge.GetCWFrequencyGainCompressionCompressionReference(session, ref reference));
             Assert.Equal(1, reference);
+            Assert.NotEqual(0u, bridge.GetCWFrequencyGainCompressionCompressionReference(session + 1, ref reference));
             Assert.Equal(0u, bridge.CloseSession(session));
         }
 
@@ -98,6 +99,7 @@ namespace DorvaRio.Tests
             Assert.NotEqual(0u, bridge.AssignBackPlaneFrontPanelTriggerLineToSignal(session, 0, 0, 2));
             Assert.NotEqual(0u, bridge.GetSignalLineAssigment(session, -1, ref line, ref type));
             Assert.NotEqual(0u, bridge.SetKrakatoaTriggerSource(session, 3));
+            Assert.NotEqual(0u, bridge.DisableAllTriggerSignals(session + 1));
             Assert.Equal(0u, bridge.CloseSession(session));
 
             // The trigger source is Krakatoa's only.
@@ -179,6 +181,7 @@ namespace DorvaRio.Tests
             Assert.NotEqual(0u, bridge.SetFrequencySweepPowerCalPortSelection(session, 3));
             Assert.Equal(0u, bridge.GetFrequencySweepPowerCalPortSelection(session, ref port));
             Assert.Equal(1, port);
+            Assert.NotEqual(0u, bridge.EnumeratePowerMeters(session + 1, ref count));
             Assert.Equal(0u, bridge.CloseSession(session));
         }
     }

@@ -75,6 +75,9 @@ namespace DorvaRio.Tests
                 Assert.Equal(JalroRix.InvalidCircuitId, bridge.GetEmbeddingDeEmbeddingPortConfig(first, 99, ref port));
                 short type = Embed;
                 Assert.Equal(JalroRix.InvalidCircuitId, bridge.GetEmbeddingDeEmbedding(first, 99, ref type));
+                // A session never opened gives a status, from the file's wrappers and the wired ones.
+                Assert.NotEqual(0u, bridge.SetEmbeddingDeEmbeddingLCircuitInductance(first + 100, 1e-9));
+                Assert.NotEqual(0u, bridge.SetEmbeddingDeEmbeddingPortConfig(first + 100, 1));
 
                 Assert.Equal(0u, bridge.SaveEmbeddingDeEmbedding(first, path));
                 second = Open(bridge);
@@ -145,6 +148,7 @@ namespace DorvaRio.Tests
                 Assert.Equal(new object[] { 1e9, 2e9, true, 2.0, 3, 1e6 }, new object[] { start, stop, cwMode, multiplier, divisor, offset });
                 // Band numbers are zero-based: band 2 of two is out of range.
                 Assert.Equal(1022u, bridge.GetMultipleSourceSetupBandParameters(sessionId, 2, S21, ref start, ref stop, ref cwMode, ref multiplier, ref divisor, ref offset));
+                Assert.NotEqual(0u, bridge.GetMultipleSourceSetupNumberOfBands(sessionId + 1, ref numBands));
 
                 // S11 of band 1 gets its own equation; a divisor of 0 is refused and 5 stays.
                 int factor = 0;
@@ -222,6 +226,7 @@ namespace DorvaRio.Tests
                 Assert.NotEqual(0u, bridge.DeleteFrequencyOrIndexBasedSegmentedSweepSegment(sessionId, ByFrequency, 9));
                 double f2 = 0;
                 Assert.NotEqual(0u, bridge.GetFrequencyOrIndexBasedSegmentedSweepFrequencyTwo(sessionId, 1, ByFrequency, ref f2));
+                Assert.NotEqual(0u, bridge.QueryFrequencyOrIndexBasedSegmentedSweepNumberOfSegments(sessionId + 1, ByFrequency, ref count));
 
                 Assert.Equal(0u, bridge.DeleteFrequencyOrIndexBasedSegmentedSweepSegment(sessionId, ByFrequency, 0));
                 Assert.Equal(0u, bridge.QueryFrequencyOrIndexBasedSegmentedSweepNumberOfSegments(sessionId, ByFrequency, ref count));
