@@ -4,8 +4,7 @@
 // example or a test fills with the stand-in's own setup call SetSimulatedDevices. Enumerate and
 // GetDeviceInfo read that list; Register/UnRegister keep the set of devices in use; a serial
 // number written on a session of a device in use goes into its record. Every call
-// appends a line to the wrapper's service log, and every rejected call a line starting with
-// "Error:". Both wrappers delegate all of this to a SimulatedDeviceList of their record type.
+// appends a line to the wrapper's service log, and every rejected call an "Error:" line. Both wrappers delegate all of this to a SimulatedDeviceList of their record type.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -165,16 +164,18 @@ namespace DriverConstants
     /// <summary>
     /// What both driver wrappers do, for the device record type of one: the list of simulated
     /// devices, the set of registered ones and the wrapper's service log. Every call appends a
-    /// line to the log, named after the wrapper's call (callPrefix + name); a rejected call a
-    /// line starting with "Error:".
+    /// line to the log, named after the wrapper's call (callPrefix + name); a rejected call an
+    /// "Error:" line.
     /// </summary>
     internal sealed class SimulatedDeviceList<TInfo> where TInfo : struct
     {
         /// <summary>Number of PCI base address registers kept per device.</summary>
         private const int PciBarCount = 6;
 
+        /// <summary>The wrapper's service log.</summary>
+        internal readonly AC_MiddleTierPublic.ServiceLog Log;
+
         private readonly object syncRoot = new object();
-        private readonly List<string> serviceLog = new List<string>();
         private readonly List<TInfo> devices = new List<TInfo>();
         private readonly HashSet<uint> registered = new HashSet<uint>();
         private readonly string family;
@@ -186,6 +187,7 @@ namespace DriverConstants
             this.family = family;
             this.callPrefix = callPrefix;
             this.uniqueId = uniqueId;
+            Log = new AC_MiddleTierPublic.ServiceLog(family + " driver");
         }
 
         internal void SetSimulatedDevices(TInfo[] simulatedDevices)
@@ -201,7 +203,7 @@ namespace DriverConstants
                         devices.Add(Copy(info));
                     }
                 }
-                Log("SetSimulatedDevices: " + devices.Count + " simulated " + family + " device(s) listed, none registered.");
+                Log.Info("SetSimulatedDevices: " + devices.Count + " simulated " + family + " device(s) listed, none registered.");
             }
         }
 
@@ -210,7 +212,7 @@ namespace DriverConstants
             lock (syncRoot)
             {
                 numDevices = (uint)devices.Count;
-                Log(callPrefix + "EnumerateDevices: " + numDevices + " device(s).");
+                Log.Info(callPrefix + "EnumerateDevices: " + numDevices + " device(s).");
                 return SimulatedDeviceResult.Fine;
             }
         }
@@ -221,11 +223,11 @@ namespace DriverConstants
             {
                 if (index >= (uint)devices.Count)
                 {
-                    Log("Error: " + callPrefix + "GetDeviceInfo: no device at index " + index + " (" + devices.Count + " listed).");
+                    Log.Error(callPrefix + "GetDeviceInfo: no device at index " + index + " (" + devices.Count + " listed).");
                     return SimulatedDeviceResult.DeviceNotFound;
                 }
                 info = Copy(devices[(int)index]);
-                Log(callPrefix + "GetDeviceInfo: index " + index + ", unique id 0x" + uniqueId(info).ToString("X") + ".");
+                Log.Info(callPrefix + "GetDeviceInfo: index " + index + ", unique id 0x" + uniqueId(info).ToString("X") + ".");
                 return SimulatedDeviceResult.Fine;
             }
         }
@@ -236,15 +238,15 @@ namespace DriverConstants
             {
                 if (!devices.Exists(delegate (TInfo info) { return uniqueId(info) == deviceId; }))
                 {
-                    Log("Error: " + callPrefix + "RegisterDevice: device 0x" + deviceId.ToString("X") + " is not listed.");
+                    Log.Error(callPrefix + "RegisterDevice: device 0x" + deviceId.ToString("X") + " is not listed.");
                     return SimulatedDeviceResult.DeviceNotFound;
                 }
                 if (!registered.Add(deviceId))
                 {
-                    Log("Error: " + callPrefix + "RegisterDevice: device 0x" + deviceId.ToString("X") + " is already in use.");
+                    Log.Error(callPrefix + "RegisterDevice: device 0x" + deviceId.ToString("X") + " is already in use.");
                     return SimulatedDeviceResult.DeviceInUse;
                 }
-                Log(callPrefix + "RegisterDevice: device 0x" + deviceId.ToString("X") + " registered.");
+                Log.Info(callPrefix + "RegisterDevice: device 0x" + deviceId.ToString("X") + " registered.");
                 return SimulatedDeviceResult.Fine;
             }
         }
@@ -255,7 +257,7 @@ namespace DriverConstants
             {
                 // A simulated session was never registered, yet its close unregisters too:
                 // releasing a device that is not in use has nothing to do.
-                Log(callPrefix + "UnRegisterDevice: device 0x" + deviceId.ToString("X") + (registered.Remove(deviceId) ? " unregistered." : " was not registered."));
+                Log.Info(callPrefix + "UnRegisterDevice: device 0x" + deviceId.ToString("X") + (registered.Remove(deviceId) ? " unregistered." : " was not registered."));
                 return SimulatedDeviceResult.Fine;
             }
         }
@@ -275,7 +277,7 @@ namespace DriverConstants
                     FieldInfo serialNumber = typeof(TInfo).GetField("SerialNumber");
                     serialNumber.SetValue(record, ((uint)serialNumber.GetValue(record) & ~0x1FFFFFFu) | fields);
                     devices[index] = (TInfo)record;
-                    Log(callPrefix + "WriteSerialNumber: device 0x" + deviceId.ToString("X") + ", serial number 0x" + fields.ToString("X") + ".");
+                    Log.Info(callPrefix + "WriteSerialNumber: device 0x" + deviceId.ToString("X") + ", serial number 0x" + fields.ToString("X") + ".");
                 }
             }
         }
@@ -284,25 +286,8 @@ namespace DriverConstants
         {
             lock (syncRoot)
             {
-                Log(callPrefix + "FinishEnumerateDevices: enumeration finished.");
+                Log.Info(callPrefix + "FinishEnumerateDevices: enumeration finished.");
                 return SimulatedDeviceResult.Fine;
-            }
-        }
-
-        /// <summary>A copy of the service log's lines.</summary>
-        internal List<string> LogLines()
-        {
-            lock (serviceLog)
-            {
-                return new List<string>(serviceLog);
-            }
-        }
-
-        internal void ClearLog()
-        {
-            lock (serviceLog)
-            {
-                serviceLog.Clear();
             }
         }
 
@@ -328,14 +313,6 @@ namespace DriverConstants
                 Array.Copy(bars, copy, bars.Length);
             }
             return copy;
-        }
-
-        private void Log(string line)
-        {
-            lock (serviceLog)
-            {
-                serviceLog.Add(line);
-            }
         }
     }
 }

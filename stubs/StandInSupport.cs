@@ -104,15 +104,15 @@ namespace AC_MiddleTierPublic
         /// <summary>The lines of both driver logs, Vesuvius first.</summary>
         internal static List<string> DriverLines()
         {
-            List<string> all = DriverWrapper_Vesuvius.VesuviusDriverWrapper.Devices.LogLines();
-            all.AddRange(DriverWrapper_Krakatoa.KrakatoaDriverWrapper.Devices.LogLines());
+            List<string> all = DriverWrapper_Vesuvius.VesuviusDriverWrapper.Devices.Log.Snapshot();
+            all.AddRange(DriverWrapper_Krakatoa.KrakatoaDriverWrapper.Devices.Log.Snapshot());
             return all;
         }
 
         internal static void ClearDriverLogs()
         {
-            DriverWrapper_Vesuvius.VesuviusDriverWrapper.Devices.ClearLog();
-            DriverWrapper_Krakatoa.KrakatoaDriverWrapper.Devices.ClearLog();
+            DriverWrapper_Vesuvius.VesuviusDriverWrapper.Devices.Log.Clear();
+            DriverWrapper_Krakatoa.KrakatoaDriverWrapper.Devices.Log.Clear();
         }
     }
 
