@@ -2248,8 +2248,8 @@ namespace DorvaRio
         #endregion
 
         // Wrappers for handler methods that no other BridgeClass method reached, in the pattern of
-        // BridgeClass.3.cs: the handler's code is returned, an exception becomes a status through
-        // HandleException, and SendCommit runs in finally.
+        // BridgeClass.HandlerWrappers.cs: the handler's code is returned, an exception becomes a
+        // status through HandleException, and SendCommit runs in finally.
         #region SegmentedSweep Functions
 
         /// <summary>

@@ -429,10 +429,10 @@ namespace AC_MiddleTierPublic.MTEnum
 
     /// <summary>
     /// Time-domain display unit, client codes 0..1. ConversionFunctions writes Seconds/Meters
-    /// into the trace, and BridgeClass.2.cs then tests the same setting against SECONDS/METERS
-    /// to decide whether to convert time to distance ("With the unit set to METERS, the value
-    /// goes through ConvertTimeToDistanceMKS"). The upper-case names are therefore the same
-    /// values, not further units.
+    /// into the trace, and BridgeClass.SystemAndTimeDomain.cs then tests the same setting
+    /// against SECONDS/METERS to decide whether to convert time to distance ("With the unit set
+    /// to METERS, the value goes through ConvertTimeToDistanceMKS"). The upper-case names are
+    /// therefore the same values, not further units.
     /// </summary>
     public enum TDDisplayUnitEnum
     {
@@ -470,8 +470,8 @@ namespace AC_MiddleTierPublic.MTEnum
     }
 
     /// <summary>
-    /// Time-domain mode, client codes 0..3. BridgeClass.2.cs uses BANDPASS only as the starting
-    /// value of a ref argument that the conversion overwrites; it is the same mode as Band_Pass.
+    /// Time-domain mode, client codes 0..3. BridgeClass.SystemAndTimeDomain.cs uses BANDPASS
+    /// only as the starting value of a ref argument that the conversion overwrites; it is the same mode as Band_Pass.
     /// </summary>
     public enum TDModeEnum
     {
@@ -490,8 +490,8 @@ namespace AC_MiddleTierPublic.MTEnum
     }
 
     /// <summary>
-    /// Time-domain trip definition, client codes 0..2. BridgeClass.2.cs uses DEFAULT only as the
-    /// starting value of a ref argument; ConversionFunctions starts the same argument (and
+    /// Time-domain trip definition, client codes 0..2. BridgeClass.SystemAndTimeDomain.cs uses
+    /// DEFAULT only as the starting value of a ref argument; ConversionFunctions starts the same argument (and
     /// encodes an unknown value) as MaxPeak, so DEFAULT names MaxPeak.
     /// </summary>
     public enum TDTripDefinitionEnum
