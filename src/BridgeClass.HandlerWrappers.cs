@@ -822,16 +822,15 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// The parameter is named manualCompressionPoint but is forwarded as the compression point,
-        /// with no conversion here.
+        /// The compression point is forwarded with no conversion here.
         /// </summary>
-        public uint SetCWFrequencyGainCompressionCompressionPoint(uint sessionId, double manualCompressionPoint)
+        public uint SetCWFrequencyGainCompressionCompressionPoint(uint sessionId, double compressionPoint)
         {
             uint rc = (int)BridgeResultCodeList.RC_OK;
 
             try
             {
-                rc = CWFrequencyGainCompression.Instance().SetCWFrequencyGainCompressionCompressionPoint(this, SessionList[sessionId], sessionId, manualCompressionPoint);
+                rc = CWFrequencyGainCompression.Instance().SetCWFrequencyGainCompressionCompressionPoint(this, SessionList[sessionId], sessionId, compressionPoint);
             }
             catch (Exception ex)
             {
@@ -849,15 +848,15 @@ namespace DorvaRio
         }
 
         /// <summary>
-        /// This reads the compression point into manualCompressionPoint.
+        /// This reads the compression point.
         /// </summary>
-        public uint GetCWFrequencyGainCompressionCompressionPoint(uint sessionId, ref double manualCompressionPoint)
+        public uint GetCWFrequencyGainCompressionCompressionPoint(uint sessionId, ref double compressionPoint)
         {
             uint rc = (int)BridgeResultCodeList.RC_OK;
 
             try
             {
-                rc = CWFrequencyGainCompression.Instance().GetCWFrequencyGainCompressionCompressionPoint(this, SessionList[sessionId], sessionId, ref manualCompressionPoint);
+                rc = CWFrequencyGainCompression.Instance().GetCWFrequencyGainCompressionCompressionPoint(this, SessionList[sessionId], sessionId, ref compressionPoint);
             }
             catch (Exception ex)
             {

@@ -659,9 +659,9 @@ namespace DorvaRio
                 }
                 #endregion
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -709,9 +709,9 @@ namespace DorvaRio
                 }
                 #endregion
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -758,9 +758,9 @@ namespace DorvaRio
                 }
                 #endregion
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -799,9 +799,9 @@ namespace DorvaRio
                 }
                 #endregion
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -832,11 +832,11 @@ namespace DorvaRio
                 #region Parameter Set
                 if (retVal == (uint)eRetCode.SUCCESS)
                 {
-                    MTEnum.TDTripDefinitionEnum luv = MTEnum.TDTripDefinitionEnum.DEFAULT;
+                    MTEnum.TDTripDefinitionEnum tdTripDef = MTEnum.TDTripDefinitionEnum.DEFAULT;
 
-                    if (ConversionFunctions.GetAppropriateTimeDomainTripDefinitionEnum(tripDefinition, ref luv))
+                    if (ConversionFunctions.GetAppropriateTimeDomainTripDefinitionEnum(tripDefinition, ref tdTripDef))
                     {
-                        this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.TripDefinition = luv;
+                        this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.TripDefinition = tdTripDef;
                     }
                     else
                     {
@@ -845,9 +845,9 @@ namespace DorvaRio
                 }
                 #endregion
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -893,9 +893,9 @@ namespace DorvaRio
                 }
                 #endregion
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -960,9 +960,9 @@ namespace DorvaRio
                     }
                 }
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1006,9 +1006,9 @@ namespace DorvaRio
 
                 #endregion
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1070,9 +1070,9 @@ namespace DorvaRio
                     }
                 }
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1126,9 +1126,9 @@ namespace DorvaRio
                     }
                 }
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1189,9 +1189,9 @@ namespace DorvaRio
                     }
                 }
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1232,9 +1232,9 @@ namespace DorvaRio
                     start = convertedStart;
                 }
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1252,7 +1252,7 @@ namespace DorvaRio
         public uint SetTimeDomainRangeSetupStop(uint sessionId, uint traceNum, double stop, bool bCompute)
         {
             #region Local Variables
-            double sendStop = 0.0;
+            double newStop = 0.0;
 
             MTEnum.TraceEnum traceId;
 
@@ -1266,14 +1266,14 @@ namespace DorvaRio
                 #region Parameter Set
                 if (retVal == (uint)eRetCode.SUCCESS)
                 {
-                    retVal = ConvertDistanceToTime(sessionId, traceNum, stop, out sendStop);
-                    this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.RangeSetup.Stop = sendStop;
+                    retVal = ConvertDistanceToTime(sessionId, traceNum, stop, out newStop);
+                    this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.RangeSetup.Stop = newStop;
                 }
                 #endregion
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1322,9 +1322,9 @@ namespace DorvaRio
                     stop = convertedStop;
                 }
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1362,9 +1362,9 @@ namespace DorvaRio
                 }
                 #endregion
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1412,9 +1412,9 @@ namespace DorvaRio
                     center = convertedCenter;
                 }
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1453,9 +1453,9 @@ namespace DorvaRio
                 }
                 #endregion
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {
@@ -1505,9 +1505,9 @@ namespace DorvaRio
                     span = convertedSpan;
                 }
             }
-            catch (VNAArgumentException vataExcp)
+            catch (VNAArgumentException vnaExcp)
             {
-                retVal = HandleException(vataExcp);
+                retVal = HandleException(vnaExcp);
             }
             catch (Exception e)
             {

@@ -2836,10 +2836,9 @@ namespace DorvaRio
         /// </summary>
         /// <param name="enumTimeDomainGateFunction">middle tier gate function</param>
         /// <returns>Converted value</returns>
-        public static uint ConvertMTTimeDomainWindowShapeToUint32(TDGateFunctionEnum enumTimeDomainGateFunction)
+        public static uint ConvertMTTimeDomainGateFunctionToUint32(TDGateFunctionEnum enumTimeDomainGateFunction)
         {
-            // This overload takes a gate function. Which overload runs is decided by the
-            // argument's enum type, and an unknown value is encoded as the Bandpass keyword.
+            // An unknown value is encoded as the Bandpass keyword.
             uint rtn = 0;
 
             switch (enumTimeDomainGateFunction)
@@ -3428,7 +3427,7 @@ namespace DorvaRio
         /// <returns></returns>
         public static bool ConvertConnectorIDToCoaxConnectorId(CalKitConst.ConnetorId enumConnectorId, ref CalKitConst.SOLXCoaxialConnectorId enumCoaxConnectorId)
         {
-            bool putiRtn = true;
+            bool retVal = true;
             enumCoaxConnectorId = CalKitConst.SOLXCoaxialConnectorId.APC_3POINT5_SOCKET;
 
             // The two connector enums line up one to one. An id not listed returns false and
@@ -3497,11 +3496,11 @@ namespace DorvaRio
                     }
                 default:
                     {
-                        putiRtn = false;
+                        retVal = false;
                         break;
                     }
             }
-            return putiRtn;
+            return retVal;
         }
 
         /// <summary>
@@ -3512,7 +3511,7 @@ namespace DorvaRio
         /// <returns></returns>
         public static bool ConvertCoaxConnectorIDToConnectorId(CalKitConst.SOLXCoaxialConnectorId enumCoaxConnectorId, ref CalKitConst.ConnetorId enumConnectorId)
         {
-            bool putiRtn = true;
+            bool retVal = true;
             enumConnectorId = CalKitConst.ConnetorId.SOLX_APC_3POINT5_SOCKET;
 
             switch (enumCoaxConnectorId)
@@ -3579,11 +3578,11 @@ namespace DorvaRio
                     }
                 default:
                     {
-                        putiRtn = false;
+                        retVal = false;
                         break;
                     }
             }
-            return putiRtn;
+            return retVal;
         }
 
         /// <summary>
@@ -3594,7 +3593,7 @@ namespace DorvaRio
         /// <returns></returns>
         public static bool GetAppropriateCoaxConnectorId(uint coaxUserDefinedConnectorId, ref CalKitConst.SOLXCoaxialConnectorId enumCoaxConnectorId)
         {
-            bool putiRtn = true;
+            bool retVal = true;
             enumCoaxConnectorId = CalKitConst.SOLXCoaxialConnectorId.AN75_BROAD_FLANGE;
             // In this numbering 1 is N_SOCKET and 2 is APC_7_SOCKET, the reverse of the id-only
             // keyword order. On failure the result stays at AN75_BROAD_FLANGE.
@@ -3662,11 +3661,11 @@ namespace DorvaRio
                     }
                 default:
                     {
-                        putiRtn = false;
+                        retVal = false;
                         break;
                     }
             }
-            return putiRtn;
+            return retVal;
         }
 
 
@@ -3678,7 +3677,7 @@ namespace DorvaRio
         /// <returns></returns>
         public static bool GetAppropriateRestoreConnectorIdEnum(uint restoreCalKit, ref CalKitConst.SOLXCoaxialConnectorId restoreCalKitSelection)
         {
-            bool putiRtn = true;
+            bool retVal = true;
             restoreCalKitSelection = CalKitConst.SOLXCoaxialConnectorId.APC_3POINT5_SOCKET;
             // Uses the same order as the first four codes of GetAppropriateCoaxConnectorId. Only
             // those four codes are accepted.
@@ -3706,11 +3705,11 @@ namespace DorvaRio
                     }
                 default:
                     {
-                        putiRtn = false;
+                        retVal = false;
                         break;
                     }
             }
-            return putiRtn;
+            return retVal;
         }
 
 
@@ -3724,7 +3723,7 @@ namespace DorvaRio
         /// <returns>Converted value</returns>
         public static bool GetAppropriateUDCFileTypeEnum(uint type, ref CalKitConst.UDCFileType fileType)
         {
-            bool putiRtn = true;
+            bool retVal = true;
             // Only the two file types 0 and 1 are known. On failure the result is SOL.
             fileType = CalKitConst.UDCFileType.UDC_FILE_TYPE_SOL;
 
@@ -3742,11 +3741,11 @@ namespace DorvaRio
                     }
                 default:
                     {
-                        putiRtn = false;
+                        retVal = false;
                         break;
                     }
             }
-            return putiRtn;
+            return retVal;
         }
 
 
@@ -4188,7 +4187,7 @@ namespace DorvaRio
         /// <returns>Converted value</returns>
         public static bool GetAppropriateMTDielectric(uint type, ref DielectricEnum rtn)
         {
-            bool putiRtn = true;
+            bool retVal = true;
             rtn = DielectricEnum.Air;
 
            switch (type)
@@ -4220,11 +4219,11 @@ namespace DorvaRio
                     }
                 default:
                     {
-                        putiRtn = false;
+                        retVal = false;
                         break;
                     }
             }
-            return putiRtn;
+            return retVal;
         }
 
 
@@ -4457,7 +4456,7 @@ namespace DorvaRio
         /// <returns></returns>
         public static bool ConvertPortNumbertoCalPort(short portNumber, out CalPort rtn)
         {
-            bool putiRtn = true;
+            bool retVal = true;
             // rtn is always assigned because it is an out parameter. On failure it holds
             // CalPort.Invalid.
             rtn = CalPort.Invalid;
@@ -4481,11 +4480,11 @@ namespace DorvaRio
                     }
                 default:
                     {
-                        putiRtn = false;
+                        retVal = false;
                         break;
                     }
             }
-            return putiRtn;
+            return retVal;
         }
 
         /// <summary>

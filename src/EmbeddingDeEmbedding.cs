@@ -55,9 +55,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, portNumber, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     // A blank circuit is created only when none is pending. Settings made earlier
                     // are kept until the circuit is added.
@@ -89,13 +89,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -124,9 +124,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     EmbedDeEmbedCicuit.EmbedType = ConvertEmbedDeEmbedNumberToEnum(emdebOrDeembed);
@@ -154,13 +154,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -190,9 +190,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     // If no Set call has run since the last add, nothing is pending. Adding is
                     // refused with EmbeddingDeEmbeddingNotInitializedInBridge.
@@ -209,7 +209,7 @@ namespace DorvaRio
                     }
                     else
                     {
-                        err = JalroRix.EmbeddingDeEmbeddingNotInitializedInBridge;
+                        err = EmbeddingResultCode.EmbeddingDeEmbeddingNotInitializedInBridge;
                     }
                 }
             }
@@ -234,9 +234,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     EmbedDeEmbedCicuit.Ind1 = inductance;
@@ -263,13 +263,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -297,9 +297,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     EmbedDeEmbedCicuit.Cap1 = capacitance;
@@ -326,13 +326,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -360,9 +360,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     EmbedDeEmbedCicuit.Resistance = resistance;
@@ -389,13 +389,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -423,9 +423,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     EmbedDeEmbedCicuit.LineImpedance = impedance;
@@ -452,13 +452,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -486,9 +486,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     EmbedDeEmbedCicuit.Length = lineLength;
@@ -515,13 +515,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -549,9 +549,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     EmbedDeEmbedCicuit.LineLoss = lineLoss;
@@ -578,13 +578,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -612,9 +612,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     EmbedDeEmbedCicuit.RefFrequency = lineLossFrequency;
@@ -641,13 +641,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -677,9 +677,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     // For a code that is neither Other nor in the table, GetDielectricValue
@@ -720,13 +720,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -761,9 +761,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     EmbedDeEmbedCicuit.S2PFile = s2pFileNameWithPath;
@@ -789,9 +789,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     CreateEmbedDeEmbedCircuitClassObjectifNull(sessionObject);
                     EmbedDeEmbedCicuit.IsSwapPort = swapPortAssignment;
@@ -818,13 +818,13 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     if (!GetEdemCircuit(sessionObject, circuitId, ref embedCicuit))
                     {
-                        err = JalroRix.InvalidCircuitId;
+                        err = EmbeddingResultCode.InvalidCircuitId;
                     }
                     else
                     {
@@ -848,11 +848,11 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
-                    err = JalroRix.NotYetImplemented;
+                    err = EmbeddingResultCode.NotYetImplemented;
                 }
             }
             catch (Exception)
@@ -876,9 +876,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     sessionObject.TRApp.EmbeddingDeembedding.SaveCircuits(fileNameWithPath);
                 }
@@ -904,9 +904,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     sessionObject.TRApp.AppAccessPoint.EmbeddingDeembedding.RecallCircuits(fileNameWithPath);
                 }
@@ -932,9 +932,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     sessionObject.TRApp.EmbeddingDeembedding.IsOn = enable;
                 }
@@ -956,9 +956,9 @@ namespace DorvaRio
                 err = bridge.ValidateSession(sessionId, out product);
                 if (product == NIVNAProduct.Unassigned)
                 {
-                    return JalroRix.VectorStarSessionNull;
+                    return EmbeddingResultCode.VectorStarSessionNull;
                 }
-                if (err == JalroRix.Success)
+                if (err == EmbeddingResultCode.Success)
                 {
                     isEnabled = sessionObject.TRApp.EmbeddingDeembedding.IsOn;
                 }

@@ -186,7 +186,7 @@ namespace DorvaRio
 
         void PerformIFCalibration();
 
-        void MeasureRFCalReflectionStandard(PortNumberEnum port, CalStandardModel m);
+        void MeasureRFCalReflectionStandard(PortNumberEnum port, CalStandardModel model);
 
         void MeasureRfCalTransmissionStandard(TransmissionPort port, bool isThruReciprocal);
 

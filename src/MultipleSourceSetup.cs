@@ -57,7 +57,7 @@ namespace DorvaRio
 			int divisor,
 			double offsetFrequency)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 
 			try
@@ -65,24 +65,24 @@ namespace DorvaRio
 				// The product check comes before the status check. An unassigned product returns
 				// 1022 even when validation passes, and a failed validation code is returned
 				// unchanged.
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// The band is added first, so it stays even when configuring bandNumber fails
 					// (1022 for a band or source out of range, 1101 for a refused equation).
 					((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.AddBand();
-					br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, bandNumber, srcReceiver, startFrequency, stopFrequency, cwMode, multiplier, divisor, offsetFrequency);
+					err = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, bandNumber, srcReceiver, startFrequency, stopFrequency, cwMode, multiplier, divisor, offsetFrequency);
 				}
 			}
 			catch (Exception)
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -113,39 +113,39 @@ namespace DorvaRio
 			int divisor,
 			double offsetFrequency)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
-			AC_MiddleTierPublic.MTEnum.MSEqnSrc sourceCh = AC_MiddleTierPublic.MTEnum.MSEqnSrc.MSEqn_S1;
+			AC_MiddleTierPublic.MTEnum.MSEqnSrc msEqnSrc = AC_MiddleTierPublic.MTEnum.MSEqnSrc.MSEqn_S1;
 			AC_MiddleTierPublic.MTEnum.SrcEnum srcNum = AC_MiddleTierPublic.MTEnum.SrcEnum.SrcEnum_One;
 			// ValidateSrc reports problems through this string. Starting it empty lets the
 			// comparison below detect any message.
 			string errMessage = string.Empty;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// srcReceiver must be S11, S21 or S31 as numbered in MultipleSrcBandPort. Any
 					// other value returns 1022 before the application is touched.
-					if (ConvertSrcReceiverTypeNumberToEnum(srcReceiver, ref sourceCh, ref srcNum))
+					if (ConvertSrcReceiverTypeNumberToEnum(srcReceiver, ref msEqnSrc, ref srcNum))
 					{
 						// A fresh blank band supplies an MSEquations table to fill, so the
 						// existing bands are not edited before validation.
 						AC_MiddleTierPublic.IMultipleSrcBand multipleSrcBand = ((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.GetBlankBand();
-						multipleSrcBand.MSEquations[sourceCh][srcNum].CwFlag = cwMode;
-						multipleSrcBand.MSEquations[sourceCh][srcNum].Multiplier = multiplier;
-						multipleSrcBand.MSEquations[sourceCh][srcNum].Divisor = divisor;
-						multipleSrcBand.MSEquations[sourceCh][srcNum].Offset = offsetFrequency;
+						multipleSrcBand.MSEquations[msEqnSrc][srcNum].CwFlag = cwMode;
+						multipleSrcBand.MSEquations[msEqnSrc][srcNum].Multiplier = multiplier;
+						multipleSrcBand.MSEquations[msEqnSrc][srcNum].Divisor = divisor;
+						multipleSrcBand.MSEquations[msEqnSrc][srcNum].Offset = offsetFrequency;
 						// The blank band only carries the equation into ValidateSrc and
 						// SetBandSrcReceiver; nothing is stored until the target band is updated
 						// below.
-						if (!((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.ValidateSrc(startFrequency, stopFrequency, multipleSrcBand.MSEquations[sourceCh][srcNum], sourceCh, ref errMessage))
+						if (!((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.ValidateSrc(startFrequency, stopFrequency, multipleSrcBand.MSEquations[msEqnSrc][srcNum], msEqnSrc, ref errMessage))
 						{
-							br = 1101;
+							err = 1101;
 						}
 						else
 						{
@@ -154,24 +154,24 @@ namespace DorvaRio
 							// range, so a caller that sees 1101 cannot assume nothing changed.
 							if (errMessage != string.Empty)
 							{
-								br = 1101;
+								err = 1101;
 							}
 							// bandNumber is zero-based, so it must lie in 0 to NumBands - 1. For
 							// example, with 3 bands the indices 0, 1 and 2 pass and 3 returns
 							// 1022. When no bands exist every index fails.
 							if ((bandNumber >= 0) && (bandNumber < ((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands))
 							{
-								((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource[bandNumber].SetBandSrcReceiver(startFrequency, stopFrequency, sourceCh, srcNum, multipleSrcBand.MSEquations[sourceCh][srcNum]);
+								((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource[bandNumber].SetBandSrcReceiver(startFrequency, stopFrequency, msEqnSrc, srcNum, multipleSrcBand.MSEquations[msEqnSrc][srcNum]);
 							}
 							else
 							{
-								br = 1022;
+								err = 1022;
 							}
 						}
 					}
 					else
 					{
-						br = 1022;
+						err = 1022;
 					}
 				}
 			}
@@ -179,7 +179,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -194,18 +194,18 @@ namespace DorvaRio
 			ISessionObj sessionObject,
 			uint sessionId)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
 				// The new band is added to the setup but is not committed here.
 				// CommitChangestotheMultipleSourceSetup calls DoneEditing for that.
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.AddBand();
 				}
@@ -214,7 +214,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -228,17 +228,17 @@ namespace DorvaRio
 			ISessionObj sessionObject,
 			uint sessionId)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
 				// No band index is passed, so the middle tier decides which band is deleted.
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.DeleteBand();
 				}
@@ -247,7 +247,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -261,17 +261,17 @@ namespace DorvaRio
 			ISessionObj sessionObject,
 			uint sessionId)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
 				// Phase inversion is outside the bands and keeps its value after this call.
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.ClearAllBands();
 				}
@@ -280,7 +280,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -293,17 +293,17 @@ namespace DorvaRio
 		ISessionObj sessionObject,
 		uint sessionId)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
 				// DoneEditing applies the band edits made through the other calls of this class.
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.DoneEditing();
 				}
@@ -312,7 +312,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -327,16 +327,16 @@ namespace DorvaRio
 		uint sessionId,
 		short activeInactive)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// When the value is AUTO only the auto flag is set, and IsActive keeps
 					// whatever it held before.
@@ -357,7 +357,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -372,17 +372,17 @@ namespace DorvaRio
 			uint sessionId,
 			ref short activeInactive)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			bool tempActive = false;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// Auto takes precedence, so a source in auto mode reports AUTO whatever its
 					// IsActive holds.
@@ -404,7 +404,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -419,16 +419,16 @@ namespace DorvaRio
 		uint sessionId,
 		short activeInactive)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// When the value is AUTO, IsActive is left unchanged.
 					if ((int)AC_MiddleTierPublic.MTEnum.ActiveInactive.AUTO == activeInactive)
@@ -447,7 +447,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -462,17 +462,17 @@ namespace DorvaRio
 			uint sessionId,
 			ref short activeInactive)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			bool tempActive = false;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					if (sessionObject.Channel1.InternalSrcControl[AC_MiddleTierPublic.MTEnum.IntSrcEnum.Two].IsAuto)
 					{
@@ -490,7 +490,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -505,16 +505,16 @@ namespace DorvaRio
 		uint sessionId,
 		bool phaseInvert)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.InvertPhase = phaseInvert;
 				}
@@ -523,7 +523,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -538,16 +538,16 @@ namespace DorvaRio
 		uint sessionId,
 		ref bool phaseInvert)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					phaseInvert = ((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.InvertPhase;
 				}
@@ -556,7 +556,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -571,18 +571,18 @@ namespace DorvaRio
 		uint sessionId,
 		bool msmOn)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
 				// Enabling switches the application to MultSrc, and disabling always returns it to
 				// Normal, whatever configuration type it had before.
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).AppConfigType = msmOn ? AC_MiddleTierPublic.MTEnum.AppConfigType.MultSrc : AC_MiddleTierPublic.MTEnum.AppConfigType.Normal;
 				}
@@ -591,7 +591,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -605,16 +605,16 @@ namespace DorvaRio
 		uint sessionId,
 		ref bool msmOn)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// Reports true only for MultSrc, so any other configuration type reads as
 					// false.
@@ -625,7 +625,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -654,18 +654,18 @@ namespace DorvaRio
 			ref int divisor,
 			ref double offsetFrequency)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			AC_MiddleTierPublic.MTEnum.MSEqnSrc msEqnSrc = AC_MiddleTierPublic.MTEnum.MSEqnSrc.MSEqn_S1;
 			AC_MiddleTierPublic.MTEnum.SrcEnum srcNum = AC_MiddleTierPublic.MTEnum.SrcEnum.SrcEnum_One;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// The reads use the same mapping and zero-based index range as the configure
 					// call. On failure the status is 1022 and the ref arguments keep the caller's
@@ -685,12 +685,12 @@ namespace DorvaRio
 						}
 						else
 						{
-							br = 1022;
+							err = 1022;
 						}
 					}
 					else
 					{
-						br = 1022;
+						err = 1022;
 					}
 				}
 			}
@@ -698,7 +698,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 
@@ -714,16 +714,16 @@ namespace DorvaRio
 		uint sessionId,
 		ref int numBands)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if (product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// The count shows the bands as they are now, including additions and deletions
 					// that have not yet been committed.
@@ -734,7 +734,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 
@@ -750,26 +750,26 @@ namespace DorvaRio
 		uint sessionId,
 		double startFrequencyinhz)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// The last band; with no band the index is -1 and the read returns 1022.
 					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
-						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, startFrequencyinhz, bandStop, bandCwMode, bandMultiplier, bandDivisor, bandOffset);
+						err = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, startFrequencyinhz, bandStop, bandCwMode, bandMultiplier, bandDivisor, bandOffset);
 					}
 				}
 			}
@@ -777,7 +777,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 
@@ -793,24 +793,24 @@ namespace DorvaRio
 		uint sessionId,
 		ref double startFrequencyinhz)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// The last band; with no band the index is -1 and the read returns 1022.
 					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
 						startFrequencyinhz = bandStart;
 					}
@@ -820,7 +820,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -835,26 +835,26 @@ namespace DorvaRio
 		uint sessionId,
 		double stopFrequencyinhz)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// The last band; with no band the index is -1 and the read returns 1022.
 					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
-						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, bandStart, stopFrequencyinhz, bandCwMode, bandMultiplier, bandDivisor, bandOffset);
+						err = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, bandStart, stopFrequencyinhz, bandCwMode, bandMultiplier, bandDivisor, bandOffset);
 					}
 				}
 			}
@@ -862,7 +862,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 
@@ -878,24 +878,24 @@ namespace DorvaRio
 		uint sessionId,
 		ref double stopFrequencyinhz)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// The last band; with no band the index is -1 and the read returns 1022.
 					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
 						stopFrequencyinhz = bandStop;
 					}
@@ -905,7 +905,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -920,26 +920,26 @@ namespace DorvaRio
 		uint sessionId,
 		bool cwMode)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// The last band; with no band the index is -1 and the read returns 1022.
 					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
-						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, bandStart, bandStop, cwMode, bandMultiplier, bandDivisor, bandOffset);
+						err = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, bandStart, bandStop, cwMode, bandMultiplier, bandDivisor, bandOffset);
 					}
 				}
 			}
@@ -947,7 +947,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 
@@ -963,24 +963,24 @@ namespace DorvaRio
 		uint sessionId,
 		ref bool cwMode)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
 			int bandDivisor = 0;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
 					// The last band; with no band the index is -1 and the read returns 1022.
 					short band = (short)(((AC_MiddleTierPublic.IApplication)sessionObject.TRApp).MultipleSource.NumBands - 1);
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, LastBandSrcReceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
 						cwMode = bandCwMode;
 					}
@@ -990,7 +990,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -1007,7 +1007,7 @@ namespace DorvaRio
 		short srcorreceiver,
 		int multiplier)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
@@ -1015,17 +1015,17 @@ namespace DorvaRio
 			short band = (short)bandNum;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
-						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, srcorreceiver, bandStart, bandStop, bandCwMode, multiplier, bandDivisor, bandOffset);
+						err = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, srcorreceiver, bandStart, bandStop, bandCwMode, multiplier, bandDivisor, bandOffset);
 					}
 				}
 			}
@@ -1033,7 +1033,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 
@@ -1051,7 +1051,7 @@ namespace DorvaRio
 		short srcorreceiver,
 		ref int multiplier)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
@@ -1059,15 +1059,15 @@ namespace DorvaRio
 			short band = (short)bandNum;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
 						multiplier = (int)bandMultiplier;
 					}
@@ -1077,7 +1077,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -1094,7 +1094,7 @@ namespace DorvaRio
 		short srcorreceiver,
 		int divisor)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
@@ -1102,17 +1102,17 @@ namespace DorvaRio
 			short band = (short)bandNum;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
-						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, srcorreceiver, bandStart, bandStop, bandCwMode, bandMultiplier, divisor, bandOffset);
+						err = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, srcorreceiver, bandStart, bandStop, bandCwMode, bandMultiplier, divisor, bandOffset);
 					}
 				}
 			}
@@ -1120,7 +1120,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 
@@ -1138,7 +1138,7 @@ namespace DorvaRio
 		short srcorreceiver,
 		ref int divisor)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
@@ -1146,15 +1146,15 @@ namespace DorvaRio
 			short band = (short)bandNum;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
 						divisor = bandDivisor;
 					}
@@ -1164,7 +1164,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		/// <summary>
@@ -1181,7 +1181,7 @@ namespace DorvaRio
 		short srcorreceiver,
 		double offsetFrequency)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
@@ -1189,17 +1189,17 @@ namespace DorvaRio
 			short band = (short)bandNum;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
-						br = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, srcorreceiver, bandStart, bandStop, bandCwMode, bandMultiplier, bandDivisor, offsetFrequency);
+						err = ConfigureMultipleSourceSrcReceiver(bridge, sessionObject, sessionId, band, srcorreceiver, bandStart, bandStop, bandCwMode, bandMultiplier, bandDivisor, offsetFrequency);
 					}
 				}
 			}
@@ -1207,7 +1207,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 
@@ -1225,7 +1225,7 @@ namespace DorvaRio
 		short srcorreceiver,
 		ref double offsetFrequency)
 		{
-			uint br = 0;
+			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
 			double bandStart = 0, bandStop = 0, bandMultiplier = 0, bandOffset = 0;
 			bool bandCwMode = false;
@@ -1233,15 +1233,15 @@ namespace DorvaRio
 			short band = (short)bandNum;
 			try
 			{
-				br = bridge.ValidateSession(sessionId, out product);
+				err = bridge.ValidateSession(sessionId, out product);
 				if(product == NIVNAProduct.Unassigned)
 				{
 					return 1022;
 				}
-				if (br == retCode.PASS)
+				if (err == retCode.PASS)
 				{
-					br = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
-					if (br == retCode.PASS)
+					err = GetMultipleSourceSetupBandParameters(bridge, sessionObject, sessionId, band, srcorreceiver, ref bandStart, ref bandStop, ref bandCwMode, ref bandMultiplier, ref bandDivisor, ref bandOffset);
+					if (err == retCode.PASS)
 					{
 						offsetFrequency = bandOffset;
 					}
@@ -1251,7 +1251,7 @@ namespace DorvaRio
 			{
 				throw;
 			}
-			return br;
+			return err;
 		}
 
 		#endregion public method

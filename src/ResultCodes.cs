@@ -35,10 +35,10 @@ namespace DorvaRio
     public enum RetCodeType : uint
     {
         Success = 0,
-        Error5_0_0_0Emu = 5000
+        NoProduct = 5000
     }
 
-    public static class JalroRix
+    public static class EmbeddingResultCode
     {
         public const uint Success = 0;
         public const uint VectorStarSessionNull = 2001;

@@ -51,7 +51,7 @@ namespace DorvaRio
         rtnCode = bridge.ValidateSession(sessionId, out productName);
         // This check runs before rtnCode is looked at, so a session with no product returns this
         // fixed code whatever ValidateSession returned.
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         // Writes only when validation succeeded. Otherwise the validation code goes back to the
         // caller and the segment is untouched.
@@ -87,7 +87,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -128,7 +128,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         // convert variable span type short to the middletier enum
         if (rtnCode == (uint)RetCodeType.Success && 
@@ -174,7 +174,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -212,7 +212,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -268,7 +268,7 @@ namespace DorvaRio
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
 
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -315,7 +315,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -391,7 +391,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -464,7 +464,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -502,7 +502,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -544,7 +544,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -582,7 +582,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -619,7 +619,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -657,7 +657,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -700,7 +700,7 @@ namespace DorvaRio
         // This overload also takes the port number, so the port is validated along with the
         // session.
         rtnCode = bridge.ValidateSession(sessionId, portNumber, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         // The port must map to a PortNumberEnum before anything is written. If it does not, the
         // segment is unchanged and the validation code, which can be Success, is returned.
@@ -746,7 +746,7 @@ namespace DorvaRio
         // Validated with the port number, like the setter, so reads and writes accept the same set
         // of ports.
         rtnCode = bridge.ValidateSession(sessionId, portNumber, out productName);
-        if (productName == (NIVNAProduct.NoProduct)) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == (NIVNAProduct.NoProduct)) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if ((rtnCode == (uint)RetCodeType.Success) &&
           (ConversionFunctions.GetAppropriatePortNumberEnum((uint)portNumber, ref portNumberEnum)))
@@ -785,7 +785,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -825,7 +825,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -864,7 +864,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -903,7 +903,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {
@@ -942,7 +942,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
         if (rtnCode == (uint)RetCodeType.Success)
         {
           // freq based
@@ -980,7 +980,7 @@ namespace DorvaRio
       try
       {
         rtnCode = bridge.ValidateSession(sessionId, out productName);
-        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.Error5_0_0_0Emu;                  // added for 6.0.1.9
+        if (productName == NIVNAProduct.NoProduct) return (uint)RetCodeType.NoProduct;                  // added for 6.0.1.9
 
         if (rtnCode == (uint)RetCodeType.Success)
         {

@@ -282,7 +282,7 @@ namespace DorvaRio
         /// application down. This must run before the driver unregister in Dispose, while the
         /// system control is still usable.
         /// </summary>
-        private void ReleaseMutex()
+        private void DetachEventsAndShutDown()
         {
             try
             {
@@ -338,15 +338,15 @@ namespace DorvaRio
         {
             try
             {
-                int a = 0;
+                int pollCount = 0;
                 while (this.SystemControl.IsAnyActionPending())
                 {
                     this.SystemControl.CheckSystemAndActiveChanLocalActionAndWait(MTEnum.ChannelEnum.Ch1);
-                    a++;
-                    if (a > 550)
+                    pollCount++;
+                    if (pollCount > 550)
                     {
                         this.SendCommitWithoutWaiting(1);//Need this delay for MT layer to catch up. This is mostly needed when sweeping with high number of points.
-                        a = 0;
+                        pollCount = 0;
                     }
                 }
             }
@@ -363,15 +363,15 @@ namespace DorvaRio
         {
             try
             {
-                int a = 0;
+                int pollCount = 0;
                 while (this.SystemControl.IsAnyActionPending())
                 {
                     Thread.Sleep(sleepTime);
-                    a++;
-                    if (a > 1500)
+                    pollCount++;
+                    if (pollCount > 1500)
                     {
                         this.SendCommitWithoutWaiting(1);//Need this delay for MT layer to catch up. This is mostly needed when sweeping with high number of points.
-                        a = 0;
+                        pollCount = 0;
                     }
                 }
             }
@@ -1092,7 +1092,7 @@ namespace DorvaRio
 
         }
 
-        public void MeasureRFCalReflectionStandard(MTEnum.PortNumberEnum p, MTEnum.CalStandardModel m)
+        public void MeasureRFCalReflectionStandard(MTEnum.PortNumberEnum port, MTEnum.CalStandardModel model)
         {
             try
             {
@@ -1107,45 +1107,45 @@ namespace DorvaRio
                 // LastCalMeasurementType is set before the measurement starts, so the table event
                 // handler can match the completed measurement to this request. Models not listed
                 // here start no measurement.
-                switch (m)
+                switch (model)
                 {
                     case MTEnum.CalStandardModel.DirectMatch:
                         LastCalMeasurementType = MTEnum.CalMeasurementType.IntTerminationMatch;
-                        TRApp.RFCalibrator.MeasureLoad(p);
+                        TRApp.RFCalibrator.MeasureLoad(port);
                         break;
 
                     case MTEnum.CalStandardModel.Open:
                         LastCalMeasurementType = MTEnum.CalMeasurementType.Open;
-                        TRApp.RFCalibrator.MeasureOpen(p);
+                        TRApp.RFCalibrator.MeasureOpen(port);
                         break;
 
                     case MTEnum.CalStandardModel.Short:
                         LastCalMeasurementType = MTEnum.CalMeasurementType.Short;
-                        TRApp.RFCalibrator.MeasureShort(p);
+                        TRApp.RFCalibrator.MeasureShort(port);
                         break;
                     case MTEnum.CalStandardModel.SlidingLoad1:
                         LastCalMeasurementType = MTEnum.CalMeasurementType.SlidingLoad1;
-                        TRApp.RFCalibrator.MeasureSlidingLoad1(p);
+                        TRApp.RFCalibrator.MeasureSlidingLoad1(port);
                         break;
                     case MTEnum.CalStandardModel.SlidingLoad2:
                         LastCalMeasurementType = MTEnum.CalMeasurementType.SlidingLoad2;
-                        TRApp.RFCalibrator.MeasureSlidingLoad2(p);
+                        TRApp.RFCalibrator.MeasureSlidingLoad2(port);
                         break;
                     case MTEnum.CalStandardModel.SlidingLoad3:
                         LastCalMeasurementType = MTEnum.CalMeasurementType.SlidingLoad3;
-                        TRApp.RFCalibrator.MeasureSlidingLoad3(p);
+                        TRApp.RFCalibrator.MeasureSlidingLoad3(port);
                         break;
                     case MTEnum.CalStandardModel.SlidingLoad4:
                         LastCalMeasurementType = MTEnum.CalMeasurementType.SlidingLoad4;
-                        TRApp.RFCalibrator.MeasureSlidingLoad4(p);
+                        TRApp.RFCalibrator.MeasureSlidingLoad4(port);
                         break;
                     case MTEnum.CalStandardModel.SlidingLoad5:
                         LastCalMeasurementType = MTEnum.CalMeasurementType.SlidingLoad5;
-                        TRApp.RFCalibrator.MeasureSlidingLoad5(p);
+                        TRApp.RFCalibrator.MeasureSlidingLoad5(port);
                         break;
                     case MTEnum.CalStandardModel.SlidingLoad6:
                         LastCalMeasurementType = MTEnum.CalMeasurementType.SlidingLoad6;
-                        TRApp.RFCalibrator.MeasureSlidingLoad6(p);
+                        TRApp.RFCalibrator.MeasureSlidingLoad6(port);
                         break;
                 }
             }
@@ -1419,8 +1419,9 @@ namespace DorvaRio
 
         /// <summary>
         /// Joins both calibration threads before shutting down, so neither one touches the system
-        /// after it is closed. The driver unregister follows ReleaseMutex. If unregistering fails,
-        /// the method throws before disposed is set, so a later call would try again.
+        /// after it is closed. The driver unregister follows DetachEventsAndShutDown. If
+        /// unregistering fails, the method throws before disposed is set, so a later call would try
+        /// again.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
@@ -1438,7 +1439,7 @@ namespace DorvaRio
                     }
 
                     //Do not dispose but Clean. It needs to be operational to close device.
-                    ReleaseMutex();
+                    DetachEventsAndShutDown();
 
 
                     if (m_NIVNAProduct == NIVNAProduct.Vesuvius)

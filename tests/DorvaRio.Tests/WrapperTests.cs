@@ -46,7 +46,7 @@ namespace DorvaRio.Tests
                 // The handler keeps one pending circuit for the whole process: the first add takes
                 // whatever another caller left, the second has nothing set and is refused.
                 bridge.AddEmbeddingDeEmbeddingTwoPortNetwork(first, -1);
-                Assert.Equal(JalroRix.EmbeddingDeEmbeddingNotInitializedInBridge, bridge.AddEmbeddingDeEmbeddingTwoPortNetwork(first, -1));
+                Assert.Equal(EmbeddingResultCode.EmbeddingDeEmbeddingNotInitializedInBridge, bridge.AddEmbeddingDeEmbeddingTwoPortNetwork(first, -1));
 
                 // Circuit 7: port 2, embed, L and C, Teflon line, S2P file, swapped. Port 3 and a missing file are refused.
                 Assert.Equal(0u, bridge.SetEmbeddingDeEmbeddingPortConfig(first, 2));
@@ -72,16 +72,16 @@ namespace DorvaRio.Tests
 
                 AssertCircuits(bridge, first);
                 short port = 1;
-                Assert.Equal(JalroRix.InvalidCircuitId, bridge.GetEmbeddingDeEmbeddingPortConfig(first, 99, ref port));
+                Assert.Equal(EmbeddingResultCode.InvalidCircuitId, bridge.GetEmbeddingDeEmbeddingPortConfig(first, 99, ref port));
                 short type = Embed;
-                Assert.Equal(JalroRix.InvalidCircuitId, bridge.GetEmbeddingDeEmbedding(first, 99, ref type));
+                Assert.Equal(EmbeddingResultCode.InvalidCircuitId, bridge.GetEmbeddingDeEmbedding(first, 99, ref type));
                 // A session never opened gives a status, from the file's wrappers and the wired ones.
                 Assert.NotEqual(0u, bridge.SetEmbeddingDeEmbeddingLCircuitInductance(first + 100, 1e-9));
                 Assert.NotEqual(0u, bridge.SetEmbeddingDeEmbeddingPortConfig(first + 100, 1));
 
                 Assert.Equal(0u, bridge.SaveEmbeddingDeEmbedding(first, path));
                 second = Open(bridge);
-                Assert.Equal(JalroRix.InvalidCircuitId, bridge.GetEmbeddingDeEmbeddingPortConfig(second, 7, ref port));
+                Assert.Equal(EmbeddingResultCode.InvalidCircuitId, bridge.GetEmbeddingDeEmbeddingPortConfig(second, 7, ref port));
                 Assert.Equal(0u, bridge.RecallEmbeddingDeEmbedding(second, path));
                 AssertCircuits(bridge, second);
             }
