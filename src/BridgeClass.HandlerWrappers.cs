@@ -15,8 +15,8 @@ namespace DorvaRio
         public uint SetEmbeddingDeEmbeddingLCircuitInductance(uint sessionId, double inductance)
         {
             // The result starts as RC_OK and is replaced by the handler's return value or by the
-            // code from HandleException. The int-to-uint cast relies on RC_OK being non-negative.
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            // code from HandleException.
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -50,7 +50,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbeddingLCircuitInductance(uint sessionId, int circuitId, ref double inductance)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -79,7 +79,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetEmbeddingDeEmbeddingCCircuitCapacitance(uint sessionId, double capacitance)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -106,7 +106,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbeddingCCircuitCapacitance(uint sessionId, int circuitId, ref double capacitance)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -133,7 +133,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetEmbeddingDeEmbeddingRCircuitResistance(uint sessionId, double resistance)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -160,7 +160,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbeddingRCircuitResistance(uint sessionId, int circuitId, ref double resistance)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -187,7 +187,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetEmbeddingDeEmbeddingTransmissionLineImpedance(uint sessionId, double impedance)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -213,7 +213,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbeddingTransmissionLineImpedance(uint sessionId, int circuitId, ref double impedance)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -240,7 +240,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetEmbeddingDeEmbeddingTransmissionLineLength(uint sessionId, double lineLength)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -266,7 +266,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbeddingTransmissionLineLength(uint sessionId, int circuitId, ref double lineLength)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -293,7 +293,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetEmbeddingDeEmbeddingTransmissionLineLoss(uint sessionId, double lineLoss)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -319,7 +319,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbeddingTransmissionLineLoss(uint sessionId, int circuitId, ref double lineLoss)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -345,7 +345,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetEmbeddingDeEmbeddingTransmissionLineLossFrequency(uint sessionId, double lineLossFrequency)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -371,7 +371,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbeddingTransmissionLineLossFrequency(uint sessionId, int circuitId, ref double lineLossFrequency)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -398,7 +398,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetEmbeddingDeEmbeddingTransmissionLineDielectricConstant(uint sessionId, short dielectric, double dielectricOtherValue)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -425,7 +425,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbeddingTransmissionLineDielectricConstant(uint sessionId, int circuitId, ref short dielectric, ref double dielectricOtherValue)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -452,7 +452,7 @@ namespace DorvaRio
         /// </summary>
         public uint LoadEmbeddingDeEmbeddingS2PFile(uint sessionId, string s2pFileNameWithPath)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -478,7 +478,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetEmbeddingDeEmbeddingS2PFileSwapPortAssignment(uint sessionId, bool swapPortAssignment)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -504,7 +504,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbeddingS2PFileSwapPortAssignment(uint sessionId, int circuitId, ref bool swapPortAssignment)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -531,7 +531,7 @@ namespace DorvaRio
         /// </summary>
         public uint ApplyEmbeddingDeEmbedding(uint sessionId)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -558,7 +558,7 @@ namespace DorvaRio
         /// </summary>
         public uint SaveEmbeddingDeEmbedding(uint sessionId, string fileNameWithPath)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -585,7 +585,7 @@ namespace DorvaRio
         /// </summary>
         public uint RecallEmbeddingDeEmbedding(uint sessionId, string fileNameWithPath)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -612,7 +612,7 @@ namespace DorvaRio
         /// </summary>
         public uint EnableEmbeddingDeEmbedding(uint sessionId, bool enable)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -638,7 +638,7 @@ namespace DorvaRio
         /// </summary>
         public uint IsEmbeddingDeEmbeddingEnabled(uint sessionId, ref bool isEnabled)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -669,7 +669,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetCWFrequencyGainCompressionSelfNormalization(uint sessionId, bool selfNormalization)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -695,7 +695,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetCWFrequencyGainCompressionSelfNormalization(uint sessionId, ref bool selfNormalization)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -721,7 +721,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetCWFrequencyGainCompressionCompressionReference(uint sessionId, short compressionReference)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -748,7 +748,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetCWFrequencyGainCompressionCompressionReference(uint sessionId, ref short compressionReference)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -774,7 +774,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetCWFrequencyGainCompressionManualCompressionReference(uint sessionId, double manualCompressionReference)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -800,7 +800,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetCWFrequencyGainCompressionManualCompressionReference(uint sessionId, ref double manualCompressionReference)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -826,7 +826,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetCWFrequencyGainCompressionCompressionPoint(uint sessionId, double compressionPoint)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -852,7 +852,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetCWFrequencyGainCompressionCompressionPoint(uint sessionId, ref double compressionPoint)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -883,7 +883,7 @@ namespace DorvaRio
         /// </summary>
         public uint DisableAllTriggerSignals(uint sessionId)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -910,7 +910,7 @@ namespace DorvaRio
         /// </summary>
         public uint DisableAllInputSignals(uint sessionId)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -936,7 +936,7 @@ namespace DorvaRio
         /// </summary>
         public uint DisableAllOutputSignals(uint sessionId)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -963,7 +963,7 @@ namespace DorvaRio
         /// </summary>
         public uint AssignBackPlaneFrontPanelTriggerLineToSignal(uint sessionId, short pxipfiLineIdentifier, short signal, short signalType)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -989,7 +989,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetSignalLineAssigment(uint sessionId, short signal, ref short pxipfiLineIdentifier, ref short signalType)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1015,7 +1015,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetKrakatoaTriggerSource(uint sessionId, short triggerSource)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1041,7 +1041,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetKrakatoaTriggerSource(uint sessionId, ref short triggerSource)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1068,7 +1068,7 @@ namespace DorvaRio
         /// </summary>
         public uint ValidateTriggerConfigurationbeforeHWCommit(uint sessionId, ref bool bSuccessful)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1094,7 +1094,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetTriggerthatFailedValidation(uint sessionId, ref short trigger)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1124,7 +1124,7 @@ namespace DorvaRio
         /// </summary>
         public uint AddMultipleSourceSetupDefaultBand(uint sessionId)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1151,7 +1151,7 @@ namespace DorvaRio
         /// </summary>
         public uint AddMultipleSourceSetupBand(uint sessionId, short bandNumber, short srcReceiver, double startFrequency, double stopFrequency, bool cwMode, int multiplier, int divisor, double offsetFrequency)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1177,7 +1177,7 @@ namespace DorvaRio
         /// </summary>
         public uint ConfigureMultipleSourceSrcReceiver(uint sessionId, short bandNumber, short srcReceiver, double startFrequency, double stopFrequency, bool cwMode, double multiplier, int divisor, double offsetFrequency)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1203,7 +1203,7 @@ namespace DorvaRio
         /// </summary>
         public uint DeleteMultipleSourceSetupBand(uint sessionId)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1229,7 +1229,7 @@ namespace DorvaRio
         /// </summary>
         public uint ClearAllMultipleSourceSetupBands(uint sessionId)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1256,7 +1256,7 @@ namespace DorvaRio
         /// </summary>
         public uint CommitChangestotheMultipleSourceSetup(uint sessionId)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1282,7 +1282,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetMultipleSourceInternalSourceOneState(uint sessionId, short activeInactive)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1308,7 +1308,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetMultipleSourceInternalSourceOneState(uint sessionId, ref short activeInactive)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1334,7 +1334,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetMultipleSourceInternalSourceTwoState(uint sessionId, short activeInactive)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1360,7 +1360,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetMultipleSourceInternalSourceTwoState(uint sessionId, ref short activeInactive)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1386,7 +1386,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetMultipleSourcePhaseInversion(uint sessionId, bool phaseInvert)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1412,7 +1412,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetMultipleSourcePhaseInversion(uint sessionId, ref bool phaseInvert)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1438,7 +1438,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetMultipleSourceMeasurement(uint sessionId, bool msmOn)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1464,7 +1464,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetMultipleSourceMeasurement(uint sessionId, ref bool msmOn)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1491,7 +1491,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetMultipleSourceSetupBandParameters(uint sessionId, short bandNumber, short srcReceiver, ref double startFrequency, ref double stopFrequency, ref bool cwMode, ref double multiplier, ref int divisor, ref double offsetFrequency)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1517,7 +1517,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetMultipleSourceSetupNumberOfBands(uint sessionId, ref int numBands)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1548,7 +1548,7 @@ namespace DorvaRio
         /// </summary>
         public uint EnumeratePowerMeters(uint sessionId, ref int numPowerMeters)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1574,7 +1574,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetPowerMeterDisplayString(uint sessionId, int powerMeterDeviceId, ref string powerMeterIdentifierString)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1600,7 +1600,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetPowerMeterCOMPort(uint sessionId, int powerMeterDeviceId, ref int comPortNumber)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1626,7 +1626,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetCurrentPowerMeterIdComPort(uint sessionId, ref int powerMeterDeviceId, ref int comPortNumber)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
             try
             {
                 rc = FrequencySweepPowerCal.Instance().GetCurrentPowerMeterIdComPort(this, SessionList[sessionId],sessionId, ref powerMeterDeviceId, ref comPortNumber);
@@ -1652,7 +1652,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetPowerMeterIDForPowerCalibration(uint sessionId, int powerMeterDeviceId)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1678,7 +1678,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetPowerMeterCOMPortForPowerCalibration(uint sessionId, int comPortNumber)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1704,7 +1704,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetFrequencySweepPortPower(uint sessionId, short portNumber, float power)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1730,7 +1730,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetFrequencySweepPortPower(uint sessionId, short portNumber, ref float power)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1756,7 +1756,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetFrequencySweepPowerCalPortSelection(uint sessionId, short portNumber)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -1782,7 +1782,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetFrequencySweepPowerCalPortSelection(uint sessionId, ref short portNumber)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {

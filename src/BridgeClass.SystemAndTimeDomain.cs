@@ -54,13 +54,11 @@ namespace DorvaRio
                 if (retVal == (uint)eRetCode.SUCCESS)
                 {
 
-                    // GetPortNames lists only the ports present at this moment. A port that is
-                    // unplugged or not yet enumerated is rejected even if its name is well formed.
-                    string[] ports = SerialPort.GetPortNames();
-
                     bool valid_port = false;
 
-                    foreach (String s in ports)
+                    // GetPortNames lists only the ports present at this moment. A port that is
+                    // unplugged or not yet enumerated is rejected even if its name is well formed.
+                    foreach (String s in SerialPort.GetPortNames())
                     {
                         // String.CompareTo is case-sensitive and uses the current culture, so the
                         // caller must spell the name exactly as the system lists it. For example,
@@ -702,9 +700,7 @@ namespace DorvaRio
                 #region Parameter Validate
                 if (retVal == (uint)eRetCode.SUCCESS)
                 {
-                    MTEnum.TDModeEnum tdType = this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.DomainType;
-
-                    timeDomainType = ConversionFunctions.ConvertMTTimeDomainTypeToUint32(tdType);
+                    timeDomainType = ConversionFunctions.ConvertMTTimeDomainTypeToUint32(this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.DomainType);
 
                 }
                 #endregion
@@ -794,8 +790,7 @@ namespace DorvaRio
                 #region Parameter Validate
                 if (retVal == (uint)eRetCode.SUCCESS)
                 {
-                    MTEnum.TDDisplayUnitEnum luv = this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.DisplayUnitType;
-                    displayUnit = ConversionFunctions.ConvertMTTimeDomainDisplayUnitToUint32(luv);
+                    displayUnit = ConversionFunctions.ConvertMTTimeDomainDisplayUnitToUint32(this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.DisplayUnitType);
                 }
                 #endregion
             }
@@ -888,8 +883,7 @@ namespace DorvaRio
                 #region Parameter Validate
                 if (retVal == (uint)eRetCode.SUCCESS)
                 {
-                    MTEnum.TDTripDefinitionEnum luv = this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.TripDefinition;
-                    tripDefinition = ConversionFunctions.ConvertMTTimeDomainTripDefinitionToUint32(luv);
+                    tripDefinition = ConversionFunctions.ConvertMTTimeDomainTripDefinitionToUint32(this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.TripDefinition);
                 }
                 #endregion
             }
@@ -948,15 +942,11 @@ namespace DorvaRio
                 {
                     convertedValue = val;
 
-                    MTEnum.TDDisplayUnitEnum displayUnit = this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.DisplayUnitType;
-
-                    if (displayUnit == MTEnum.TDDisplayUnitEnum.METERS)
+                    if (this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.DisplayUnitType == MTEnum.TDDisplayUnitEnum.METERS)
                     {
                         // The dielectric value is read at the moment of conversion. Values stored
                         // earlier are not rescaled if the dielectric later changes.
-                        double dielectric_val = ((IApplication)this.sessionList[sessionId].TRApp).ReferencePlane.DielectricVal;
-
-                        convertedValue = UnitConversion.ConvertDistanceToTimeMKS(val, dielectric_val);
+                        convertedValue = UnitConversion.ConvertDistanceToTimeMKS(val, ((IApplication)this.sessionList[sessionId].TRApp).ReferencePlane.DielectricVal);
                     }
                 }
             }
@@ -1060,13 +1050,9 @@ namespace DorvaRio
                 {
                     convertedValue = timeVal;
 
-                    MTEnum.TDDisplayUnitEnum displayUnit = this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.DisplayUnitType;
-
-                    if (displayUnit == MTEnum.TDDisplayUnitEnum.METERS)
+                    if (this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.DisplayUnitType == MTEnum.TDDisplayUnitEnum.METERS)
                     {
-                        double dielectric_val = ((IApplication)this.sessionList[sessionId].TRApp).ReferencePlane.DielectricVal;
-
-                        convertedValue = UnitConversion.ConvertTimeToDistanceMKS(timeVal, dielectric_val);
+                        convertedValue = UnitConversion.ConvertTimeToDistanceMKS(timeVal, ((IApplication)this.sessionList[sessionId].TRApp).ReferencePlane.DielectricVal);
                     }
                 }
             }
@@ -1116,13 +1102,9 @@ namespace DorvaRio
                 {
                     convertedValue = timeVal;
 
-                    MTEnum.TDDisplayUnitEnum displayUnit = this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.DisplayUnitType;
-
-                    if (displayUnit == MTEnum.TDDisplayUnitEnum.METERS)
+                    if (this.sessionList[sessionId].TraceCollection[traceId].TimeDomain.DisplayUnitType == MTEnum.TDDisplayUnitEnum.METERS)
                     {
-                        double dielectric_val = ((IApplication)this.sessionList[sessionId].TRApp).ReferencePlane.DielectricVal;
-
-                        convertedValue = UnitConversion.ConvertTimeToDistanceMKS(timeVal, dielectric_val);
+                        convertedValue = UnitConversion.ConvertTimeToDistanceMKS(timeVal, ((IApplication)this.sessionList[sessionId].TRApp).ReferencePlane.DielectricVal);
                     }
                 }
             }

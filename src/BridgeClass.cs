@@ -273,7 +273,7 @@ namespace DorvaRio
                 //No high sensitivity for Krakatoa
                 if (devType == NIVNAProduct.Krakatoa)
                 {
-                    return 1007;
+                    return (uint)eRetCode.NOT_APPLICABLE;
                 }
 
                 if (status == 0)
@@ -314,7 +314,7 @@ namespace DorvaRio
                 //No high sensitivity for Krakatoa
                 if (devType == NIVNAProduct.Krakatoa)
                 {
-                    return 1007;
+                    return (uint)eRetCode.NOT_APPLICABLE;
                 }
 
                 if (status == 0)
@@ -858,7 +858,6 @@ namespace DorvaRio
         private uint GetAppropriateUintSerialNum(uint num)
         {
             string sResult = "";
-            uint outValue;
             uint result = 0;
 
             // In simulation there is no packed value to unpack, so the result is 0.
@@ -874,9 +873,9 @@ namespace DorvaRio
                 // The packed serial number holds three fields: bits 0-13 are HH (0 to 16383), bits
                 // 14-19 are NN (0 to 63) and bits 20-24 are MM (0 to 31).
                 uint HH = num & 0x3FFF;
-                uint NN = (uint) ((num & 0xFC000) >> (4+10));
-                uint MM = (uint) ((num & (0x1F << 20)) >> 20);
-                uint F = (uint) (num >> (5+20));
+                uint NN = (num & 0xFC000) >> (4+10);
+                uint MM = (num & (0x1F << 20)) >> 20;
+                uint F = num >> (5+20);
                 char c = Convert.ToChar(F);
 
                 string HHStr = HH.ToString("0000");
@@ -887,8 +886,7 @@ namespace DorvaRio
                 // number. For example, MM=3, NN=12 and HH=45 give "03" + "12" + "0045" =
                 // "03120045", which becomes 3120045.
                 sResult = MMStr + NNStr + HHStr;
-                outValue = Convert.ToUInt32(sResult, CultureInfo.InvariantCulture);
-                result = outValue;
+                result = Convert.ToUInt32(sResult, CultureInfo.InvariantCulture);
             }
             catch (Exception e)
             {
@@ -2258,7 +2256,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetFrequencyOrIndexBasedSegmentedSweepCWMode(uint sessionId, short segment, short FreqOrIndex, bool cwMode)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2284,7 +2282,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetFrequencyOrIndexBasedSegmentedSweepCWMode(uint sessionId, short segment, short FreqOrIndex, ref bool cwMode)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2310,7 +2308,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetFrequencyOrIndexBasedSegmentedSweepVariableSpanType(uint sessionId, short segment, short FreqOrIndex, short spanType)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2336,7 +2334,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetFrequencyOrIndexBasedSegmentedSweepVariableSpanType(uint sessionId, short segment, short FreqOrIndex, ref short spanType)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2362,7 +2360,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetFrequencyOrIndexBasedSegmentedSweepFrequencyOne(uint sessionId, short segment, short FreqOrIndex, double f1Freq)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2388,7 +2386,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetFrequencyOrIndexBasedSegmentedSweepFrequencyOne(uint sessionId, short segment, short FreqOrIndex, ref double f1Freq)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2415,7 +2413,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetFrequencyOrIndexBasedSegmentedSweepFrequencyTwo(uint sessionId, short segment, short FreqOrIndex, double f2Freq)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2441,7 +2439,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetFrequencyOrIndexBasedSegmentedSweepFrequencyTwo(uint sessionId, short segment, short FreqOrIndex, ref double f2Freq)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2467,7 +2465,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetFrequencyOrIndexBasedSegmentedSweepNumberOfPoints(uint sessionId, short segment, short FreqOrIndex, int numPoints)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2493,7 +2491,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetFrequencyOrIndexBasedSegmentedSweepNumberOfPoints(uint sessionId, short segment, short FreqOrIndex, ref int numPoints)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2519,7 +2517,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetFrequencyOrIndexBasedSegmentedSweepIFBW(uint sessionId, short segment, short FreqOrIndex, double ifbw)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2545,7 +2543,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetFrequencyOrIndexBasedSegmentedSweepIFBW(uint sessionId, short segment, short FreqOrIndex, ref double ifbw)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2571,7 +2569,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetFrequencyOrIndexBasedSegmentedSweepAveraging(uint sessionId, short segment, short FreqOrIndex, short numberofAverages)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2597,7 +2595,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetFrequencyOrIndexBasedSegmentedSweepAveraging(uint sessionId, short segment, short FreqOrIndex, ref short numberofAverages)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2623,7 +2621,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetFrequencyOrIndexBasedSegmentedSweepSrcPortPwr(uint sessionId, short segment, short FreqOrIndex, short portNumber, float portPower)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2649,7 +2647,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetFrequencyOrIndexBasedSegmentedSweepSrcPortPwr(uint sessionId, short segment, short FreqOrIndex, short portNumber, ref float portPower)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2675,7 +2673,7 @@ namespace DorvaRio
         /// </summary>
         public uint AddFrequencyOrIndexBasedSegmentedSweepSegment(uint sessionId, short FreqOrIndex)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2702,7 +2700,7 @@ namespace DorvaRio
         /// </summary>
         public uint DeleteFrequencyOrIndexBasedSegmentedSweepSegment(uint sessionId, short FreqOrIndex, short segment)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2728,7 +2726,7 @@ namespace DorvaRio
         /// </summary>
         public uint QueryFrequencyOrIndexBasedSegmentedSweepNumberOfSegments(uint sessionId, short FreqOrIndex, ref short numSegments)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2754,7 +2752,7 @@ namespace DorvaRio
         /// </summary>
         public uint ClearAllFrequencyOrIndexBasedSegmentedSweepSegments(uint sessionId, short FreqOrIndex)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2780,7 +2778,7 @@ namespace DorvaRio
         /// </summary>
         public uint SaveFrequencyOrIndexBasedSegmentedSweepConfiguration(uint sessionId, short FreqOrIndex, string fileNameWithPath)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2806,7 +2804,7 @@ namespace DorvaRio
         /// </summary>
         public uint RecallFrequencyOrIndexBasedSegmentedSweepConfiguration(uint sessionId, short FreqOrIndex, string fileNameWithPath)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2836,7 +2834,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetStartFrequency(uint sessionId, double startFrequencyinhz)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2862,7 +2860,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetStartFrequency(uint sessionId, ref double startFrequencyinhz)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2888,7 +2886,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetStopFrequency(uint sessionId, double stopFrequencyinhz)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2914,7 +2912,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetStopFrequency(uint sessionId, ref double stopFrequencyinhz)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2940,7 +2938,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetCWMode(uint sessionId, bool cwMode)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2966,7 +2964,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetCWMode(uint sessionId, ref bool cwMode)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -2992,7 +2990,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetMultiplier(uint sessionId, int bandNum, short srcorreceiver, int multiplier)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -3018,7 +3016,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetMultiplier(uint sessionId, int bandNum, short srcorreceiver, ref int multiplier)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -3044,7 +3042,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetDivisor(uint sessionId, int bandNum, short srcorreceiver, int divisor)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -3070,7 +3068,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetDivisor(uint sessionId, int bandNum, short srcorreceiver, ref int divisor)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -3096,7 +3094,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetOffsetFrequency(uint sessionId, int bandNum, short srcorreceiver, double offsetFrequency)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -3122,7 +3120,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetOffsetFrequency(uint sessionId, int bandNum, short srcorreceiver, ref double offsetFrequency)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -3152,7 +3150,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetEmbeddingDeEmbeddingPortConfig(uint sessionId, short portNumber)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -3178,7 +3176,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbeddingPortConfig(uint sessionId, int circuitId, ref short portNumber)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -3205,7 +3203,7 @@ namespace DorvaRio
         /// </summary>
         public uint SetEmbeddingDeEmbedding(uint sessionId, short emdebOrDeembed)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -3231,7 +3229,7 @@ namespace DorvaRio
         /// </summary>
         public uint GetEmbeddingDeEmbedding(uint sessionId, int circuitId, ref short emdebOrDeembed)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -3258,7 +3256,7 @@ namespace DorvaRio
         /// </summary>
         public uint AddEmbeddingDeEmbeddingTwoPortNetwork(uint sessionId, int id)
         {
-            uint rc = (int)BridgeResultCodeList.RC_OK;
+            uint rc = (uint)BridgeResultCodeList.RC_OK;
 
             try
             {
@@ -4267,7 +4265,7 @@ namespace DorvaRio
         {
             foreach (T member in Enum.GetValues<T>())
             {
-                if (Convert.ToInt64(member) == (long)code)
+                if (Convert.ToInt64(member) == code)
                 {
                     value = member;
                     return true;

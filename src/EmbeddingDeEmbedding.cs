@@ -99,7 +99,7 @@ namespace DorvaRio
                     }
                     else
                     {
-                        portNumber = (Int16)ConversionFunctions.ConvertCalPorttoPortNumber(embedCicuit.CalPort);
+                        portNumber = ConversionFunctions.ConvertCalPorttoPortNumber(embedCicuit.CalPort);
                     }
                 }
             }

@@ -374,7 +374,6 @@ namespace DorvaRio
 		{
 			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
-			bool tempActive = false;
 			try
 			{
 				err = bridge.ValidateSession(sessionId, out product);
@@ -392,11 +391,10 @@ namespace DorvaRio
 					}
 					else
 					{
-						tempActive = sessionObject.Channel1.InternalSrcControl[AC_MiddleTierPublic.MTEnum.IntSrcEnum.One].IsActive;
 						// Without auto, the state is reported as 1 for active and 2 for inactive.
 						// The setter only treats 1 as active, so the value read back can be passed
 						// straight to it.
-						activeInactive = (short)(tempActive ? 1 : 2);
+						activeInactive = (short)(sessionObject.Channel1.InternalSrcControl[AC_MiddleTierPublic.MTEnum.IntSrcEnum.One].IsActive ? 1 : 2);
 					}
 				}
 			}
@@ -464,7 +462,6 @@ namespace DorvaRio
 		{
 			uint err = 0;
 			NIVNAProduct product = NIVNAProduct.Unassigned;
-			bool tempActive = false;
 			try
 			{
 				err = bridge.ValidateSession(sessionId, out product);
@@ -480,9 +477,8 @@ namespace DorvaRio
 					}
 					else
 					{
-						tempActive = sessionObject.Channel1.InternalSrcControl[AC_MiddleTierPublic.MTEnum.IntSrcEnum.Two].IsActive;
 						// Same encoding as source one: 1 is active and 2 is inactive.
-						activeInactive = (short)(tempActive ? 1 : 2);
+						activeInactive = (short)(sessionObject.Channel1.InternalSrcControl[AC_MiddleTierPublic.MTEnum.IntSrcEnum.Two].IsActive ? 1 : 2);
 					}
 				}
 			}

@@ -166,7 +166,7 @@ namespace DorvaRio
         /// </summary>
         void TRApp_RegenerateWholeSweepChangeEvent(object sender, ThreeParamEventArgs<bool> e)
         {
-            if ((bool)e.ParamValue)
+            if (e.ParamValue)
                 hasRegenerateWholeSweepCompleted.Reset();
             else
                 hasRegenerateWholeSweepCompleted.Set();
@@ -591,7 +591,7 @@ namespace DorvaRio
 
                 // The port has to be selected before subscribing, because the handlers attach to
                 // the current port's calibration object.
-                TRApp.LinearPowerSweep.PowerSweepPortPowerCollection.CurrentPortNum = (MTEnum.PortNumberEnum)portNumberEnum;
+                TRApp.LinearPowerSweep.PowerSweepPortPowerCollection.CurrentPortNum = portNumberEnum;
                 TRApp.LinearPowerSweep.PowerSweepPortPowerCollection.CurrentPort.LinearPowerCal.
                                                             PercentageCompleteChangeEvent +=
                                             new EventHandler<OneParamEventArg<float>>(LinearPowerCal_PercentageCompleteChangeEvent);
@@ -649,7 +649,7 @@ namespace DorvaRio
                  m_bFlatnessPowerCalibrationSuccessful = false;
                  m_bFlatnessPowerCalInProgress = true;
 
-                 TRApp.LinearFrequencySweep.PortPowerCollection.CurrentPortNum = (MTEnum.PortNumberEnum)portNumberEnum;
+                 TRApp.LinearFrequencySweep.PortPowerCollection.CurrentPortNum = portNumberEnum;
                 TRApp.LinearFrequencySweep.PortPowerCollection.CurrentPort.FlatTestPort.
                                                             PercentageCompleteChangeEvent +=
                                             new EventHandler<OneParamEventArg<float>>(FlatTestPort_PercentageCompleteChangeEvent);
@@ -777,8 +777,7 @@ namespace DorvaRio
         /// </summary>
         public void WaitForReceiverCalibrationCompletion(int waittimeinmillisecs, ref bool bComplete)
         {
-            bool success = TRApp.RcvrCalModule.CalCompleteAutoEvent.WaitOne(waittimeinmillisecs,false);
-            bComplete = success;
+            bComplete = TRApp.RcvrCalModule.CalCompleteAutoEvent.WaitOne(waittimeinmillisecs,false);
              
         }
         /// <summary>
@@ -791,11 +790,11 @@ namespace DorvaRio
                      
             if (testReference == MTEnum.MeasChannelEnum.Reference)
             {
-                bStatus = TRApp.RcvrCalModule.RcvrCalCoeffPorts[(MTEnum.PortNumberEnum)receiverPort].RefRcvrCal.Status.LastCalPerformStatus;
+                bStatus = TRApp.RcvrCalModule.RcvrCalCoeffPorts[receiverPort].RefRcvrCal.Status.LastCalPerformStatus;
             }
             else
             {
-                bStatus = TRApp.RcvrCalModule.RcvrCalCoeffPorts[(MTEnum.PortNumberEnum)receiverPort].TestRcvrCal.Status.LastCalPerformStatus;
+                bStatus = TRApp.RcvrCalModule.RcvrCalCoeffPorts[receiverPort].TestRcvrCal.Status.LastCalPerformStatus;
             }
 
         }
@@ -850,7 +849,7 @@ namespace DorvaRio
         /// </summary>
         void FlatTestPort_CalStatusEvent(object sender, OneParamEventArg<MTEnum.CalStatus> e)
         {
-            MTEnum.CalStatus bStatus = (MTEnum.CalStatus)e.Arg1;
+            MTEnum.CalStatus bStatus = e.Arg1;
 
             if (bStatus == MTEnum.CalStatus.Pass)
             {
@@ -880,7 +879,7 @@ namespace DorvaRio
         /// </summary>
         void FlatTestPort_PercentageCompleteChangeEvent(object sender, OneParamEventArg<float> e)
         {
-             m_bPowerCalPercentageCompleted = (float)e.Arg1;
+             m_bPowerCalPercentageCompleted = e.Arg1;
 
              if (100 == m_bPowerCalPercentageCompleted)
              {
@@ -900,7 +899,7 @@ namespace DorvaRio
 
         void LinearPowerCal_CalStatusEvent(object sender, OneParamEventArg<MTEnum.CalStatus> e)
         {
-            MTEnum.CalStatus bStatus = (MTEnum.CalStatus)e.Arg1;
+            MTEnum.CalStatus bStatus = e.Arg1;
 
             if (bStatus == MTEnum.CalStatus.Pass)
             {
@@ -929,7 +928,7 @@ namespace DorvaRio
         /// </summary>
         void LinearPowerCal_PercentageCompleteChangeEvent(object sender, OneParamEventArg<float> e)
         {
-             m_bPowerCalPercentageCompleted = (float)e.Arg1;
+             m_bPowerCalPercentageCompleted = e.Arg1;
 
              if (100.0f == m_bPowerCalPercentageCompleted)
              {
