@@ -15,7 +15,7 @@ using Xunit;
 namespace DorvaRio.Tests
 {
     /// <summary>
-    /// Jobs 1 to 14 and 23: sessions, devices and the settings that BridgeClass reaches directly.
+    /// Sessions, devices and the settings that BridgeClass reaches directly.
     /// </summary>
     public class BridgeTests
     {
@@ -54,7 +54,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job01_SessionsOpenAndClose()
+        public void SessionsOpenAndClose()
         {
             KrakatoaDriverWrapper.SetSimulatedDevices(KrakatoaDevice(21, 0, 1));
             BridgeClass bridge = new BridgeClass();
@@ -80,7 +80,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job02_ListDevices()
+        public void ListDevices()
         {
             VesuviusDriverWrapper.SetSimulatedDevices(VesuviusDevice(5));
             WD_Driver_Device_Info seven = KrakatoaDevice(7, 0, 1);
@@ -130,7 +130,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job03_Revisions()
+        public void Revisions()
         {
             KrakatoaDriverWrapper.SetSimulatedDevices(KrakatoaDevice(6, 0, 0x0203), KrakatoaDevice(7, 0, 0x0310));
             BridgeClass bridge = new BridgeClass();
@@ -145,7 +145,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job04_SerialNumber()
+        public void SerialNumber()
         {
             // Packed: MM in bits 20-24, NN in bits 14-19, HH in bits 0-13.
             KrakatoaDriverWrapper.SetSimulatedDevices(KrakatoaDevice(6, (3u << 20) | (12u << 14) | 45u, 1), KrakatoaDevice(7, (31u << 20) | (63u << 14) | 16383u, 1));
@@ -169,7 +169,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job05_HardwareCalibrationTimeStamp()
+        public void HardwareCalibrationTimeStamp()
         {
             BridgeClass bridge = new BridgeClass();
             uint sessionId = Open(bridge);
@@ -200,7 +200,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job06_FirstUseTimeStamp()
+        public void FirstUseTimeStamp()
         {
             BridgeClass bridge = new BridgeClass();
             uint sessionId = Open(bridge);
@@ -228,7 +228,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job07_Temperature()
+        public void Temperature()
         {
             BridgeClass bridge = new BridgeClass();
             uint sessionId = Open(bridge);
@@ -242,7 +242,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job08_ServiceLog()
+        public void ServiceLog()
         {
             BridgeClass bridge = new BridgeClass();
             uint sessionId = Open(bridge);
@@ -271,7 +271,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job09_TriggerReady()
+        public void TriggerReady()
         {
             BridgeClass bridge = new BridgeClass();
             uint sessionId = Open(bridge);
@@ -285,7 +285,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job10_SweepAndRegenerationFlags()
+        public void SweepAndRegenerationFlags()
         {
             BridgeClass bridge = new BridgeClass();
             uint sessionId = Open(bridge);
@@ -301,7 +301,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job11_ConnectorType()
+        public void ConnectorType()
         {
             BridgeClass bridge = new BridgeClass();
             uint sessionId = Open(bridge);
@@ -321,7 +321,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job12_HighSensitivity()
+        public void HighSensitivity()
         {
             BridgeClass bridge = new BridgeClass();
             uint vesuvius = Open(bridge, Vesuvius);
@@ -341,7 +341,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job13_ComPort()
+        public void ComPort()
         {
             BridgeClass bridge = new BridgeClass();
             uint sessionId = Open(bridge);
@@ -358,7 +358,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job14_TimeDomain()
+        public void TimeDomain()
         {
             BridgeClass bridge = new BridgeClass();
             uint sessionId = Open(bridge);
@@ -400,7 +400,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job23_ConversionTables()
+        public void ConversionTables()
         {
             TDModeEnum mode = TDModeEnum.NotTimeDomain;
             Assert.True(ConversionFunctions.GetAppropriateTimeDomainTypeEnum(2, ref mode));

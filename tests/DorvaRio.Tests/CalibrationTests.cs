@@ -9,7 +9,7 @@ using Xunit;
 namespace DorvaRio.Tests
 {
     /// <summary>
-    /// Calibration jobs (21, 22) driven through BridgeClass as a host calls it, on a simulated
+    /// Calibrations driven through BridgeClass as a host calls it, on a simulated
     /// Krakatoa session.
     /// </summary>
     public class CalibrationTests : IDisposable

@@ -6,7 +6,7 @@ using Xunit;
 namespace DorvaRio.Tests
 {
     /// <summary>
-    /// Jobs 16, 17 and 19: the Triggering, FrequencySweepPowerCal and CWFrequencyGainCompression
+    /// The Triggering, FrequencySweepPowerCal and CWFrequencyGainCompression
     /// handlers, through BridgeClass as a host calls it.
     /// </summary>
     public class HandlerTests
@@ -22,7 +22,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job16_CWFrequencyGainCompression()
+        public void CWFrequencyGainCompression()
         {
             BridgeClass bridge = new BridgeClass();
             uint session = Open(bridge, Vesuvius);
@@ -56,7 +56,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job17_TriggerLinesSignalsAndSource()
+        public void TriggerLinesSignalsAndSource()
         {
             BridgeClass bridge = new BridgeClass();
             uint session = Open(bridge, Krakatoa);
@@ -110,7 +110,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job17_TwoSignalsOnOneLineFailValidation()
+        public void TwoSignalsOnOneLineFailValidation()
         {
             BridgeClass bridge = new BridgeClass();
             uint session = Open(bridge, Krakatoa);
@@ -134,7 +134,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job19_PowerMetersAndFrequencySweepPowerCalSetup()
+        public void PowerMetersAndFrequencySweepPowerCalSetup()
         {
             PowerMeters.SetSimulatedPowerMeters((1, "Power meter A", 3), (2, "Power meter B", 7));
             BridgeClass bridge = new BridgeClass();

@@ -6,7 +6,7 @@ using Xunit;
 namespace DorvaRio.Tests
 {
     /// <summary>
-    /// Jobs 15, 18 and 20: the handler methods reached through the wrappers in
+    /// The handler methods reached through the wrappers in
     /// BridgeClass.cs, called as the host calls them.
     /// </summary>
     public class WrapperTests
@@ -33,7 +33,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job15_EmbeddingCircuitsAddReadSaveRecall()
+        public void EmbeddingCircuitsAddReadSaveRecall()
         {
             string path = TempFile("ede_circuits");
             string s2p = Path.ChangeExtension(TempFile("ede"), ".s2p");
@@ -127,7 +127,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job18_MultipleSourceBandsAndSources()
+        public void MultipleSourceBandsAndSources()
         {
             BridgeClass bridge = new BridgeClass();
             uint sessionId = Open(bridge);
@@ -175,7 +175,7 @@ namespace DorvaRio.Tests
         }
 
         [Fact]
-        public void Job20_SegmentTablesByFrequencyAndIndexSaveRecall()
+        public void SegmentTablesByFrequencyAndIndexSaveRecall()
         {
             string path = TempFile("segment_table");
             BridgeClass bridge = new BridgeClass();
