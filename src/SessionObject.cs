@@ -469,7 +469,7 @@ namespace DorvaRio
         void FrequencyPowerCalAbort()
         {
             //If aborted before this time, nothing to even abort
-            bool  bSignalled = PowerCalReadyForAbort.WaitOne(10000, false);
+            PowerCalReadyForAbort.WaitOne(10000, false);
 
             if (m_bFlatnessPowerCalInProgress)
             {
@@ -485,7 +485,7 @@ namespace DorvaRio
         void PowerSweepPowerCalAbort()
         {
             //If aborted before this time, nothing to even abort
-            bool bSignalled = PowerCalReadyForAbort.WaitOne(10000, false);
+            PowerCalReadyForAbort.WaitOne(10000, false);
 
             if (m_bLinearPowerCalInProgress)
             {
